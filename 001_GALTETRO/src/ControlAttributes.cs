@@ -1,0 +1,15 @@
+namespace GALTETRO
+{
+    public enum DeviceOrientations
+    {
+        Undefined,
+        Landscape,
+        Portrait
+    }
+
+    public enum ComboKeyboard
+    {
+        Text,
+        None
+    }
+}

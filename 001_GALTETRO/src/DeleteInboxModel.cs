@@ -1,0 +1,9 @@
+namespace GALTETRO
+{
+    public class DeleteInboxModel
+    {
+        public int InboxId { get; set; }
+
+        public bool? Status { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace GALTETRO
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ExaminationListingPage : ContentPage
+    {
+        public ExaminationListingPage()
+        {
+        }
+    }
+}

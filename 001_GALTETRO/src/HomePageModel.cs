@@ -1,0 +1,9 @@
+namespace GALTETRO
+{
+    public class HomePageModel : FreshMvvm.FreshBasePageModel
+    {
+        public HomePageModel()
+        {
+        }
+    }
+}

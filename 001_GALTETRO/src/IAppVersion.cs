@@ -1,0 +1,8 @@
+namespace GALTETRO
+{
+    public interface IAppVersion
+    {
+        string GetVersion();
+        int GetBuild();
+    }
+}

@@ -1,0 +1,7 @@
+namespace GALTETRO
+{
+    public interface IDeviceOrientation
+    {
+        DeviceOrientations GetOrientation();
+    }
+}

@@ -1,0 +1,8 @@
+namespace GALTETRO
+{
+    public interface IGenerateToken
+    {
+
+        void GenerateDeviceToken(string userCode);
+    }
+}

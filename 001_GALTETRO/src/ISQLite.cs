@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace GALTETRO
+{
+    public interface ISQLite
+    {
+        SQLiteConnection GetConnection();
+    }
+}

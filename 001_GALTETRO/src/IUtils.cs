@@ -1,0 +1,9 @@
+namespace GALTETRO
+{
+    public interface IUtils
+    {
+        void ChangePrimaryColor(string colorvalue, string PageName);
+        bool CheckDeviceIsRooted();
+        void CloseApplication();
+    }
+}

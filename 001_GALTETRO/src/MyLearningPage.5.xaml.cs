@@ -1,0 +1,7 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace GALTETRO {
+  [XamlCompilation (XamlCompilationOptions.Compile)]
+  public partial class MyLearningPage : ContentPage {
+  }
+}

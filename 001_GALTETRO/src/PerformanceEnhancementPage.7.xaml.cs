@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace GALTETRO
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PerformanceEnhancementPage : ContentPage
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace GALTETRO
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PerformanceEnhancementResultPage : ContentPage
+    {
+    }
+}
