@@ -1,0 +1,1 @@
+namespace FreshMvvm { public class FreshBasePageModel {} }
