@@ -1,4 +1,3 @@
-using GALTETRO.Logger;
 using GALTETRO.Resx;
 using System;
 using System.Collections.Generic;

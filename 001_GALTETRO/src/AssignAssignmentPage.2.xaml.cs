@@ -2,15 +2,12 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Connectivity;
 using Xamarin.Essentials;
-using GALTETRO.AzureConnectvity;
-using GALTETRO.SQLite;
 using GALTETRO.Encryption;
 using Microsoft.WindowsAzure.Storage.Table;
 using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Blob;
 using SkiaSharp.Views.Forms;
 using SkiaSharp;
-using GALTETRO.PopUpMessages;
 
 namespace GALTETRO
 {

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using GALTETRO.ViewModels;
 using GALTETRO.Models;
 using Plugin.CrossPlatformTintedImage.Abstractions;
 

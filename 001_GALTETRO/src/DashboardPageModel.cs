@@ -12,10 +12,8 @@ using GALTETRO.Global;
 using GALTETRO.Resx;
 using Newtonsoft.Json;
 using Xamarin.Forms.Xaml;
-using GALTETRO.SkiaSharpCircularProgressBar;
 using ImageCircle.Forms.Plugin.Abstractions;
 using Plugin.Media.Abstractions;
-using GALTETRO.Controls;
 using Plugin.Media;
 using Xamarin.Essentials;
 

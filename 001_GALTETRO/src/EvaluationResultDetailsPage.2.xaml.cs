@@ -1,4 +1,3 @@
-using GALTETRO.ViewModel.Evaluation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

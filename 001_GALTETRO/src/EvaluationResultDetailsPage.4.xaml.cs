@@ -1,5 +1,3 @@
-using GALTETRO.Pages;
-using GALTETRO.ViewModels.Children;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

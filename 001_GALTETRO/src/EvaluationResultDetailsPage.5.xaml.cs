@@ -1,4 +1,3 @@
-using GALTETRO.Common.Services.Models;
 using FreshMvvm;
 using Newtonsoft.Json;
 using Xamarin.Forms;

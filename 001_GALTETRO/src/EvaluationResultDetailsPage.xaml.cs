@@ -9,7 +9,6 @@
  */
 using System;
 
-using GALTETRO.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using GALTETRO.Encryption;
 using GALTETRO.Global;
-using GALTETRO.MvvmHelpers;
-using GALTETRO.Validation;
 using FreshMvvm;
 using Newtonsoft.Json;
 using Xamarin.Forms;

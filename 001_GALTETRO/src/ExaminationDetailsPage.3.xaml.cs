@@ -1,5 +1,4 @@
 using GALTETRO.Models;
-using GALTETRO.SkiaSharp;
 using SkiaSharp;
 using System;
 using System.Collections.Concurrent;

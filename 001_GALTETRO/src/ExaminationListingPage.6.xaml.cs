@@ -1,5 +1,4 @@
 using GALTETRO.Models;
-using GALTETRO.Services;
 using FreshMvvm;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

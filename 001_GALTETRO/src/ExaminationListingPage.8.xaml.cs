@@ -1,7 +1,3 @@
-using GALTETRO.Infrastructure;
-using GALTETRO.Infrastructure.Enum;
-using GALTETRO.Pages.Templates;
-using GALTETRO.Queries;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using GALTETRO.Model;
-using GALTETRO.ViewModel;
 using Plugin.Connectivity;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

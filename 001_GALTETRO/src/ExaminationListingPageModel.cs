@@ -1,5 +1,4 @@
 using GALTETRO.Global;
-using GALTETRO.Infrastructure;
 using GALTETRO.Resx;
 using FreshMvvm;
 using Plugin.Connectivity;

@@ -5,7 +5,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Connectivity;
-using GALTETRO.classes;
 using System;
 using FreshMvvm;
 

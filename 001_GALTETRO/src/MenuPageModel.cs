@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using GALTETRO.Global;
-using GALTETRO.Model;
 using GALTETRO.Resx;
 using Xamarin.Essentials;
 using Xamarin.Forms;

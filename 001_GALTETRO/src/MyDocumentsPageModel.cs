@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using GALTETRO.Global;
-using GALTETRO.Model;
 using GALTETRO.Resx;
 using Plugin.Connectivity;
 using Xamarin.Forms;

@@ -1,5 +1,4 @@
 using System;
-using GALTETRO.ViewModel;
 using Xamarin.Forms;
 
 namespace GALTETRO

@@ -1,7 +1,6 @@
 using System;
 using GALTETRO.Resx;
 using GALTETRO.Global;
-using GALTETRO.PCLStorage;
 using FreshMvvm;
 
 namespace GALTETRO

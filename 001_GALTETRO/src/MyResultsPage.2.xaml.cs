@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using GALTETRO.ViewModels;
 
 using Newtonsoft.Json;
 using Xamarin.Forms;

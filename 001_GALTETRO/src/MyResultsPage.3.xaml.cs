@@ -1,14 +1,10 @@
-using GALTETRO.Controllers;
-using GALTETRO.Storage;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 using Xamarin.Forms.Xaml;
 using GALTETRO.Helpers;
 using Xamarin.Essentials;
-using GALTETRO.Model;
 using Plugin.Media.Abstractions;
 using Plugin.Media;
-using GALTETRO.Pages;
 using FreshMvvm;
 namespace GALTETRO
 {

@@ -1,7 +1,5 @@
-using GALTETRO.CustomControl;
 using GALTETRO.Global;
 using GALTETRO.Helpers;
-using GALTETRO.MVVM.ViewModels;
 using FreshMvvm;
 using System;
 using System.Collections.Generic;

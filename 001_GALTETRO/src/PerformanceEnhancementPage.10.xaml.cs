@@ -1,5 +1,3 @@
-using GALTETRO.Controls;
-using GALTETRO.PageModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

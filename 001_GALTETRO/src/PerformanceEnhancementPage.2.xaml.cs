@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using GALTETRO.Custom_Controls;
 using Plugin.Connectivity;
 using ImageCircle.Forms.Plugin.Abstractions;
 using Xamarin.Forms;

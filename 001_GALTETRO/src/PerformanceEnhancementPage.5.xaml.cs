@@ -1,7 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using GALTETRO.Util;
-using GALTETRO.Items;
 using Plugin.Connectivity;
 
 namespace GALTETRO

@@ -1,4 +1,3 @@
-using GALTETRO.Resources;
 using Plugin.CrossPlatformTintedImage.Abstractions;
 using System.Text;
 using System.Reflection;

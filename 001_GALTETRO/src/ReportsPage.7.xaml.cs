@@ -1,9 +1,6 @@
 using FreshMvvm;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using GALTETRO.Effect;
-using GALTETRO.Util;
-using GALTETRO.Constant;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.PlatformConfiguration;
 

@@ -5,7 +5,6 @@
  */
 using System;
 using System.Collections.Generic;
-using GALTETRO.Models.APITableModels;
 
 namespace GALTETRO.Models
 {
