@@ -547,7 +547,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 ShowProgressDialog(false);
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "Init");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "Init");
             }
         }
 
@@ -569,7 +569,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "ViewIsAppearing");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "ViewIsAppearing");
             }
         }
         #endregion View Events
@@ -708,7 +708,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "GetuserPrivilegeDetails");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "GetuserPrivilegeDetails");
             }
         }
 
@@ -751,7 +751,7 @@ namespace GALTETRO
 			}
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "GetMarketDetails");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "GetMarketDetails");
             }
         }
 
@@ -908,7 +908,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "GetUserInformation");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "GetUserInformation");
             }
         }
 
@@ -956,7 +956,7 @@ namespace GALTETRO
             }
             catch (Exception Ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "GetNotificationInboxCount");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "GetNotificationInboxCount");
             }
         }
         #endregion
@@ -994,7 +994,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "MyResultCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "MyResultCommand");
                     }
                 });
             }
@@ -1029,7 +1029,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "MtyLearningCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "MtyLearningCommand");
                     }
                 });
             }
@@ -1064,7 +1064,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "AssessmentCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "AssessmentCommand");
                     }
                 });
             }
@@ -1108,7 +1108,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "ReportsCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "ReportsCommand");
                     }
                 });
             }
@@ -1149,7 +1149,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "MyProfileCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "MyProfileCommand");
                     }
                 });
             }
@@ -1193,7 +1193,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "AssignAssessmentCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "AssignAssessmentCommand");
                     }
                 });
             }
@@ -1229,7 +1229,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "EvaluationCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "EvaluationCommand");
                     }
                 });
             }
@@ -1273,7 +1273,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "DashBoardCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "DashBoardCommand");
                     }
                 });
             }
@@ -1308,7 +1308,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "MyProfileCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "MyProfileCommand");
                     }
                 });
             }
@@ -1332,7 +1332,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "LoadMandatoryTraining");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "LoadMandatoryTraining");
             }
         }
 
@@ -1353,7 +1353,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "LoadPopularTraining");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "LoadPopularTraining");
             }
         }
 
@@ -1374,7 +1374,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "LoadRecommendTraining");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "LoadRecommendTraining");
             }
         }
 
@@ -1398,7 +1398,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "CategoryItemTappedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "CategoryItemTappedCommand");
                     }
                 });
             }
@@ -1423,7 +1423,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "CategoryItemTappedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "CategoryItemTappedCommand");
                     }
                 });
             }
@@ -1448,7 +1448,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "CategoryItemTappedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "CategoryItemTappedCommand");
                     }
                 });
             }
@@ -1524,7 +1524,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "SkillSetViewCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "SkillSetViewCommand");
                     }
 
                 });
@@ -1564,7 +1564,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "PerformanceEnhancementCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "PerformanceEnhancementCommand");
                     }
                 });
             }
@@ -1600,7 +1600,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "PerformanceResultsCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "PerformanceResultsCommand");
                     }
                 });
             }

@@ -432,7 +432,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "ViewIsAppearing");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "ViewIsAppearing");
             }
         }
 
@@ -499,7 +499,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "Init");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "Init");
             }
         }
         public async void GetuserPrivilegeDetails()
@@ -570,7 +570,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "GetuserPrivilegeDetails");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "GetuserPrivilegeDetails");
             }
         }
         /// <summary>
@@ -610,7 +610,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "GetMyAssessmentDetails");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "GetMyAssessmentDetails");
             }
         }
         /// <summary>
@@ -723,7 +723,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 IsNoRecordVisible = true;
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "TabSelection");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "TabSelection");
             }
         }
 
@@ -769,7 +769,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 IsNoRecordVisible = true;
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "TabRefresh");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "TabRefresh");
             }
         }
         #endregion METHODS
@@ -805,7 +805,7 @@ namespace GALTETRO
                     catch (Exception ex)
                     {
                         IsNavigated = false;
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "BackCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "BackCommand");
                     }
                     finally
                     {
@@ -836,7 +836,7 @@ namespace GALTETRO
 
                             if (selectedEvaluation.StatusId.Equals((int)SelfAssessmentStatus.UnSynchronized))
                             {
-                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Mobile_Coachingnotsynchronized, StaticLanguageTags.Ok, this, isLog: false);
+                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Mobile_Coachingnotsynchronized, StaticLanguageTags.Ok, this, IsCatch: false);
                                 IsNavigated = false;
                                 ShowProgressDialog(false);
                                 return;
@@ -862,7 +862,7 @@ namespace GALTETRO
                                     }
                                     else
                                     {
-                                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Common_CalculationInprogress.Replace("[AssessmentId]", "[T_ASSESSMENTID]").Replace("[T_ASSESSMENTID]", selectedEvaluation.AssessmentTitle), StaticLanguageTags.Ok, this, isLog: false);
+                                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Common_CalculationInprogress.Replace("[AssessmentId]", "[T_ASSESSMENTID]").Replace("[T_ASSESSMENTID]", selectedEvaluation.AssessmentTitle), StaticLanguageTags.Ok, this, IsCatch: false);
                                         IsNavigated = false;
                                         ShowProgressDialog(false);
                                         return;
@@ -920,7 +920,7 @@ namespace GALTETRO
                     {
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "MyResultsItemSelectedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "MyResultsItemSelectedCommand");
                     }
 
                 });
@@ -968,7 +968,7 @@ namespace GALTETRO
                     catch (Exception ex)
                     {
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "TeamUsersItemSelectedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "TeamUsersItemSelectedCommand");
                     }
                 });
             }
@@ -997,7 +997,7 @@ namespace GALTETRO
                     catch (Exception ex)
                     {
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLog: true, pageName + "TabSelectedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "TabSelectedCommand");
                     }
                 });
             }

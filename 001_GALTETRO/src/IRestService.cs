@@ -8,25 +8,25 @@ namespace GALTETRO
     public interface IRestService
     {
         Task<string> World(string url);
-        Task<bool> ValidateLogin(object[] ParameterValues);
-        Task<string> ValidateUnsuccessLogin(object[] ParameterValues);
-        Task<LoginViewModel> GetUserDetails(object[] ParameterValues);
+        Task<bool> ValidateLogin(params object[] ParameterValues);
+        Task<string> ValidateUnsuccessLogin(params object[] ParameterValues);
+        Task<LoginViewModel> GetUserDetails(params object[] ParameterValues);
         Task<GlobalSetting> GetGlobalSettings();
-        Task<bool> UpdateLockStatus(object[] ParameterValues);
+        Task<bool> UpdateLockStatus(params object[] ParameterValues);
         Task<string> GetPasswordType();
-        Task<string> ChangePassword(object[] ParameterValues);
-        Task<string> SendForgotPassword(object[] ParameterValues);
-        Task<string> UpdateProfilePicture(object[] ParameterValues);
-        Task<UserProfileViewModel> GetUserInfo(object[] ParameterValues);
-        Task<List<AssesmentViewModel>> AssesmentResultGridData(object[] ParameterValues);
-        Task<List<UserProfileViewModel>> GetTeamMembers(object[] ParameterValues);
-        Task<List<UserProfileViewModel>> GetTeamMembersByStatus(object[] ParameterValues);
-        Task<List<ReportAndResultListingModel>> AssesmentListGet(object[] ParameterValues);
-        Task<List<ReportAndResultListingModel>> CompletedAssesmentList(object[] ParameterValues);
+        Task<string> ChangePassword(params object[] ParameterValues);
+        Task<string> SendForgotPassword(params object[] ParameterValues);
+        Task<string> UpdateProfilePicture(params object[] ParameterValues);
+        Task<UserProfileViewModel> GetUserInfo(params object[] ParameterValues);
+        Task<List<AssesmentViewModel>> AssesmentResultGridData(params object[] ParameterValues);
+        Task<List<UserProfileViewModel>> GetTeamMembers(params object[] ParameterValues);
+        Task<List<UserProfileViewModel>> GetTeamMembersByStatus(params object[] ParameterValues);
+        Task<List<ReportAndResultListingModel>> AssesmentListGet(params object[] ParameterValues);
+        Task<List<ReportAndResultListingModel>> CompletedAssesmentList(params object[] ParameterValues);
         Task<List<AssesmentViewModel>> GetAssessmentList(int userId, int marketId, string from, string type, int submit, int evaluate, int notEvaluate, int evaluating);
         Task<List<AssesmentViewModel>> GetAssessmentQuestion(int assessmentScheduleId, int userId, int marketId, int AssessmentScheduleExamId, string SubType);
-        Task<string> RegisterUserDeviceToken(object[] ParameterValues);
-        Task<ResultDetailsViewModel> GetSectionWiseMarks(object[] ParameterValues);
+        Task<string> RegisterUserDeviceToken(params object[] ParameterValues);
+        Task<ResultDetailsViewModel> GetSectionWiseMarks(params object[] ParameterValues);
         Task<List<AssessmentAttachmentGet_Result>> GetAssessmentAttachment(int assessmentId);
 
         Task<string> SyncAssessmentToServer(object assessments, int userId, int marketId, int timeTaken, int chosenLanguage, int considertime, bool IsNotifcation, int LanguageId, object Notifyassessments, int NotifyMarketId, int examId);
@@ -61,11 +61,11 @@ namespace GALTETRO
 
         Task<AssessmentFeedback> GetCoachingFeedBack(int AssessmentScheduleId, int UserId, int AssessmentScheduleExamId);
         Task<string> SaveRemarkDetails(int AssessmentScheduleId, int UserId, string remarks, string type, int marketId, int languageId, int examId);
-        Task<string> DeleteUserDeviceToken(object[] ParameterValues);
+        Task<string> DeleteUserDeviceToken(params object[] ParameterValues);
         Task<string> UpdateLoginStatus(string loginId, string type);
         Task<List<Language>> LanguageGet(int UserId);
         Task<List<LanguageTagMobileGet_Result>> LanguageTag(int userId);
-        Task<OAuthModel> GetToken(object[] ParameterValues);
+        Task<OAuthModel> GetToken(params object[] ParameterValues);
         Task<string> DeleteToken();
         
         Task<List<AssessmentResult>> GetAssessmentresults(int AssessmentScheduleId, int userid);
@@ -80,17 +80,17 @@ namespace GALTETRO
         Task<string> GetCertificateHtlmLoad(int userId, int marketId, int learningCurriculumId);
         Task<string> SendMailtoUser(int userId, int marketId, int learningCurriculumId);
         Task<string> DownloadAttachment(int userId, int marketId, int learningCurriculumId);
-        Task<List<SubDocumentManagement>> GetTrainingDetailsMobile(object[] ParameterValues);
-        Task<List<MyLearningViewModel>> GetDocumentManagementList(object[] ParameterValues);
-        Task<List<LearningCurriculum>> LearningCurriculumMobileList(object[] ParameterValues);
-        Task<List<GetHashtags>> HashtagMobile(object[] ParameterValues);
+        Task<List<SubDocumentManagement>> GetTrainingDetailsMobile(params object[] ParameterValues);
+        Task<List<MyLearningViewModel>> GetDocumentManagementList(params object[] ParameterValues);
+        Task<List<LearningCurriculum>> LearningCurriculumMobileList(params object[] ParameterValues);
+        Task<List<GetHashtags>> HashtagMobile(params object[] ParameterValues);
 
-        Task<List<SkillSetViewModel>> GetUserSkillSetData(object[] ParameterValues);
+        Task<List<SkillSetViewModel>> GetUserSkillSetData(params object[] ParameterValues);
         Task<string> SaveLearningAttachment(int attachmentId, int learningCurriculumId, int userId);
         Task<string> SaveCurriculumOverallStatus(string learningCurriculumId, int userId, string completepercentage, DateTime completedDate);
-        Task<MarketSettingViewModel> GetMarketSettingDetails(object[] ParameterValues);
-        Task<bool> SaveQuickTourMobile(object[] ParameterValues);
-        Task<List<UserProfileViewModel>> GetCertificateMobile(object[] ParameterValues);
+        Task<MarketSettingViewModel> GetMarketSettingDetails(params object[] ParameterValues);
+        Task<bool> SaveQuickTourMobile(params object[] ParameterValues);
+        Task<List<UserProfileViewModel>> GetCertificateMobile(params object[] ParameterValues);
         Task<List<DocumentManagement>> SendNotificationMail(int userId, int marketId, int learningCurriculumId);
 
         Task<List<RatingListGet_Result>> GetRatingDetails(int marketId);

@@ -94,7 +94,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "Init");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "Init");
             }
         }
 
@@ -127,7 +127,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "ViewIsAppearing");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "ViewIsAppearing");
             }
         }
 
@@ -140,7 +140,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "ViewIsDisappearing");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "ViewIsDisappearing");
             }
         }
 
@@ -293,7 +293,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "GetuserPrivilegeDetails");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "GetuserPrivilegeDetails");
             }
         }
         async public void GetMyAssessmentDetails(string tab = "MR")
@@ -321,7 +321,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "GetmyAssessmentDetails");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "GetmyAssessmentDetails");
             }
             ShowProgressDialog(false);
         }
@@ -397,7 +397,7 @@ namespace GALTETRO
                 IsMyResultsVisible = false;
                 IsTeamResultsVisible = false;
                 IsNoRecordVisible = true;
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "TabSelection");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "TabSelection");
             }
         }
 
@@ -430,7 +430,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 ShowProgressDialog(false);
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "GetAssessmentdetails");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "GetAssessmentdetails");
             }
         }
         #region Properties
@@ -818,7 +818,7 @@ namespace GALTETRO
                     catch (Exception ex)
                     {
                         IsNavigated = false;
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "BackCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "BackCommand");
                     }
                     finally
                     {
@@ -846,7 +846,7 @@ namespace GALTETRO
                             var Value = SelectedResult.StatusId;
                             if (Value.Equals(2))
                             {
-                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Mobile_Assessmentnotsynchronized, StaticLanguageTags.Ok, this, isLogException: false, PageName: "");
+                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Mobile_Assessmentnotsynchronized, StaticLanguageTags.Ok, this, IsCatch: false, FunctionName: "");
                                 IsNavigated = false;
                                 ShowProgressDialog(false);
                                 return;
@@ -914,7 +914,7 @@ namespace GALTETRO
                         _ = ex;
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "MyResultsItemSelectedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "MyResultsItemSelectedCommand");
                     }
                     finally
                     {
@@ -945,7 +945,7 @@ namespace GALTETRO
                     {
                         _ = ex;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "TEamUsersItemSelectedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "TEamUsersItemSelectedCommand");
                     }
                 });
             }
@@ -973,7 +973,7 @@ namespace GALTETRO
                     {
                         _ = ex;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "TabSelectedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "TabSelectedCommand");
                     }
                 });
             }
@@ -1020,7 +1020,7 @@ namespace GALTETRO
                     {
                         //Allow only one page call
                         IsNavigated = false;
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "TabSelectedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "TabSelectedCommand");
                     }
                 });
             }
@@ -1072,7 +1072,7 @@ namespace GALTETRO
                                 }
                                 IsNavigated = false;
                                 ShowProgressDialog(false);
-                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Common_CalculationInprogress.Replace("[AssessmentId]", "[T_ASSESSMENTID]").Replace("[T_ASSESSMENTID]", selectedAssessment.AssessmentTitle), StaticLanguageTags.Ok, this, isLogException: false, PageName: "");
+                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Common_CalculationInprogress.Replace("[AssessmentId]", "[T_ASSESSMENTID]").Replace("[T_ASSESSMENTID]", selectedAssessment.AssessmentTitle), StaticLanguageTags.Ok, this, IsCatch: false, FunctionName: "");
                                 return;
                             }
                             // check with the current datetime
@@ -1097,7 +1097,7 @@ namespace GALTETRO
                         //Allow only one page call
                         IsNavigated = false;
                         ShowProgressDialog(false);
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isLogException: true, PageName: pageName + "ItemSelectedCommand");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "ItemSelectedCommand");
                     }
                 });
             }

@@ -286,7 +286,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 IsNavigated = false;
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isWarningMsg: true, messageHeader: pageName + "BackCommand");//Back command
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "BackCommand");//Back command
             }
             finally
             {
@@ -301,11 +301,11 @@ namespace GALTETRO
                 if(CrossConnectivity.Current.IsConnected )
                     AttachProfileImage();
                 else
-                    await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, isWarningMsg: false, "");
+                    await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, IsCatch: false, "");
             }
             catch (Exception ex)
             {  
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isWarningMsg: true, messageHeader: pageName + "ProfilePicTapped");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "ProfilePicTapped");
             }
         });
 
@@ -336,7 +336,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isWarningMsg: true, messageHeader: pageName + "Init");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "Init");
 
             }
         }
@@ -355,7 +355,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isWarningMsg: true, messageHeader: pageName + "ViewISAppearing");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "ViewISAppearing");
 
             }
         }
@@ -450,12 +450,12 @@ namespace GALTETRO
                     ShowProgressDialog(false);
                     if (ex.Message.ToLower().Contains("permission"))
                     {
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isWarningMsg: false, "");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: false, "");
 
                     }
                     else
                     {
-                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isWarningMsg: true, messageHeader: pageName + "AttachedProfileImages");
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "AttachedProfileImages");
                     }
                 }
             }
@@ -481,7 +481,7 @@ namespace GALTETRO
 
                         if (!isWithinRange)
                         {
-                            await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, AppResources.NotAllowedFileSize.Replace("[VAR]", "15"), StaticLanguageTags.Ok, this, isWarningMsg: false, "");
+                            await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, AppResources.NotAllowedFileSize.Replace("[VAR]", "15"), StaticLanguageTags.Ok, this, IsCatch: false, "");
                         }
 
                         else
@@ -499,7 +499,7 @@ namespace GALTETRO
                             if (String.Equals(newProfilePhoto, "Success", StringComparison.OrdinalIgnoreCase))
                             {
                                 var message = globalAlert.GetLanguageText("MobileTag_ProfilePictureChanged", AppResources.MobileTag_ProfilePictureChanged);
-                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, message, StaticLanguageTags.Ok, this, isWarningMsg: false, "");
+                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, message, StaticLanguageTags.Ok, this, IsCatch: false, "");
                                 DependencyService.Get<IUserPreferences>().SetString(Constants.PROFILEPIC, Convert.ToBase64String(imageData));
                                 MessagingCenter.Send<string>(Convert.ToBase64String(imageData), Constants.PROFILE_PIC_CHANGED);
                             }
@@ -507,14 +507,14 @@ namespace GALTETRO
                             else if (String.Equals(newProfilePhoto, "Path doesn't exist", StringComparison.OrdinalIgnoreCase))
                             {
                                 var message = globalAlert.GetLanguageText("MobileTag_PleaseconfigureFileserverpathinBackOfficeglobalSettings", AppResources.MobileTag_PleaseconfigureFileserverpathinBackOfficeglobalSettings);
-                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, message, StaticLanguageTags.Ok, this, isWarningMsg: false, "");
+                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, message, StaticLanguageTags.Ok, this, IsCatch: false, "");
 
                             }
 
                             else
                             {
                                 var message = globalAlert.GetLanguageText("MobileTag_ChangingProfilepicturefailed", AppResources.MobileTag_ChangingProfilepicturefailed);
-                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, message, StaticLanguageTags.Ok, this, isWarningMsg: false, "");
+                                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, message, StaticLanguageTags.Ok, this, IsCatch: false, "");
                             }
                         }
                     
@@ -522,12 +522,12 @@ namespace GALTETRO
                 }
                 else
                 {
-                    await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, isWarningMsg: false, "");
+                    await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, IsCatch: false, "");
                 }
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isWarningMsg: true, messageHeader: pageName + "ChangeProfilePhoto");//Change profile picture
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "ChangeProfilePhoto");//Change profile picture
             }
             finally
             {
@@ -552,12 +552,12 @@ namespace GALTETRO
                 }
                 else
                 {
-                    await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, isWarningMsg: false, "");
+                    await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, IsCatch: false, "");
                 }
             }
             catch (Exception ex)
             {
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isWarningMsg: true, messageHeader: pageName + "GetUserInformation");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "GetUserInformation");
 
             }
             ShowProgressDialog(false);

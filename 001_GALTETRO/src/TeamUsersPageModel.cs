@@ -106,7 +106,7 @@ namespace GALTETRO
 
 
                 IsNavigated = false;
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, isWarningMsg: false, "");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, IsCatch: false, "");
                 return;
             }
 
@@ -181,13 +181,13 @@ namespace GALTETRO
                 }
                 else
                 {
-                    await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, isWarningMsg: false, "");
+                    await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok, this, IsCatch: false, "");
                 }
             }
             catch (Exception ex)
             {
                
-                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, isWarningMsg: true, "");
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, "");
             }
             ShowProgressDialog(false);
         }

@@ -10,10 +10,9 @@ using Xamarin.Essentials;
 namespace GALTETRO.Global
 {
     /// <summary>
-    /// An ordinary class rather than a static one, so it can be instantiated, although every member
-    /// is static or const.
+    /// Every member is static or const; the other part of this class is in Constants.cs.
     /// </summary>
-    public class Constants
+    public static partial class Constants
     {
         /// <summary>
         /// Section names stored as display text. Spaces and spellings are part of each value, so
@@ -46,6 +45,16 @@ namespace GALTETRO.Global
             FillBlanks = 3,
             AgreeOrDisagree = 4,
             FreeText = 5
+        }
+
+        /// <summary>
+        /// Result status codes, the same numbers as the dashboard tiles (4 completed, 6 not attended)
+        /// and as MyDocument, whose values are compared with these.
+        /// </summary>
+        public enum Status {
+            InProgress = 2,
+            Completed = 4,
+            NotAttended = 6
         }
 
         //Storage names for settings

@@ -13,10 +13,8 @@ namespace GALTETRO.Global
 
         #region GlobalConstans
         public const int AudioPlayTime = 180;
-        public const string ToolBarItems = "ToolBarItems";
         public const string LOGINTEXT = "Logintext";
         public const string DueTime = "DueTime";
-        public const string FROMPAGE = "MyActivity";
         public const string LanguageCode = "LanguageCode";
         public const string EITHERWITHAPPROVED = "EITHERWITHAPPROVED";
         public const string EVALUATERESULTSEITHER = "EVALUATERESULTSEITHER";
@@ -26,8 +24,6 @@ namespace GALTETRO.Global
         public const string PDF = "PDF";
         public const string AUDIO = "AUDIO";
         public const string VIDEO = "VIDEO";
-        public const string ISTEAMASSESSMENT = "ISTEAMASSESSMENT";
-        public const string SELECTEDUSERID = "SELECTEDUSERID";
         public const string BUILDEDITINGCATEGORYNAME = "BUILDEDITINGCATEGORYNAME";
         public const string STYLEEDITINGCATEGORYNAME = "STYLEEDITINGCATEGORYNAME";
         public const string WORKINGSTAGEEDITINGCATEGORYNAME = "WORKINGSTAGEEDITINGCATEGORYNAME";
@@ -38,10 +34,8 @@ namespace GALTETRO.Global
 
         public const string OFFLINE = "OFFLINE";
         public const string ACCESSTOKEN = "access_token";
-        public const string USERID = "UserID";
         public const string USERNAME = "User_Name";
         public const string CREATEDBY = "User_Name";
-        public const string PASSWORD = "Password";
         public const string LOGINTYPE = "login_type";
         public const string EXPIREIN = "expires_in";
         public const string TOKENTYPE = "token_type";
