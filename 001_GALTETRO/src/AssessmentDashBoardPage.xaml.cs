@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 using GALTETRO.Global;
 using GALTETRO.Helpers;
 using Xamarin.Essentials;
-using LanguageTags;
 using GALTETRO.Resx;
 
 namespace GALTETRO

@@ -274,7 +274,7 @@ namespace GALTETRO
                                     List<AssessmentHint> finallist = new List<AssessmentHint>();
                                     foreach (var Assement in AssessmentIdList)
                                     {
-                                        if (!(finallist.Where(x => x.UserID == Assement.UserID && x.AssessmentScheduleID == Assement.AssessmentScheduleID).ToList()).Count > 0)
+                                        if (!(finallist.Where(x => x.UserID == Assement.UserID && x.AssessmentScheduleID == Assement.AssessmentScheduleID).ToList().Count > 0))
                                         {
                                             finallist.Add(Assement);
                                         }

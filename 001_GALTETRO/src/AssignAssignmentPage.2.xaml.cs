@@ -11,7 +11,6 @@ using SkiaSharp;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AssignAssignmentPage : ContentPage
 	{
         private object FindStaticResource(string key)

@@ -16,7 +16,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AssignAssignmentPage : ContentPage
     {
 
@@ -25,12 +24,6 @@ namespace GALTETRO
             InitializeComponent();
 
             BindingContext = this.BindingContext;
-        }
-
-        public void AddQuestionsTapped(object sender, EventArgs e)
-        {
-            ((AssignAssignmentPageModel)BindingContext).AddQuestions.Execute(null);
-            
         }
 
         IValueConverter FindStringToColorConverter()

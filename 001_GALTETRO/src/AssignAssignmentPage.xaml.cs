@@ -18,6 +18,8 @@ namespace GALTETRO
             try
             {
                 InitializeComponent();
+                assignments_list.ItemTemplate = CreateAssignmentItemTemplate();
+                users_list.ItemTemplate = new DataTemplate(CreateAssigneeCell);
                 AssessmentColor();
             }
             catch (Exception ex)

@@ -7,7 +7,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using FreshMvvm;
-using PropertyChanged;
 using GALTETRO.Global;
 using Newtonsoft.Json.Linq;
 

@@ -43,6 +43,7 @@ namespace GALTETRO
                 DashboardGridControltemp = DashboardGridtemp;
                 DashboardScrollControl = DashboardScroll;
                 DashboardScrollControltemp = DashboardScrolltemp;
+                Mandatory.ItemTemplate = Recommend.ItemTemplate = Popular.ItemTemplate = CreateTileTemplate();
                 if (CrossConnectivity.Current.IsConnected)
                 {
                     Header.BackgroundColor = Color.FromHex("#FFFFFF");

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EvaluationResultDetailsPage : ContentPage
     {
         private sealed class ResultItemTemplate

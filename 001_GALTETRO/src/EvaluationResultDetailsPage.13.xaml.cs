@@ -6,7 +6,6 @@ using SkiaSharp.Views.Forms;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EvaluationResultDetailsPage : ContentPage
     {
         private DataTemplate LoadDataTemplate()

@@ -3,15 +3,9 @@ using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EvaluationResultDetailsPage : ContentPage
     {
         private ListView GlobalList;
-
-        public EvaluationResultDetailsPage()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {
@@ -26,11 +20,11 @@ namespace GALTETRO
             lblStyle.Setters.Add(new Setter { Property = Label.FontSizeProperty, Value = Device.GetNamedSize(NamedSize.Medium, typeof(Label)) });
 
             var agreeOrNotTemplate = new DataTemplate(CreateAgreeOrNotCell);
-            var fillInBlanksTemplate = new DataTemplate(CreateFillInBlanksCell);
-            var multipleChoiceTemplate = new DataTemplate(CreateMultipleChoiceCell);
-            var trueOrFalseTemplate = new DataTemplate(CreateTrueOrFalseCell);
-            var freeTextTemplate = new DataTemplate(CreateFreeTextCell);
-            var agreeOrNotEvaluationTemplate = new DataTemplate(CreateAgreeOrNotEvaluationCell);
+            var fillInBlanksTemplate = new DataTemplate(CreateAnswerCell);
+            var multipleChoiceTemplate = new DataTemplate(CreateEvaluationResultCell);
+            var trueOrFalseTemplate = new DataTemplate(new TrueOrFalseItemTemplate().LoadDataTemplate);
+            var freeTextTemplate = new DataTemplate(new ResultItemTemplate().LoadDataTemplate);
+            var agreeOrNotEvaluationTemplate = new DataTemplate(CreateEvaluationCell);
 
             var questionTypeDataTemplateSelector = new QuestionTypeDataTemplateSelector
             {
@@ -190,7 +184,7 @@ namespace GALTETRO
                 ItemTemplate = questionTypeDataTemplateSelector,
                 SeparatorVisibility = SeparatorVisibility.None,
                 VerticalOptions = LayoutOptions.FillAndExpand,
-                GroupHeaderTemplate = new DataTemplate(CreateGroupHeaderCell)
+                GroupHeaderTemplate = LoadDataTemplate()
             };
             GlobalList.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsNoRecordVisible", converter: inverseValueConverter));
             GlobalList.ItemTapped += ListTapped;
@@ -202,6 +196,183 @@ namespace GALTETRO
             rootGrid.Children.Add(layoutRoot);
 
             Content = rootGrid;
+        }
+
+        /// <summary>
+        /// The agree-or-not answer cell that EvaluationResultDetailsPage.xaml describes: the
+        /// answer label, a disabled checkbox with the choice text, the agree/disagree radios, the
+        /// rating and remarks, and a separator.
+        /// </summary>
+        private ViewCell CreateAgreeOrNotCell()
+        {
+            var greyText = Color.FromHex("#838689");
+
+            var answerLabel = new Label
+            {
+                Margin = new Thickness(15, 0, 0, 0),
+                FontAttributes = FontAttributes.Bold,
+                FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
+                HorizontalOptions = LayoutOptions.StartAndExpand,
+                TextColor = greyText,
+                VerticalOptions = LayoutOptions.CenterAndExpand
+            };
+            answerLabel.SetBinding(VisualElement.IsVisibleProperty, "AnswerLabelVisible", BindingMode.OneWay);
+            answerLabel.SetBinding(Label.TextProperty, "Tag_Answer");
+
+            var choiceGrid = new Grid
+            {
+                Margin = new Thickness(2, 2, 0, 0),
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                RowDefinitions =
+                {
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Auto }
+                },
+                ColumnDefinitions =
+                {
+                    new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) },
+                    new ColumnDefinition { Width = new GridLength(9, GridUnitType.Star) }
+                }
+            };
+
+            var agreeCheckbox = new Checkbox
+            {
+                HeightRequest = 30,
+                IsEnabled = false,
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                WidthRequest = 30
+            };
+            agreeCheckbox.SetValue(Checkbox.CheckboxBackgroundColorProperty, Color.FromHex("#C1CD23"));
+            agreeCheckbox.SetBinding(Checkbox.CheckedProperty, "AgreeOrNotChecked");
+            agreeCheckbox.SetValue(Checkbox.TickColorProperty, Color.White);
+            choiceGrid.Children.Add(agreeCheckbox, 0, 0);
+
+            var choiceLabel = new Label
+            {
+                FontSize = 19,
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                VerticalTextAlignment = TextAlignment.Center
+            };
+            choiceLabel.SetBinding(Label.TextProperty, "ChoiceText");
+            choiceLabel.SetBinding(Label.TextColorProperty, new Binding("AgreeCheckTextColour", converter: (IValueConverter)Resources["StringToColorConverter"]));
+            choiceGrid.Children.Add(choiceLabel, 1, 0);
+
+            var agreeOrNotGroup = new BindableRadioGroup
+            {
+                IsEnabled = false,
+                Margin = new Thickness(30, 5, 0, 5),
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            agreeOrNotGroup.SetValue(BindableRadioGroup.FontSizeProperty, 18d);
+            agreeOrNotGroup.SetBinding(VisualElement.IsVisibleProperty, "AgreeOrNotVisible");
+            agreeOrNotGroup.SetBinding(BindableRadioGroup.ItemsSourceProperty, "AgreeOrNotColour");
+            agreeOrNotGroup.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
+            agreeOrNotGroup.SetBinding(BindableRadioGroup.SelectedIndexProperty, "SelectedChoiceIndex");
+            agreeOrNotGroup.SetValue(BindableRadioGroup.TextColorProperty, greyText);
+            Grid.SetRow(agreeOrNotGroup, 1);
+            Grid.SetColumnSpan(agreeOrNotGroup, 2);
+            choiceGrid.Children.Add(agreeOrNotGroup);
+
+            var feedbackLabel = new Label
+            {
+                Margin = new Thickness(15, 0, 15, 0),
+                FontSize = 18,
+                TextColor = greyText,
+                FontAttributes = FontAttributes.Bold
+            };
+            feedbackLabel.SetBinding(Label.TextProperty, "FeedbackLbl");
+            var remarksEditor = new ExtendedEditor
+            {
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                TextColor = greyText,
+                MaxLength = 1000,
+                HeightRequest = 100
+            };
+            remarksEditor.SetBinding(Editor.TextProperty, "RatingRemarks", BindingMode.OneWay);
+            var feedbackStack = new StackLayout
+            {
+                Children =
+                {
+                    feedbackLabel,
+                    new Frame
+                    {
+                        BorderColor = Color.LightGray,
+                        HasShadow = true,
+                        VerticalOptions = LayoutOptions.FillAndExpand,
+                        Margin = new Thickness(15, 0, 15, 0),
+                        Padding = new Thickness(0),
+                        Content = remarksEditor
+                    }
+                }
+            };
+
+            var ratingLabel = new Label
+            {
+                Margin = new Thickness(15, 0, 15, 0),
+                TextColor = greyText,
+                FontSize = 18,
+                FontAttributes = FontAttributes.Bold
+            };
+            ratingLabel.SetBinding(Label.TextProperty, "RatingLbl");
+            var ratingDescLabel = new Label
+            {
+                FontSize = 14,
+                HorizontalOptions = LayoutOptions.CenterAndExpand
+            };
+            ratingDescLabel.SetBinding(Label.TextProperty, "RatingDesc", BindingMode.OneWay);
+            ratingDescLabel.SetBinding(Label.TextColorProperty, "RatingColor", BindingMode.OneWay);
+            var ratingStack = new StackLayout
+            {
+                Children =
+                {
+                    ratingLabel,
+                    new Frame
+                    {
+                        HasShadow = true,
+                        BackgroundColor = Color.White,
+                        BorderColor = Color.FromHex("#D5D5D5"),
+                        Margin = new Thickness(15, 0, 15, 0),
+                        Content = ratingDescLabel
+                    }
+                }
+            };
+            Grid.SetRow(ratingStack, 1);
+
+            var ratingGrid = new Grid
+            {
+                Margin = new Thickness(5, 5, 0, 5),
+                RowSpacing = 10,
+                RowDefinitions =
+                {
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Auto }
+                }
+            };
+            ratingGrid.SetBinding(VisualElement.IsVisibleProperty, "RatingFeedbackVisible", BindingMode.OneWay);
+            ratingGrid.Children.Add(feedbackStack);
+            ratingGrid.Children.Add(ratingStack);
+
+            var separator = new ContentView
+            {
+                Margin = new Thickness(5),
+                BackgroundColor = Color.FromHex("#D9D9D9"),
+                HeightRequest = 1,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            separator.SetBinding(VisualElement.IsVisibleProperty, "ContentViewVisible", BindingMode.OneWay);
+
+            var cellLayout = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                Spacing = 5,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            cellLayout.Children.Add(answerLabel);
+            cellLayout.Children.Add(choiceGrid);
+            cellLayout.Children.Add(ratingGrid);
+            cellLayout.Children.Add(separator);
+
+            return new ViewCell { View = cellLayout };
         }
     }
 }

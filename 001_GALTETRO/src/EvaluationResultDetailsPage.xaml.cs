@@ -22,10 +22,6 @@ namespace GALTETRO
         /// handler below dereferences it without a check.
         /// </summary>
         private EvaluationResultDetailsPageModel pageModel => BindingContext as EvaluationResultDetailsPageModel;
-        public EvaluationResultDetailsPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Clearing the selection right after a tap keeps the tapped row from staying highlighted.

@@ -404,6 +404,38 @@ namespace GALTETRO {
             Content = pageGrid;
         }
 
+        // The named elements of the view above.
+        private GradientBackground Active_label;
+        private Label txt_Activelabel;
+        private GradientBackground History_label;
+        private Label txt_Historylabel;
+        private CustomEntry searchBar;
+        private DynamicStackLayout TabListing;
+        private Grid grid_LayoutRootLoading;
+        private ActivityIndicator ActIndicator_Loading;
+
+        // The item templates the view above names: each hands over the cell of the page's builder.
+        private sealed class TabItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal EvaluationResultsPage root;
+            internal object LoadDataTemplate() => root.LoadDataTemplate();
+        }
+
+        private sealed class MyResultItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal EvaluationResultsPage root;
+            internal object LoadDataTemplate() => root.CreateResultCell();
+        }
+
+        private sealed class TeamUserItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal EvaluationResultsPage root;
+            internal object LoadDataTemplate() => root.TeamUserTemplate.CreateContent();
+        }
+
         private object FindStaticResource(string key)
         {
             if (Resources != null && Resources.TryGetValue(key, out object value))

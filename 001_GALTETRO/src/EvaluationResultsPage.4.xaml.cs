@@ -263,14 +263,5 @@ namespace GALTETRO
                 View = cardFrame
             };
         }
-
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-            {
-                return value;
-            }
-            return Application.Current.Resources[key];
-        }
     }
 }

@@ -6,7 +6,7 @@ namespace GALTETRO
 {
     public partial class EvaluationResultsPage : ContentPage
     {
-        public DataTemplate LoadDataTemplate => new DataTemplate(() =>
+        public DataTemplate TeamUserTemplate => new DataTemplate(() =>
         {
             var grid = new Grid { Margin = new Thickness(0, 10) };
 

@@ -843,7 +843,7 @@ namespace GALTETRO
                             }
                             if (selectedEvaluation.SchedullerStatus.HasValue && !selectedEvaluation.SchedullerStatus.Equals(2))
                             {
-                                if (selectedEvaluation.StatusId == (int)Status.Completed)
+                                if (selectedEvaluation.StatusId == (int)Constants.Status.Completed)
                                 {
                                     var result = new List<AssessmentResult>();
                                     if (CrossConnectivity.Current.IsConnected)
@@ -875,7 +875,7 @@ namespace GALTETRO
                             {
                                 AssessmentScheduleId = selectedEvaluation.AssessmentScheduleId,
                                 AssessmentTitle = selectedEvaluation.AssessmentTitle,
-                                StatusId = (int)Status.Completed
+                                StatusId = (int)Constants.Status.Completed
                             };
                             if (selectedEvaluation.TotalQuestions.HasValue)
                             { result1.TotalNumberOfQuestions = selectedEvaluation.TotalQuestions.Value; }

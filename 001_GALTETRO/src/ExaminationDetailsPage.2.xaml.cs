@@ -1,22 +1,15 @@
 using System.Threading;
 using Plugin.Connectivity;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExaminationDetailsPage : ContentPage
     {
-        public ExaminationDetailsPage()
-        {
-            InitializeComponent();
-        }
-
-        public void ListItemTapped(object sender,ItemTappedEventArgs args)
-        {
-            
-        }
+        private ListView GlobalList;
+        private Grid grid_LayoutRootLoading;
 
         private void InitializeComponent()
         {
@@ -39,7 +32,7 @@ namespace GALTETRO
             frameStyle.Setters.Add(new Setter { Property = Frame.CornerRadiusProperty, Value = 5f });
             frameStyle.Setters.Add(new Setter { Property = Frame.OutlineColorProperty, Value = Color.FromHex("#ffffff") });
             frameStyle.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.FromHex("#ffffff") });
-            frameStyle.Setters.Add(new Setter { Property = Layout.PaddingProperty, Value = new Thickness(0) });
+            frameStyle.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(0) });
             resources.Add("frmStyle", frameStyle);
 
             var agreeOrNotContent = new AgreeOrNotTemplateContent { root = this };
@@ -407,6 +400,168 @@ namespace GALTETRO
             rootGrid.Children.Add(contentFrame);
 
             Content = rootGrid;
+        }
+
+        // The item templates the view above names: each hands its cell over from the page's builders.
+        private sealed class AgreeOrNotTemplateContent
+        {
+            internal object[] parentValues;
+            internal ExaminationDetailsPage root;
+            internal object LoadDataTemplate() => root.CreateAgreeOrNotCell();
+        }
+
+        private sealed class FillInBlanksTemplateContent
+        {
+            internal object[] parentValues;
+            internal ExaminationDetailsPage root;
+            internal object LoadDataTemplate() => root.CreateFillInBlanksCell();
+        }
+
+        private sealed class MultipleChoiceTemplateContent
+        {
+            internal object[] parentValues;
+            internal ExaminationDetailsPage root;
+            internal object LoadDataTemplate() => root.CreateMultipleChoiceCell();
+        }
+
+        private sealed class TrueOrFalseTemplateContent
+        {
+            internal object[] parentValues;
+            internal ExaminationDetailsPage root;
+            internal object LoadDataTemplate() => root.CreateTrueOrFalseCell();
+        }
+
+        private sealed class FreeTextTemplateContent
+        {
+            internal object[] parentValues;
+            internal ExaminationDetailsPage root;
+            internal object LoadDataTemplate() => root.CreateFreeTextCell();
+        }
+
+        private sealed partial class ListHeaderTemplateContent
+        {
+            internal object[] parentValues;
+            internal ExaminationDetailsPage root;
+        }
+
+        // The multiple-choice, true/false and free-text cells as ExaminationDetailsPage.xaml
+        // describes them (its item template, "boolCell" and "freeTextCell").
+        private ViewCell CreateMultipleChoiceCell()
+        {
+            var cell = new ViewCell();
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(cell, nameScope);
+            cell.BindingContextChanged += OnMultipleCellBindingChanged;
+
+            var grid = new Grid
+            {
+                Margin = new Thickness(0, 5, 0, 0),
+                BackgroundColor = Color.FromHex("#CEE6E8"),
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(9, GridUnitType.Star) });
+
+            var choiceCheckbox = new Checkbox
+            {
+                AutomationId = "aid_exmdt_multcho_chkbx",
+                HeightRequest = 30,
+                VerticalOptions = LayoutOptions.CenterAndExpand,
+                WidthRequest = 30
+            };
+            AutomationProperties.SetHelpText(choiceCheckbox, "aid_exmdt_multcho_chkbx");
+            choiceCheckbox.SetValue(Checkbox.CheckboxBackgroundColorProperty, Color.FromHex("#4F7779"));
+            choiceCheckbox.SetBinding(Checkbox.CheckedProperty, "MultiChoiceSelected", BindingMode.TwoWay);
+            choiceCheckbox.SetValue(Checkbox.TickColorProperty, Color.White);
+            choiceCheckbox.CheckedChanged += OnMultiChoiceCheckChanged;
+            grid.Children.Add(choiceCheckbox, 0, 0);
+
+            var choiceLabel = new Label
+            {
+                AutomationId = "aid_exmdt_choice_label",
+                FontSize = 18,
+                LineBreakMode = LineBreakMode.WordWrap,
+                TextColor = Color.FromHex("#4F7779"),
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            AutomationProperties.SetHelpText(choiceLabel, "aid_exmdt_choice_label");
+            ((INameScope)nameScope).RegisterName("ChoiceLabel", choiceLabel);
+            choiceLabel.StyleId = "ChoiceLabel";
+            choiceLabel.SetBinding(Label.TextProperty, "Choice");
+            grid.Children.Add(choiceLabel, 1, 0);
+
+            cell.View = grid;
+            return cell;
+        }
+
+        private ViewCell CreateTrueOrFalseCell()
+        {
+            var cell = new ViewCell();
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(cell, nameScope);
+            cell.BindingContextChanged += OnboolCellBindingChanged;
+
+            var choiceRadio = new BindableRadioGroup
+            {
+                Margin = new Thickness(10),
+                AutomationId = "aid_exmdt_chorad_bindradgrp"
+            };
+            AutomationProperties.SetHelpText(choiceRadio, "aid_exmdt_chorad_bindradgrp");
+            ((INameScope)nameScope).RegisterName("ChoiceRadio", choiceRadio);
+            choiceRadio.StyleId = "ChoiceRadio";
+            choiceRadio.SetBinding(BindableRadioGroup.ItemsSourceProperty, "TrueorFalse");
+            choiceRadio.SetBinding(StackLayout.OrientationProperty, "Orientation");
+            choiceRadio.SetBinding(BindableRadioGroup.SelectedIndexProperty, "SelectedChoiceIndex");
+            choiceRadio.SetValue(BindableRadioGroup.FontSizeProperty, 18d);
+            choiceRadio.SetValue(BindableRadioGroup.TextColorProperty, Color.FromHex("#4F7779"));
+            choiceRadio.CheckedChanged += OnTrueOrFalseChanged;
+
+            cell.View = new StackLayout
+            {
+                Margin = new Thickness(0, 10, 0, 0),
+                BackgroundColor = Color.FromHex("#CEE6E8"),
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                Children = { choiceRadio }
+            };
+            return cell;
+        }
+
+        private ViewCell CreateFreeTextCell()
+        {
+            var feedbackLabel = new Label
+            {
+                FontSize = 19,
+                HorizontalOptions = LayoutOptions.StartAndExpand,
+                TextColor = Color.FromHex("#4F7779")
+            };
+            feedbackLabel.SetBinding(Label.TextProperty, "FeedbackText");
+
+            var answerEditor = new Editor
+            {
+                AutoSize = EditorAutoSizeOption.TextChanges,
+                BackgroundColor = Color.FromHex("#408D7B"),
+                IsSpellCheckEnabled = false,
+                TextColor = Color.White
+            };
+            answerEditor.SetBinding(Editor.TextProperty, "FreeTextDescription", BindingMode.TwoWay);
+
+            return new ViewCell
+            {
+                View = new StackLayout
+                {
+                    Margin = new Thickness(10, 10, 5, 0),
+                    BackgroundColor = Color.FromHex("#CEE6E8"),
+                    HorizontalOptions = LayoutOptions.FillAndExpand,
+                    VerticalOptions = LayoutOptions.FillAndExpand,
+                    Children =
+                    {
+                        feedbackLabel,
+                        new Frame { Style = (Style)Resources["frmStyle"], Content = answerEditor }
+                    }
+                }
+            };
         }
     }
 }

@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ExaminationDetailsPage : ContentPage
 	{
         private async void OnAgreeOrNotChanged(object sender, int e)

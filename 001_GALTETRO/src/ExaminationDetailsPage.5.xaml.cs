@@ -1,8 +1,10 @@
+using Xamarin.Forms;
+
 namespace GALTETRO
 {
     public partial class ExaminationDetailsPage : global::Xamarin.Forms.ContentPage
     {
-        private sealed partial class QuestionTemplate
+        private sealed partial class ListHeaderTemplateContent
         {
             internal object LoadDataTemplate()
             {

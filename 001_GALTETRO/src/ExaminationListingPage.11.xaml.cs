@@ -8,6 +8,8 @@ namespace GALTETRO
     {
         private sealed partial class ww
         {
+            internal ExaminationListingPage root;
+
             internal object LoadDataTemplate()
             {
                 object converterResource;

@@ -10,6 +10,8 @@ namespace GALTETRO
     {
         private sealed partial class ws
         {
+            internal ExaminationListingPage root;
+
             internal object LoadDataTemplate()
             {
                 // A ViewCell is the container for a page used as a cell.

@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace GALTETRO {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Pages\\ExaminationListingPage.xaml")]
     public partial class ExaminationListingPage : ContentPage {
         private ViewCell CreateExaminationCell() {
             object converterResource;

@@ -4,11 +4,6 @@ namespace GALTETRO
 {
     public partial class ExaminationListingPage : ContentPage
     {
-        public ExaminationListingPage()
-        {
-            InitializeComponent();
-        }
-
         private IValueConverter FindConverter(string key)
         {
             object value;
@@ -22,7 +17,7 @@ namespace GALTETRO
             return new OnIdiom<double> { Phone = 25d, Tablet = 35d };
         }
 
-        private ViewCell CreateExaminationCell()
+        private ViewCell CreateTeamExaminationCell()
         {
             var cell = new ViewCell();
 

@@ -48,6 +48,14 @@ namespace GALTETRO
             {
 
                 InitializeComponent();
+                // The card templates and the tab header come from the page's card builders.
+                var listingSelector = (AssessmentListingDataSelector)Resources["AssessmentListingDataSelector"];
+                listingSelector.FreshTemplate = new DataTemplate(new ws { root = this }.LoadDataTemplate);
+                listingSelector.InProgressTemplate = new DataTemplate(CreateExaminationCell);
+                listingSelector.EvaluationTemplate = new DataTemplate(CreateTeamExaminationCell);
+                listingSelector.EvaluationProgressTemplate = new DataTemplate(LoadDataTemplate);
+                listingSelector.CompletedTemplate = new DataTemplate(new ww { root = this }.LoadDataTemplate);
+                TabListing.ItemTemplate = new DataTemplate(CreateCategoryHeaderView);
                 var roletypeId = DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.USERTYPEID);
                 MessagingCenter.Subscribe<string>(this, Global.Constants.ToolBarItems, (message) =>
                 {

@@ -4,7 +4,7 @@ namespace GALTETRO
 {
 	public partial class EvaluationResultDetailsPage : global::Xamarin.Forms.ContentPage
 	{
-		private sealed partial class ResultItemTemplate
+		private sealed partial class TrueOrFalseItemTemplate
 		{
 			internal object LoadDataTemplate ()
 			{

@@ -311,7 +311,7 @@ namespace GALTETRO
             try
             {
                 LocalappVersion = "5.2.01";
-                DependencyService.Get<IUserPreferences>().SetString(Constants.APP_URL, "https://assessment-backend.example");
+                DependencyService.Get<IUserPreferences>().SetString(Constants.APP_URL, Environment.GetEnvironmentVariable("GALTETRO_APP_URL") ?? "https://assessment-backend.example");
                 IsSettingsVisible = false;
                 ConfigureServiceURL = DependencyService.Get<IUserPreferences>().GetString(Constants.APP_URL);
                 ForgotPasswordVisiblity = false;

@@ -12,7 +12,6 @@ namespace GALTETRO
     //------This is where we adhere to the "MVVM design pattern", anything-----
     //--------------------that's related to the UI is found here.--------------
     //--------------------------------------------------------------------------
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyLearningPage : ContentPage
     {
         DataTemplate CreateMyLearningTemplate()

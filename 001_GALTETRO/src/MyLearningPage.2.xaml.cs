@@ -5,9 +5,70 @@ namespace GALTETRO
 {
     public partial class MyLearningPage : ContentPage
     {
-        public MyLearningPage()
+        // The named elements of the view below.
+        private Grid MyLearningPageDetails;
+        private ListView MyDataList;
+        private CustomEntry SalesTraining;
+        private CollectionView Mandatory;
+        private CollectionView Recommended;
+        private CollectionView Popular;
+        private Grid MadatoryTraining;
+        private Grid RecommendedTraining;
+        private Grid PopularTraining;
+        private CollectionView MyLearningList;
+        private Grid grid_LayoutRootLoading;
+        private ActivityIndicator ActIndicator_Loading;
+        private StackLayout stkl_FilterLayout;
+        private StackLayout stkl_FilterLayout_Scroll;
+        private Label lbltv_Filter1;
+
+        // The item templates the view below names: each hands over the item of the page's builder.
+        private sealed class DocumentsTemplate
         {
-            InitializeComponent();
+            internal object[] parentValues;
+            internal MyLearningPage root;
+            internal object LoadDataTemplate() => new xx { parentValues = parentValues, root = root }.LoadDataTemplate();
+        }
+
+        private sealed partial class xx
+        {
+            internal object[] parentValues;
+            internal MyLearningPage root;
+        }
+
+        private sealed class SubDocumentsTemplate
+        {
+            internal object[] parentValues;
+            internal MyLearningPage root;
+            internal object LoadDataTemplate() => root.LoadDataTemplate().CreateContent();
+        }
+
+        private sealed class MandatoryTemplate
+        {
+            internal object[] parentValues;
+            internal MyLearningPage root;
+            internal object LoadDataTemplate() => CreateLearningItemView();
+        }
+
+        private sealed class RecommendedTemplate
+        {
+            internal object[] parentValues;
+            internal MyLearningPage root;
+            internal object LoadDataTemplate() => CreateLearningItemView();
+        }
+
+        private sealed class PopularTemplate
+        {
+            internal object[] parentValues;
+            internal MyLearningPage root;
+            internal object LoadDataTemplate() => CreateLearningItemView();
+        }
+
+        private sealed class MyLearningTemplate
+        {
+            internal object[] parentValues;
+            internal MyLearningPage root;
+            internal object LoadDataTemplate() => root.CreateMyLearningTemplate().CreateContent();
         }
 
         private void InitializeComponent()

@@ -7,14 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyLearningPage : ContentPage
     {
-        public MyLearningPage()
-        {
-            InitializeComponent();
-        }
-
         protected async override void OnAppearing()
         {
             try

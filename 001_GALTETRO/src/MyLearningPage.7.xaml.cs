@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyLearningPage : ContentPage
     {
         private static readonly Color ProgressColor = Color.FromHex("#F25A73");

@@ -29,10 +29,6 @@ namespace GALTETRO
             InitializeComponent();
         }
 
-        protected override async void OnAppearing()
-        {
-        }
-
         protected override bool OnBackButtonPressed()
         {
             base.OnBackButtonPressed();
@@ -64,7 +60,7 @@ namespace GALTETRO
             {
                 // The label joins PageName with the handler name so the logged error shows which
                 // handler failed.
-                await PageModel.GlobalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, isLogError: true, methodName: PageModel.PageName + "SubDocumentsListTapped(Page)");
+                await PageModel.GlobalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, IsCatch: true, FunctionName: PageModel.PageName + "SubDocumentsListTapped(Page)");
             }
         }
         public async void DocumentsListTapped(object sender, SelectionChangedEventArgs e)
@@ -88,7 +84,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await PageModel.GlobalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, isLogError: true, methodName: PageModel.PageName + "DocumentsListTapped");
+                await PageModel.GlobalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, IsCatch: true, FunctionName: PageModel.PageName + "DocumentsListTapped");
             }
         }
         /// <summary>
@@ -109,7 +105,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await PageModel.GlobalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, isLogError: true, methodName: PageModel.PageName + "MandatoryItemsSelected");
+                await PageModel.GlobalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, IsCatch: true, FunctionName: PageModel.PageName + "MandatoryItemsSelected");
             }
         }
         public async void RecommendItemsSelected(object sender, SelectionChangedEventArgs e)
@@ -126,7 +122,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                await PageModel.GlobalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, isLogError: true, methodName: PageModel.PageName + "RecommendItemsSelected");
+                await PageModel.GlobalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, IsCatch: true, FunctionName: PageModel.PageName + "RecommendItemsSelected");
             }
         }
         public async void PopularItemsSelected(object sender, SelectionChangedEventArgs e)
@@ -145,7 +141,7 @@ namespace GALTETRO
             {
                 // The label names PopularItemsSelected so logged errors can be told apart from the
                 // other two sections.
-                await PageModel.GlobalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, isLogError: true, methodName: PageModel.PageName + "PopularItemsSelected");
+                await PageModel.GlobalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, IsCatch: true, FunctionName: PageModel.PageName + "PopularItemsSelected");
             }
         }
 

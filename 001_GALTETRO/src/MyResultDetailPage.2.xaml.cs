@@ -13,29 +13,23 @@ namespace GALTETRO
         private StackLayout Sktl_marks;
         private ListView lstView;
 
-        public MyResultDetailPage()
+        // The item templates the view below names: each hands over the cell of the page's builder.
+        private sealed class SectionMarkTemplate
         {
-            InitializeComponent();
+            internal MyResultDetailPage root;
+            internal object LoadDataTemplate() => root.CreateSectionResultCell();
         }
 
-        public void lstView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        private sealed class QualifiedSectionMarkTemplate
         {
-            var list = (MyResultDetailViewModel)BindingContext;
-            list.SelectedMarkSectionWiseMarkCKeyCMD.Execute(null);
+            internal MyResultDetailPage root;
+            internal object LoadDataTemplate() => new SectionCellTemplate { parentValues = new object[] { root }, root = root }.LoadDataTemplate();
         }
 
-        void LevelFeedbackClicked(object sender, EventArgs e)
+        private sealed partial class SectionCellTemplate
         {
-            try
-            {
-                var listViewModel = (MyResultDetailViewModel)BindingContext;
-                listViewModel.LevelFeedbackCommand.Execute(null);
-            }
-            catch (Exception exp)
-            {
-
-                Console.WriteLine("Error:" + exp);
-            }
+            internal object[] parentValues;
+            internal MyResultDetailPage root;
         }
 
         private void InitializeComponent()

@@ -10,14 +10,8 @@ using Point = Xamarin.Forms.Point;
 
 namespace GALTETRO
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MyResultDetailPage : ContentPage
 	{
-		public MyResultDetailPage()
-		{
-			InitializeComponent();
-		}
-
 		private ViewCell CreateSectionResultCell()
 		{
 			var cell = new ViewCell();

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyResultDetailPage : ContentPage
     {
         private sealed partial class SectionCellTemplate
@@ -172,7 +171,7 @@ namespace GALTETRO
                     AutomationId = "aid_myresdt_piechrt_ucharpage1",
                     VerticalOptions = LayoutOptions.FillAndExpand
                 };
-                nameScope.RegisterName("PieChartQuailfy", pieChart);
+                ((INameScope)nameScope).RegisterName("PieChartQuailfy", pieChart);
                 if (pieChart.StyleId == null)
                 {
                     pieChart.StyleId = "PieChartQuailfy";

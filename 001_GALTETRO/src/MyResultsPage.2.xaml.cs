@@ -22,11 +22,6 @@ namespace GALTETRO
         private StackLayout CompletedTabBar;
         private Entry searchBar1;
 
-        public MyResultsPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the page resources, title bar and content
         /// </summary>
@@ -55,9 +50,9 @@ namespace GALTETRO
 
             var freshTemplate = new DataTemplate(LoadFreshTemplate);
             resources.Add("FreshTemplate", freshTemplate);
-            var inProgressTemplate = new DataTemplate(LoadInProgressTemplate);
+            var inProgressTemplate = new DataTemplate(LoadDataTemplate);
             resources.Add("InProgressTemplate", inProgressTemplate);
-            var completeTemplate = new DataTemplate(LoadCompleteTemplate);
+            var completeTemplate = new DataTemplate(CreateResultCell);
             resources.Add("CompleteTemplate", completeTemplate);
 
             resources.Add("ReportsListingDataSelector", new ReportsListingDataSelector
@@ -167,13 +162,13 @@ namespace GALTETRO
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Start
             };
-            TabListing.SetValue(Layout.PaddingProperty, new Thickness(10, 0, 10, 0));
+            TabListing.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(10, 0, 10, 0));
             TabListing.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
             TabListing.SetValue(StackLayout.SpacingProperty, 0d);
             TabListing.SetBinding(VisualElement.IsVisibleProperty, "IsSearchVisible");
             TabListing.ItemTapped += TabListing_ItemTapped;
             TabListing.SetBinding(DynamicStackLayout.ItemsSourceProperty, "Tabs");
-            TabListing.SetValue(DynamicStackLayout.ItemTemplateProperty, new DataTemplate(LoadTabTemplate));
+            TabListing.SetValue(DynamicStackLayout.ItemTemplateProperty, new DataTemplate(LoadCategoryHeaderTemplate));
             resultsLayout.Children.Add(TabListing);
 
             var myResultsLayout = new StackLayout
@@ -187,7 +182,7 @@ namespace GALTETRO
                 Margin = new Thickness(5, 0, 5, 0),
                 HasUnevenRows = true,
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = new DataTemplate(LoadMyResultTemplate)
+                ItemTemplate = new DataTemplate(CreateResultCell)
             }, "aid_myrp_myres_lstview");
             myResultsList.SetBinding(VisualElement.IsVisibleProperty, "IsMyResultsVisible");
             myResultsList.ItemTapped += MyResultsListItemTapped;
@@ -208,7 +203,7 @@ namespace GALTETRO
                 HasUnevenRows = true,
                 SeparatorVisibility = SeparatorVisibility.None,
                 VerticalOptions = LayoutOptions.FillAndExpand,
-                ItemTemplate = new DataTemplate(LoadTeamUserTemplate)
+                ItemTemplate = new DataTemplate(new ResultItemTemplate().LoadDataTemplate)
             }, "aid_myrp_tmusr_lstview");
             teamUsersList.ItemTapped += TeamUsersListItemTapped;
             teamUsersList.SetBinding(ListView.ItemsSourceProperty, "TeamUsers", BindingMode.TwoWay);
@@ -456,112 +451,6 @@ namespace GALTETRO
         private static T AppResource<T>(string key)
         {
             return (T)Application.Current.Resources[key];
-        }
-
-        /// <summary>
-        /// Tabbing Events OpenTapped/InProgressTapped/CompleteTapped
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void OpenTapped(object sender, EventArgs e)
-        {
-            TabControl(0);
-        }
-
-        private void InProgressTapped(object sender, EventArgs e)
-        {
-            TabControl(1);
-        }
-
-        private void CompleteTapped(object sender, EventArgs e)
-        {
-            TabControl(2);
-        }
-
-        /// <summary>
-        /// Tab Based Title and Assessments Listing
-        /// </summary>
-        /// <param name="tabIndex"></param>
-        void TabControl(int tabIndex)
-        {
-            if (BindingContext != null && BindingContext is MasterDetailPageModel)
-            {
-                (BindingContext as MasterDetailPageModel).ShowTabControl(tabIndex);
-            }
-        }
-
-        /// <summary>
-        /// My Result - Activated Tapped 
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void ActivatedTapped(object sender, EventArgs e)
-        {
-            (BindingContext as MasterDetailPageModel)?.SelectTypeValue(0);
-        }
-
-        /// <summary>
-        /// My Result - Team Result Tapped 
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void HistoryTapped(object sender, EventArgs e)
-        {
-            (BindingContext as MasterDetailPageModel)?.SelectTypeValue(1);
-        }
-
-        /// <summary>
-        /// My Results - List Item Tapped
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void ListItemTapped(object sender, ItemTappedEventArgs e)
-        {
-            if (e.Item != null && BindingContext != null && BindingContext is MasterDetailPageModel)
-            {
-                (BindingContext as MasterDetailPageModel).FSelectedMyResult = e.Item as MyResultsModel;
-                (BindingContext as MasterDetailPageModel).OpenMyResultsResponse();
-            }
-
-            if (sender is ListView)
-                (sender as ListView).SelectedItem = null;
-        }
-
-        private void MyResultsListItemTapped(object sender, ItemTappedEventArgs e)
-        {
-            if (e.Item != null && BindingContext != null && BindingContext is MasterDetailPageModel)
-            {
-                (BindingContext as MasterDetailPageModel).FSelectedMyResult = e.Item as MyResultsModel;
-                (BindingContext as MasterDetailPageModel).OpenMyResultsResponse();
-            }
-
-            if (sender is ListView)
-                (sender as ListView).SelectedItem = null;
-        }
-
-        private void TabListing_ItemTapped(object sender, ItemTappedEventArgs e)
-        {
-            if (e.Item != null && BindingContext != null && BindingContext is MasterDetailPageModel)
-            {
-                (BindingContext as MasterDetailPageModel).TabSelection(e.Item as TabsModel);
-            }
-        }
-
-        /// <summary>
-        /// Team Results - List Item Tapped
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void TeamUsersListItemTapped(object sender, ItemTappedEventArgs e)
-        {
-            if (e.Item != null && BindingContext != null && BindingContext is MasterDetailPageModel)
-            {
-                (BindingContext as MasterDetailPageModel).FSelectedMyResult = e.Item as MyResultsModel;
-                (BindingContext as MasterDetailPageModel).OpenTeamResultsBind();
-            }
-
-            if (sender is ListView)
-                (sender as ListView).SelectedItem = null;
         }
     }
 }

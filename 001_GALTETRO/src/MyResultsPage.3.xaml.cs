@@ -8,13 +8,11 @@ using Plugin.Media;
 using FreshMvvm;
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyResultsPage : ContentPage
     {
-        public MyResultsPage()
+        private object LoadFreshTemplate()
         {
-            InitializeComponent();
-            TabListing.ItemTemplate = new DataTemplate(() =>
+            return new DataTemplate(() =>
             {
                 var cell = new ViewCell();
                 var outerLayout = new StackLayout
@@ -81,7 +79,7 @@ namespace GALTETRO
                 outerLayout.Children.Add(masterLayout);
                 cell.View = outerLayout;
                 return cell;
-            });
+            }).CreateContent();
         }
     }
 }

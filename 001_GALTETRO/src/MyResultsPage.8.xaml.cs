@@ -6,13 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyResultsPage : ContentPage
     {
-        public MyResultsPage()
-        {
-            InitializeComponent();
-        }
 
         private static readonly Color BorderGrey = Color.FromRgb(233, 233, 233);
         private static readonly Color PercentOrange = Color.FromRgb(246, 172, 67);

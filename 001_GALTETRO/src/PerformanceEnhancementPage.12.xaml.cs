@@ -36,7 +36,7 @@ namespace GALTETRO
 				FontSize = 18,
 				VerticalOptions = LayoutOptions.Start
 			};
-			nameScope.RegisterName("CategoryHeader", categoryHeader);
+			((INameScope)nameScope).RegisterName("CategoryHeader", categoryHeader);
 			Grid.SetRowSpan(categoryHeader, 2);
 			Grid.SetColumn(categoryHeader, 0);
 			Grid.SetColumnSpan(categoryHeader, 2);
@@ -51,7 +51,7 @@ namespace GALTETRO
 				HeightRequest = 10,
 				VerticalOptions = LayoutOptions.Start
 			};
-			nameScope.RegisterName("headerView", headerView);
+			((INameScope)nameScope).RegisterName("headerView", headerView);
 			Grid.SetRow(headerView, 1);
 			Grid.SetColumn(headerView, 0);
 			Grid.SetColumnSpan(headerView, 1);

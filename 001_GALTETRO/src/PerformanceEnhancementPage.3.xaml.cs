@@ -5,6 +5,61 @@ namespace GALTETRO
 {
     public partial class PerformanceEnhancementPage : ContentPage
     {
+        // The named elements of the view below.
+        private Grid Tab;
+        private ColumnDefinition col1;
+        private ColumnDefinition col2;
+        private GradientBackground exam_gradient;
+        private Label Assement_label;
+        private GradientBackground evaluation_gradient;
+        private Label TeamEvaluation_label;
+        private DynamicStackLayout TabListing;
+        private StackLayout list;
+        private FreshMVVMPicker languagepicker;
+
+        // The item templates the view below names: each hands over the cell of the page's builder.
+        private sealed class FreshDataTemplate
+        {
+            internal object[] parentValues;
+            internal PerformanceEnhancementPage root;
+            internal object LoadDataTemplate() => root.LoadCells().CreateContent();
+        }
+
+        private sealed class InProgressDataTemplate
+        {
+            internal object[] parentValues;
+            internal PerformanceEnhancementPage root;
+            internal object LoadDataTemplate() => root.CreateExamListItemCell();
+        }
+
+        private sealed class EvaluationDataTemplate
+        {
+            internal object[] parentValues;
+            internal PerformanceEnhancementPage root;
+            internal object LoadDataTemplate() => root.CreateAssessmentTemplate().CreateContent();
+        }
+
+        private sealed class EvaluationProgressDataTemplate
+        {
+            internal object[] parentValues;
+            internal PerformanceEnhancementPage root;
+            internal object LoadDataTemplate() => root.CreatePerformanceItemTemplate().CreateContent();
+        }
+
+        private sealed class CompletedDataTemplate
+        {
+            internal object[] parentValues;
+            internal PerformanceEnhancementPage root;
+            internal object LoadDataTemplate() => root.CreatePerformanceItemCell();
+        }
+
+        private sealed class TabDataTemplate
+        {
+            internal object[] parentValues;
+            internal PerformanceEnhancementPage root;
+            internal object LoadDataTemplate() => root.CreateTabHeaderTemplate().CreateContent();
+        }
+
         private void InitializeComponent()
         {
             var resources = new ResourceDictionary();
@@ -233,7 +288,7 @@ namespace GALTETRO
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Start
             };
-            TabListing.SetValue(Layout.PaddingProperty, new Thickness(10, 0, 10, 0));
+            TabListing.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(10, 0, 10, 0));
             TabListing.SetBinding(VisualElement.IsVisibleProperty, "IsTabVisible");
             TabListing.ItemTapped += TabListing_ItemTapped;
             TabListing.SetBinding(DynamicStackLayout.ItemsSourceProperty, "Tabs");

@@ -6,9 +6,9 @@ namespace GALTETRO
 {
     public partial class PerformanceEnhancementPage : ContentPage
     {
-		public void LoadCells()
+		public DataTemplate LoadCells()
 		{
-			this.ptsCells.ItemTemplate = new DataTemplate(() =>
+			return new DataTemplate(() =>
 			{
 				GradientBackground background = new GradientBackground()
 				{
@@ -19,8 +19,8 @@ namespace GALTETRO
 					xRadius = 0,
 					yRadius = 0
 				};
-				background.SetBinding(GradientBackground.EndColorProperty, new Binding() { Converter = (IValueConverter)Application.Current.Resources["StringToColorConverter"], Path = "EndColor" });
-				background.SetBinding(GradientBackground.StartColorProperty, new Binding() { Converter = (IValueConverter)Application.Current.Resources["StringToColorConverter"], Path = "StartColor" });
+				background.SetBinding(GradientBackground.EndColorProperty, new Binding() { Converter = (IValueConverter)Resources["StringToColorConverter"], Path = "EndColor" });
+				background.SetBinding(GradientBackground.StartColorProperty, new Binding() { Converter = (IValueConverter)Resources["StringToColorConverter"], Path = "StartColor" });
 
 				Label serialNoLabel = new Label
 				{

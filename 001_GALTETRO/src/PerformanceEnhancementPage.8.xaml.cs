@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 namespace GALTETRO
 {
 	[XamlFilePath("Pages\\PerformanceEnhancement\\PerformanceEnhancementPage.xaml")]
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class PerformanceEnhancementPage : ContentPage
 	{
 		private IValueConverter FindConverter(string key)

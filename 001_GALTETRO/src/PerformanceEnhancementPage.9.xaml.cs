@@ -3,24 +3,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace GALTETRO
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PerformanceEnhancementPage : ContentPage
 	{
-		public PerformanceEnhancementPage ()
-		{
-			InitializeComponent ();
-
-            var tapGestureRecognizer = new TapGestureRecognizer();
-            tapGestureRecognizer.Tapped += (s, e) =>
-            {
-                ((PerformanceViewModel)this.BindingContext).PopModelCommand.Execute(null);
-            };
-            TransparentTitleArrow.GestureRecognizers.Add(tapGestureRecognizer);
-            TransparentTitleCallPageArrow.GestureRecognizers.Add(tapGestureRecognizer);
-
-            _itemListView.ItemTapped += (sender, e) => _itemListView.SelectedItem = null;
-        }
-
         private DataTemplate CreatePerformanceItemTemplate()
         {
             return new DataTemplate(() =>

@@ -4,10 +4,27 @@ namespace GALTETRO
 {
     public partial class PerformanceEnhancementResultPage : ContentPage
     {
-        public PerformanceEnhancementResultPage ()
-		{
-			InitializeComponent ();
-		}
+        // The named elements of the view below.
+        private Grid grid_LayoutRootLoading;
+        private ActivityIndicator ActIndicator_Loading;
+        private GradientBackground Active_label;
+        private Label txt_Activelabel;
+        private GradientBackground History_label;
+        private Label txt_Historylabel;
+        private CustomEntry searchBar;
+
+        // The item templates the view below names: each hands over the cell of the page's builder.
+        private sealed class MyResultsItemTemplate
+        {
+            internal PerformanceEnhancementResultPage root;
+            internal object LoadDataTemplate() => root.CreateResultCell();
+        }
+
+        private sealed class TeamUsersItemTemplate
+        {
+            internal PerformanceEnhancementResultPage root;
+            internal object LoadDataTemplate() => root.CreateUserTileCell();
+        }
 
         private void InitializeComponent()
         {

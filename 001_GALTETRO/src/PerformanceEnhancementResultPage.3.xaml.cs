@@ -8,19 +8,8 @@ using System.Globalization;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PerformanceEnhancementResultPage : ContentPage
     {
-        static ResourceManager resmgr;
-        public PerformanceEnhancementResultPage()
-        {
-            InitializeComponent();
-            resmgr = new ResourceManager("GALTETRO.Resources.AppResources", typeof(TranslateExtension).GetTypeInfo().Assembly);
-            this.BackgroundImage = resmgr.GetString("App_BackgroundImage");
-            this.Title = resmgr.GetString("COREWEBAPP_WEB_PER_ENHANCE", CultureInfo.CurrentCulture);
-            
-        }
-
         string GetNormalFont()
         {
             object font;

@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PerformanceEnhancementResultPage : ContentPage
 	{
-		public PerformanceEnhancementResultPage()
-		{
-			InitializeComponent();
-		}
-
 		private ViewCell CreateUserTileCell()
 		{
 			var userNameLabel = new Label

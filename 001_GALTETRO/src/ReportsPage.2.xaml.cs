@@ -9,12 +9,14 @@ namespace GALTETRO
 
     public partial class ReportsPage : ContentPage
 	{
+        private DynamicStackLayout TabListing;
+
         private void InitializeComponent()
         {
             var inverseValueConverter = new InverseValueConverter();
-            var freshTemplate = new DataTemplate(LoadFreshTemplate);
-            var inProgressTemplate = new DataTemplate(LoadInProgressTemplate);
-            var completeTemplate = new DataTemplate(LoadCompleteTemplate);
+            var freshTemplate = CreateReportTemplate();
+            var inProgressTemplate = LoadDataTemplate;
+            var completeTemplate = ReportItemTemplate;
             var reportsListingDataSelector = new ReportsListingDataSelector
             {
                 CompleteTemplate = completeTemplate,
@@ -196,7 +198,7 @@ namespace GALTETRO
             Grid.SetColumn(TabListing, 0);
             Grid.SetColumnSpan(TabListing, 3);
             TabListing.SetValue(View.MarginProperty, new Thickness(5, 0, 0, 0));
-            TabListing.SetValue(Layout.PaddingProperty, new Thickness(10, 0, 10, 0));
+            TabListing.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(10, 0, 10, 0));
             TabListing.SetValue(VisualElement.BackgroundColorProperty, Color.Transparent);
             TabListing.SetValue(Element.ClassIdProperty, "bft");
             TabListing.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
@@ -205,7 +207,7 @@ namespace GALTETRO
             TabListing.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
             TabListing.SetValue(StackLayout.SpacingProperty, 0d);
             TabListing.SetValue(View.VerticalOptionsProperty, LayoutOptions.Start);
-            TabListing.SetValue(DynamicStackLayout.ItemTemplateProperty, new DataTemplate(LoadTabTemplate));
+            TabListing.SetValue(DynamicStackLayout.ItemTemplateProperty, CreateTabHeaderTemplate());
             contentGrid.Children.Add(TabListing);
 
             var resultsSearchEntry = new CustomEntry
@@ -267,7 +269,7 @@ namespace GALTETRO
                 AutomationId = "aid_repts_eveltn_lstview",
                 HasUnevenRows = true,
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = new DataTemplate(LoadEvaluationTemplate)
+                ItemTemplate = new DataTemplate(LoadReportTemplate)
             };
             Grid.SetRow(evaluationsListView, 3);
             Grid.SetColumn(evaluationsListView, 0);

@@ -7,12 +7,7 @@ namespace GALTETRO
     {
         private static readonly Color AccentRed = Color.FromHex("#FC5861");
 
-        public ReportsPage()
-        {
-            InitializeComponent();
-        }
-
-        private DataTemplate ReportItemTemplate => new DataTemplate(CreateReportCell);
+        private DataTemplate ReportItemTemplate => new DataTemplate(CreateCompletedReportCell);
 
         private static Label CreateCaptionLabel(string automationId, string helpText)
         {
@@ -25,7 +20,7 @@ namespace GALTETRO
             return label;
         }
 
-        private static object CreateReportCell()
+        private static object CreateCompletedReportCell()
         {
             var background = new GradientBackground
             {

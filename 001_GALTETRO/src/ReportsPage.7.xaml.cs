@@ -6,25 +6,8 @@ using Xamarin.Forms.PlatformConfiguration;
 
 namespace GALTETRO
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReportsPage : ContentPage
     {
-        public ReportsPage()
-        {
-            if (DimensionUtil.GetGlobalSize() > 1080)
-            {
-                SetValue(NavigationPage.BarBackgroundColorProperty, Color.FromHex("#00BFFF"));
-                SetValue(NavigationPage.BarTextColorProperty, Color.FromHex("#FFFFFF"));
-            }
-
-            else
-            {
-                SetValue(NavigationPage.BarBackgroundColorProperty, Color.FromHex("#00BFFF"));
-                SetValue(NavigationPage.BarTextColorProperty, Color.FromHex("#FFFFFF"));
-            }
-            InitializeComponent();
-        }
-
         private static DataTemplate CreateTabHeaderTemplate()
         {
             return new DataTemplate(CreateTabHeader);
@@ -73,7 +56,7 @@ namespace GALTETRO
             Grid.SetRow(headerView, 1);
             Grid.SetColumn(headerView, 0);
             Grid.SetColumnSpan(headerView, 1);
-            headerView.SetBinding(VisualElement.BackgroundColorProperty, "TabStripColor");
+            headerView.SetBinding(Xamarin.Forms.VisualElement.BackgroundColorProperty, "TabStripColor");
             grid.Children.Add(headerView);
 
             return grid;

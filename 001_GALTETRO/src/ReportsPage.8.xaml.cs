@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace GALTETRO
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ReportsPage : ContentPage
 	{
-		public ReportsPage ()
-		{
-			InitializeComponent ();
-		}
-
 		private string GetNormalFont ()
 		{
 			if (Resources != null && Resources.TryGetValue ("NormalFont", out var font))

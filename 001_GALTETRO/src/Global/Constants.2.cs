@@ -26,6 +26,8 @@ namespace GALTETRO.Global
         public const string Inbox = "Inbox";
         public const string Evaluation = "Evaluation";
         public const string SkillSetView = "Skill Set View";
+        public const string ER = "ER";
+        public const string RR = "RR";
         public const string MT = "MT";
         public const string PT = "PT";
         public const string RT = "RT";

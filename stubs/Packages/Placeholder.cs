@@ -1,1 +1,0 @@
-namespace FreshMvvm { public class FreshBasePageModel {} }
