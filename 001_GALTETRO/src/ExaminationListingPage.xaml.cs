@@ -53,7 +53,7 @@ namespace GALTETRO
                 listingSelector.FreshTemplate = new DataTemplate(new ws { root = this }.LoadDataTemplate);
                 listingSelector.InProgressTemplate = new DataTemplate(CreateExaminationCell);
                 listingSelector.EvaluationTemplate = new DataTemplate(CreateTeamExaminationCell);
-                listingSelector.EvaluationProgressTemplate = new DataTemplate(LoadDataTemplate);
+                listingSelector.EvaluationProgressTemplate = (DataTemplate)LoadDataTemplate();
                 listingSelector.CompletedTemplate = new DataTemplate(new ww { root = this }.LoadDataTemplate);
                 TabListing.ItemTemplate = new DataTemplate(CreateCategoryHeaderView);
                 var roletypeId = DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.USERTYPEID);
