@@ -81,7 +81,8 @@ namespace GALTETRO
                 if (UserTypeId != 0)
                 {
                     DashboardGrid.IsVisible = true;
-                    ChangeLanguageTags();
+                    // After the resolver has bound the page model, which the tiles read.
+                    Device.BeginInvokeOnMainThread(ChangeLanguageTags);
                 }
                 else
                 {

@@ -38,7 +38,7 @@ namespace GALTETRO
             var userNameLabel = new Label
             {
                 AutomationId = "aid_myrp_usernamel_label",
-                FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["SemiBoldFont"],
                 FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("Medium"),
                 TextColor = Color.White,
                 VerticalOptions = LayoutOptions.Center
@@ -49,7 +49,7 @@ namespace GALTETRO
             var userTypeLabel = new Label
             {
                 AutomationId = "aid_myrp_ustydis_label",
-                FontFamily = (string)Application.Current.Resources["NormalFont"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"],
                 FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("Small"),
                 TextColor = Color.White,
                 VerticalOptions = LayoutOptions.Center

@@ -58,7 +58,7 @@ namespace GALTETRO
 		{
 			if (Resources != null && Resources.TryGetValue("SemiBoldFont", out var pageFont))
 				return (string)pageFont;
-			return (string)Application.Current.Resources["SemiBoldFont"];
+			return (string)(OnPlatform<string>)Application.Current.Resources["SemiBoldFont"];
 		}
 	}
 }

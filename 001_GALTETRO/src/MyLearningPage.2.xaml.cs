@@ -371,7 +371,7 @@ namespace GALTETRO
             entry.Margin = new Thickness(0, 5, 0, 15);
             entry.SetValue(CustomEntry.CornerRadiusProperty, 20d);
             entry.SetValue(CustomEntry.CustomPlaceHolderColorProperty, "#CACACA");
-            entry.FontFamily = (string)Application.Current.Resources["NormalFont"];
+            entry.FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"];
             entry.HorizontalOptions = LayoutOptions.FillAndExpand;
             entry.SetBinding(Entry.PlaceholderProperty, "SalesTraining");
             entry.SetBinding(Entry.TextProperty, textPath);

@@ -138,7 +138,7 @@ namespace GALTETRO
             {
                 AutomationId = "aid_myresdt_asmtname_label",
                 FontAttributes = FontAttributes.Bold,
-                FontFamily = (string)Application.Current.Resources["NormalFont"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"],
                 FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                 LineBreakMode = LineBreakMode.WordWrap,
                 TextColor = Color.White,
@@ -150,7 +150,7 @@ namespace GALTETRO
             Lbl_TestDate = new Label
             {
                 AutomationId = "aid_myresdt_asmtdt_label",
-                FontFamily = (string)Application.Current.Resources["NormalFont"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"],
                 FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label)),
                 TextColor = Color.White,
                 VerticalOptions = LayoutOptions.CenterAndExpand
@@ -178,7 +178,7 @@ namespace GALTETRO
             var feedbackLabel = new Label
             {
                 AutomationId = "aid_myresdt_fdbk_label",
-                FontFamily = (string)Application.Current.Resources["NormalFont"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"],
                 HorizontalTextAlignment = TextAlignment.Center,
                 FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label)),
                 TextColor = Color.White

@@ -450,7 +450,9 @@ namespace GALTETRO
 
         private static T AppResource<T>(string key)
         {
-            return (T)Application.Current.Resources[key];
+            object value = Application.Current.Resources[key];
+            // App.xaml keeps the fonts as OnPlatform values, which convert to their own type.
+            return value is OnPlatform<T> onPlatform ? (T)onPlatform : (T)value;
         }
     }
 }

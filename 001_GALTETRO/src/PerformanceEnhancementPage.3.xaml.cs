@@ -224,7 +224,7 @@ namespace GALTETRO
             Assement_label = new Label { AutomationId = "aid_exmlst_asmt_label" };
             Grid.SetColumn(Assement_label, 0);
             AutomationProperties.SetHelpText(Assement_label, "aid_exmlst_asmt_label");
-            Assement_label.FontFamily = (string)Application.Current.Resources["NormalFont"];
+            Assement_label.FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"];
             Assement_label.FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
             Assement_label.Style = lblStyle;
             Assement_label.SetBinding(Label.TextProperty, "MyEnhancement");
@@ -269,7 +269,7 @@ namespace GALTETRO
             TeamEvaluation_label = new Label { AutomationId = "aid_exmlst_tmeve_label" };
             Grid.SetColumn(TeamEvaluation_label, 1);
             AutomationProperties.SetHelpText(TeamEvaluation_label, "aid_exmlst_tmeve_label");
-            TeamEvaluation_label.FontFamily = (string)Application.Current.Resources["NormalFont"];
+            TeamEvaluation_label.FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"];
             TeamEvaluation_label.FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
             TeamEvaluation_label.Style = lblStyle;
             TeamEvaluation_label.SetBinding(Label.TextProperty, "TeamEnhancement");

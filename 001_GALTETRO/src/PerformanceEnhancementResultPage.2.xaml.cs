@@ -28,7 +28,7 @@ namespace GALTETRO
 
         private void InitializeComponent()
         {
-            var normalFont = (string)Application.Current.Resources["NormalFont"];
+            var normalFont = (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"];
             var smallFont = Device.GetNamedSize(NamedSize.Small, typeof(Label));
             var borderColor = Color.FromHex("#E9E9E9");
 

@@ -214,7 +214,7 @@ namespace GALTETRO
             {
                 Margin = new Thickness(0, 0, 0, 0),
                 AutomationId = "aid_everes_searchbar_entry",
-                FontFamily = (string)Application.Current.Resources["NormalFont"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"],
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
             Grid.SetRow(resultsSearchEntry, 2);
@@ -232,7 +232,7 @@ namespace GALTETRO
             {
                 Margin = new Thickness(0, 0, 0, 0),
                 AutomationId = "aid_everes_searchbar_entry",
-                FontFamily = (string)Application.Current.Resources["NormalFont"],
+                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"],
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
             Grid.SetRow(evaluationsSearchEntry, 2);

@@ -10,7 +10,7 @@ namespace GALTETRO
 		{
 			if (Resources != null && Resources.TryGetValue ("NormalFont", out var font))
 				return (string)font;
-			return (string)Application.Current.Resources["NormalFont"];
+			return (string)(OnPlatform<string>)Application.Current.Resources["NormalFont"];
 		}
 
 		private ViewCell LoadReportTemplate ()

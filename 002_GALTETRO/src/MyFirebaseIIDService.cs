@@ -1,10 +1,11 @@
 /*
  * Handles Firebase token-refresh events by saving the new token into the same "PushDeviceToken"
- * entry that RegistrationIntentService writes, so whichever service runs last decides the stored
- * value.
+ * entry that RegistrationIntentService writes, encrypted as AndroidUserPreferences reads it, so
+ * whichever service runs last decides the stored value.
  */
 using System;
 using Android.App;
+using Android.Content;
 using Android.Util;
 using Firebase.Iid;
 
@@ -21,7 +22,7 @@ namespace GALTETRO
                 Log.Debug("TAG", "Refreshed token received");
                 var prefs = Android.App.Application.Context.GetSharedPreferences("MySharedPrefs", FileCreationMode.Private);
                 var editor = prefs.Edit();
-                editor.PutString("PushDeviceToken", refreshedToken);
+                editor.PutString("PushDeviceToken", new GALTETRO.Encryption.Encryption().Encrypt(refreshedToken ?? ""));
                 // Apply commits in the background, so the value may not be on disk yet when this
                 // method returns.
                 editor.Apply();

@@ -8,6 +8,7 @@ using Android.Content.PM;
 using Android.OS;
 using GALTETRO.Droid;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALTETRO.Droid.AppVersion))]
 namespace GALTETRO.Droid
 {
     public class AppVersion : IAppVersion

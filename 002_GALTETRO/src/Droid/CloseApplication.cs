@@ -8,6 +8,7 @@ using Java.Lang;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALTETRO.Droid.CloseApplication))]
 namespace GALTETRO.Droid
 {
 	public class CloseApplication : ICloseApplication

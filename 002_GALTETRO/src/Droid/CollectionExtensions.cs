@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Java.Util;
 using Xamarin.Forms;
+using ArrayList = Java.Util.ArrayList;
 
 namespace GALTETRO.Droid
 {

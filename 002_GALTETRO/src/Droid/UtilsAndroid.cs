@@ -20,7 +20,9 @@ using Android.Content.PM;
 using System.Collections.Generic;
 using System.Linq;
 using GALTETRO;
+using GALTETRO.Global.Helpers;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALTETRO.Droid.UtilsAndroid))]
 namespace GALTETRO.Droid
 {
     public class UtilsAndroid : IUtils

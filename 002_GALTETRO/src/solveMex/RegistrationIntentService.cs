@@ -1,6 +1,8 @@
 /*
  * Fetches the Firebase push token on a worker thread and stores it in the private "MySharedPrefs"
- * preferences under "PushDeviceToken", the same entry the token-refresh service writes.
+ * preferences under "PushDeviceToken", the same entry the token-refresh service writes, encrypted
+ * as AndroidUserPreferences reads it. Started with a "userCode" extra, it then registers the token
+ * with the server for that user.
  */
 using System;
 using Android.App;
@@ -27,8 +29,13 @@ namespace solveMex
                 Log.Info("TAG", "FCM Registration Token received");
                 var prefs = Android.App.Application.Context.GetSharedPreferences("MySharedPrefs", FileCreationMode.Private);
                 var editor = prefs.Edit();
-                editor.PutString("PushDeviceToken", token);
+                editor.PutString("PushDeviceToken", new GALTETRO.Encryption.Encryption().Encrypt(token ?? ""));
                 editor.Apply();
+                string userCode = intent?.GetStringExtra("userCode");
+                if (!string.IsNullOrEmpty(userCode) && !string.IsNullOrEmpty(token))
+                {
+                    GALTETRO.App.ServiceManager.RegisterUserDeviceToken(token, userCode, "A").Wait();
+                }
             }
             catch (Exception)
             {

@@ -14,6 +14,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
+[assembly: Xamarin.Forms.Dependency(typeof(GALTETRO.Droid.Helper.AndroidDownloadManager))]
 namespace GALTETRO.Droid.Helper
 {
     public class AndroidDownloadManager : IDownloadManager

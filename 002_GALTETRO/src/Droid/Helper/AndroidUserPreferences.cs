@@ -10,6 +10,7 @@ using Android.Content;
 using Newtonsoft.Json;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALTETRO.Droid.Helper.AndroidUserPreferences))]
 namespace GALTETRO.Droid.Helper
 {
     public class AndroidUserPreferences : IUserPreferences

@@ -11,6 +11,7 @@ using Android.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALTETRO.Droid.Helper.DeviceOrientationImplementation))]
 namespace GALTETRO.Droid.Helper
 {
     public class DeviceOrientationImplementation : IDeviceOrientation

@@ -13,6 +13,7 @@ using GALTETRO;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(CustomEntry), typeof(GALTETRO.Droid.Renderer.CustomEntryRenderer))]
 namespace GALTETRO.Droid.Renderer
 {
     public class CustomEntryRenderer : EntryRenderer

@@ -24,7 +24,7 @@ using AColor = Android.Graphics.Color;
 using Android.Views.InputMethods;
 using AGravityFlags = Android.Views.GravityFlags;
 using Android.Runtime;
-[assembly: ExportRenderer(typeof(XfxEntry), typeof(EntryRendererDroid))]
+[assembly: ExportRenderer(typeof(GALTETRO.XfxEntry), typeof(EntryRendererDroid))]
 namespace GALTETRO.Droid.Renderer
 {
     public class EntryRendererDroid : ViewRenderer<XfxEntry, Android.Widget.EditText>, Android.Text.ITextWatcher, Android.Runtime.IJavaObject, IDisposable, Android.Text.INoCopySpan, Android.Widget.TextView.IOnEditorActionListener

@@ -20,7 +20,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
 
-[assembly: ExportRenderer(typeof(FreshMVVMPicker), typeof(FreshMVVMPickerRenderer))]
+[assembly: ExportRenderer(typeof(GALTETRO.FreshMVVMPicker), typeof(FreshMVVMPickerRenderer))]
 namespace GALTETRO.Droid.Renderer
 {
 	public class FreshMVVMPickerRenderer : PickerRenderer

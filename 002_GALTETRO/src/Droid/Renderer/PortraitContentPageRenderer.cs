@@ -11,7 +11,7 @@ using GALTETRO.Droid.Renderer;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(PortraitContentPage), typeof(PortraitContentPageRenderer))]
+[assembly: ExportRenderer(typeof(GALTETRO.PortraitContentPage), typeof(PortraitContentPageRenderer))]
 namespace GALTETRO.Droid.Renderer
 {
     public class PortraitContentPageRenderer : PageRenderer

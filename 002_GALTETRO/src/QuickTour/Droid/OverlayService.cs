@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuickTour.Droid.OverlayService))]
 namespace QuickTour.Droid
 {
     public class OverlayService : IOverlayService

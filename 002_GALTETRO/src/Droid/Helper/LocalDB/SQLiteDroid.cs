@@ -10,6 +10,7 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALTETRO.Droid.Helper.LocalDB.SQLiteDroid))]
 namespace GALTETRO.Droid.Helper.LocalDB
 {
     public class SQLiteDroid : ISQLite, ISync
