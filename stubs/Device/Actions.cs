@@ -1,0 +1,222 @@
+/*
+ * The user's actions on the phone, each carried out on the main thread the way the touch or key
+ * would reach the app: through the native view where the app's renderer made one, else through
+ * the Xamarin.Forms controller calls a renderer makes (clicked, tapped, value from the renderer).
+ */
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using GALTETRO.Stubs.Android;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace GALTETRO.Device
+{
+    static class Actions
+    {
+        /// <summary>NAME is an x:Name, else the text shown, else a kind (Entry, ListView ...) for the first of it.</summary>
+        public const string Help = "show · type NAME TEXT · tap NAME-or-TEXT · pick NAME INDEX · check NAME · item LIST INDEX · back · answer TEXT · network on|off · push type,userId,assessmentId,levelSectionId,marketId,userAssessmentId[,message] · tap notification · photo PATH · wait SECONDS · quit";
+
+        public static string Run(string line)
+        {
+            var space = line.IndexOf(' ');
+            var verb = space < 0 ? line : line.Substring(0, space);
+            var rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+            if (Phone.AppClosed) return "the app is closed";
+            switch (verb)
+            {
+                case "show": return Screen.Show();
+                case "type": return Type(rest);
+                case "tap": return Tap(rest);
+                case "pick": return Pick(rest);
+                case "check": return Check(rest);
+                case "item": return Item(rest);
+                case "back": Phone.Back(); return null;
+                case "answer": return Phone.Answer(rest) ? null : $"no button \"{rest}\" in front";
+                case "network": return Network(rest);
+                case "push": return Push(rest);
+                case "photo": return Photo(rest);
+                default: return "unknown action; actions: " + Help;
+            }
+        }
+
+        static (string First, string Remainder) Split(string s)
+        {
+            var space = s.IndexOf(' ');
+            return space < 0 ? (s, "") : (s.Substring(0, space), s.Substring(space + 1));
+        }
+
+        /// <summary>The last word is the number; what comes before it names the element.</summary>
+        static (string Name, int Number) NameAndNumber(string s)
+        {
+            var space = s.LastIndexOf(' ');
+            if (space < 0 || !int.TryParse(s.Substring(space + 1), out var n)) throw new ArgumentException("expected: NAME NUMBER");
+            return (s.Substring(0, space), n);
+        }
+
+        static string Type(string rest)
+        {
+            var (name, text) = Split(rest);
+            if (!(Screen.Find(name, e => e is InputView) is InputView input)) return $"no text field \"{name}\" on screen";
+            if (!input.IsEnabled || input.IsReadOnly) return $"{name} does not take text";
+            // Typing goes into the native field when the app's renderer made one; its watchers send it on.
+            if (Platform.GetRenderer(input)?.View is Android.Views.ViewGroup group && group.ChildCount > 0 && group.GetChildAt(0) is Android.Widget.TextView field)
+                field.Text = text;
+            else
+                ((IElementController)input).SetValueFromRenderer(InputView.TextProperty, text);
+            return null;
+        }
+
+        static string Tap(string target)
+        {
+            // The notification shade is always within reach, above the app and its dialogs.
+            if (target == "notification") return Phone.TapNotification() ? null : "no notification";
+            if (Phone.Overlay is ShowcaseView.Models.ShowCaseView overlay && overlay.CloseOnTouch)
+            {
+                overlay.Hide();
+                return "(the touch closed the overlay)";
+            }
+            if (Phone.Dialogs.Count > 0) return "a dialog is in front: answer it or go back";
+            var page = Screen.Front(out var chain);
+            var tool = Screen.ToolbarItems(chain).FirstOrDefault(t => string.Equals(t.Text, target, StringComparison.OrdinalIgnoreCase) || t.StyleId == target);
+            var element = Screen.Find(target);
+            if (element == null && tool != null)
+            {
+                if (!tool.IsEnabled) return $"{target} is disabled";
+                ((IMenuItemController)tool).Activate();
+                return null;
+            }
+            if (element == null)
+            {
+                // A text cell's row shows its text without an element of its own.
+                foreach (var list in Screen.Visible(page).OfType<ListView>())
+                    foreach (var row in Screen.Rows(list).Where(r => r.Index >= 0 && !(r.Cell is ViewCell)))
+                        if (string.Equals(Screen.CellText(row.Cell), target, StringComparison.OrdinalIgnoreCase)) { list.NotifyRowTapped(row.Group, row.Index, row.Cell); return null; }
+            }
+            if (element == null && target == "menu" && chain.OfType<MasterDetailPage>().LastOrDefault() is MasterDetailPage drawer)
+            {
+                drawer.IsPresented = !drawer.IsPresented;
+                return null;
+            }
+            if (element == null) return $"nothing called or showing \"{target}\" on screen";
+            if (element is VisualElement v && !v.IsEnabled) return $"{target} is disabled";
+            switch (element)
+            {
+                case Button b:
+                    if (Platform.GetRenderer(b)?.View is Android.Views.ViewGroup g && g.ChildCount > 0) g.GetChildAt(0).PerformClick();
+                    else ((IButtonController)b).SendClicked();
+                    return null;
+                case ImageButton ib: ((IButtonController)ib).SendClicked(); return null;
+                case RadioButton r: r.IsChecked = true; return null;
+                case CheckBox c: c.IsChecked = !c.IsChecked; return null;
+                case Picker p when Platform.GetRenderer(p)?.View is Android.Views.ViewGroup pg && pg.ChildCount > 0:
+                    pg.GetChildAt(0).PerformClick();
+                    return null;
+            }
+            if (element is Label label && label.FormattedText != null)
+            {
+                var span = label.FormattedText.Spans.FirstOrDefault(s => string.Equals(s.Text?.Trim(), target, StringComparison.OrdinalIgnoreCase) && s.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                    ?? label.FormattedText.Spans.FirstOrDefault(s => s.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+                if (span != null) { span.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(label); return null; }
+            }
+            // A touch goes to the nearest element, itself or around it, that listens for taps.
+            for (var e = element; e != null && !(e is Page); e = e.Parent)
+            {
+                if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer tap)
+                {
+                    tap.SendTapped(view);
+                    return null;
+                }
+                if (e is ViewCell cell && cell.Parent is ListView list) return TapRow(list, cell);
+            }
+            return $"{target} does not respond to a tap";
+        }
+
+        static string TapRow(ListView list, Cell cell)
+        {
+            var row = Screen.Rows(list).FirstOrDefault(r => r.Cell == cell);
+            if (row.Cell == null) return "that row is gone";
+            list.NotifyRowTapped(row.Group, row.Index, cell);
+            return null;
+        }
+
+        static string Pick(string rest)
+        {
+            var (name, index) = NameAndNumber(rest);
+            if (!(Screen.Find(name, e => e is Picker) is Picker picker)) return $"no picker \"{name}\" on screen";
+            if (!picker.IsEnabled) return $"{name} is disabled";
+            if (index < 0 || index >= picker.Items.Count) return $"{name} has items 0 to {picker.Items.Count - 1}";
+            ((IElementController)picker).SetValueFromRenderer(Picker.SelectedIndexProperty, index);
+            return null;
+        }
+
+        static string Check(string name)
+        {
+            switch (Screen.Find(name, e => e is CheckBox || e is RadioButton || e is Switch))
+            {
+                case CheckBox c when c.IsEnabled: c.IsChecked = !c.IsChecked; return null;
+                case RadioButton r when r.IsEnabled: r.IsChecked = true; return null;
+                case Switch s when s.IsEnabled: s.IsToggled = !s.IsToggled; return null;
+                case null: return $"no check box \"{name}\" on screen";
+                default: return $"{name} is disabled";
+            }
+        }
+
+        /// <summary>Taps a list's row; rows count from 1 as `show` numbers them.</summary>
+        static string Item(string rest)
+        {
+            var (name, number) = NameAndNumber(rest);
+            switch (Screen.Find(name == "list" ? "ListView" : name, e => e is ListView || e is ItemsView))
+            {
+                case ListView list:
+                    var rows = Screen.Rows(list).Where(r => r.Index >= 0).ToList();
+                    if (number < 1 || number > rows.Count) return $"{name} has rows 1 to {rows.Count}";
+                    var row = rows[number - 1];
+                    list.NotifyRowTapped(row.Group, row.Index, row.Cell);
+                    return null;
+                case SelectableItemsView view:
+                    var items = Screen.CollectionRows(view);
+                    if (number < 1 || number > items.Count) return $"{name} has rows 1 to {items.Count}";
+                    view.SelectedItem = items[number - 1].Item;
+                    return null;
+                default:
+                    return $"no list \"{name}\" on screen";
+            }
+        }
+
+        static string Network(string state)
+        {
+            if (state != "on" && state != "off") return "network on|off";
+            Plugin.Connectivity.CrossConnectivity.Current.IsConnected = state == "on";
+            return null;
+        }
+
+        static string Push(string rest)
+        {
+            var f = rest.Split(',');
+            if (f.Length < 6) return "push type,userId,assessmentId,levelSectionId,marketId,userAssessmentId[,message]";
+            Firebase.Messaging.FirebaseMessagingService.Deliver(new Dictionary<string, string>
+            {
+                ["notificationType"] = f[0].Trim(),
+                ["userId"] = f[1].Trim(),
+                ["assessmentId"] = f[2].Trim(),
+                ["levelSectionId"] = f[3].Trim(),
+                ["marketId"] = f[4].Trim(),
+                ["userAssessmentId"] = f[5].Trim(),
+                ["message"] = f.Length > 6 ? string.Join(",", f.Skip(6)).Trim() : "Notification " + f[0].Trim(),
+            });
+            return null;
+        }
+
+        static string Photo(string path)
+        {
+            if (path == "none" || path.Length == 0) { Plugin.Media.CrossMedia.Current.PhotoPath = null; return "the camera and gallery now return nothing"; }
+            var full = Path.GetFullPath(path);
+            if (!File.Exists(full)) return $"no file {full}";
+            Plugin.Media.CrossMedia.Current.PhotoPath = full;
+            return null;
+        }
+    }
+}

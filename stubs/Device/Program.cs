@@ -1,0 +1,89 @@
+/*
+ * The phone stand-in. It boots the Android head (the GALTETRO.Droid assembly) as Android would: the
+ * app's Application, then its MainLauncher activity, on a main thread that it runs as a message
+ * loop. It then reads typed actions from standard input, one a line, carries each out on the main
+ * thread as a user's touch would arrive, waits until the app is idle and prints what changed
+ * outside the app (notifications, other apps opening). `show` prints the screen.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Android.OS;
+using GALTETRO.Stubs.Android;
+
+namespace GALTETRO.Device
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            Console.OutputEncoding = System.Text.Encoding.UTF8;
+            Looper.PrepareMainLooper();
+            var app = Assembly.Load(new AssemblyName("GALTETRO.Droid"));
+            Phone.Boot(app);
+            var reader = new Thread(ReadActions) { IsBackground = true, Name = "input" };
+            reader.Start();
+            Looper.Loop();
+            return 0;
+        }
+
+        static void ReadActions()
+        {
+            var echo = Console.IsInputRedirected;
+            WaitUntilIdle();
+            PrintEvents();
+            Console.WriteLine($"phone ready (folder {Phone.Dir}); actions: {Actions.Help}");
+            string line;
+            while (!Phone.AppClosed && (line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                if (echo) Console.WriteLine("> " + line);
+                if (line == "quit") break;
+                if (line.StartsWith("wait ") || line == "wait")
+                {
+                    var seconds = double.TryParse(line.Substring(4).Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var s) ? s : 1;
+                    Thread.Sleep(TimeSpan.FromSeconds(seconds));
+                }
+                else
+                {
+                    string output = null;
+                    using var done = new ManualResetEventSlim();
+                    Phone.Handler.Post(() =>
+                    {
+                        try { output = Actions.Run(line); }
+                        catch (Exception e) { output = "error: " + e; }
+                        finally { done.Set(); }
+                    });
+                    done.Wait();
+                    if (!string.IsNullOrEmpty(output)) Console.WriteLine(output);
+                }
+                WaitUntilIdle();
+                PrintEvents();
+            }
+            WaitUntilIdle();
+            PrintEvents();
+            Looper.MainLooper.Quit();
+        }
+
+        static void PrintEvents()
+        {
+            foreach (var e in Phone.TakeEvents()) Console.WriteLine("* " + e);
+        }
+
+        /// <summary>Waits until the main thread has had nothing to do for a moment (at most 20 s).</summary>
+        static void WaitUntilIdle()
+        {
+            var looper = Looper.MainLooper;
+            var until = System.Environment.TickCount64 + 20000;
+            while (System.Environment.TickCount64 < until)
+            {
+                Thread.Sleep(50);
+                if (!looper.Working && !looper.HasDueWork && System.Environment.TickCount64 - looper.LastBusy >= 400) return;
+            }
+        }
+    }
+}
