@@ -1,0 +1,60 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using GALTETRO.Backend;
+using Microsoft.AspNetCore.Builder;
+
+namespace GALTETRO.Tests
+{
+    /// <summary>
+    /// The program as a user meets it: a fresh server stand-in in this process and a new phone
+    /// (stubs/Device, run as its own process on a folder of its own) pointed at it. Each Run starts
+    /// the app on that phone, types the actions and returns what the phone printed.
+    /// </summary>
+    public sealed class PhoneSession : IDisposable
+    {
+        readonly WebApplication server;
+        public string Url { get; }
+        public string Dir { get; } = Directory.CreateTempSubdirectory("galtetro-phone").FullName;
+
+        public PhoneSession()
+        {
+            server = Backend.Backend.Build("--urls", "http://127.0.0.1:0");
+            server.StartAsync().GetAwaiter().GetResult();
+            Url = server.Urls.First();
+        }
+
+        /// <summary>The phone's first start: allows the camera and closes the login quick tour.</summary>
+        public string FirstStart(params string[] actions) =>
+            Run(new[] { "answer Allow", "tap Tap", "tap Tap", "tap Tap", "tap Tap" }.Concat(actions).ToArray());
+
+        public string Run(params string[] actions)
+        {
+            var config = Path.GetFileName(Path.GetDirectoryName(AppContext.BaseDirectory.TrimEnd('/')));
+            var root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "GALTETRO.sln"))) root = Path.GetDirectoryName(root);
+            var start = new ProcessStartInfo("dotnet", Path.Combine(root, "stubs", "Device", "bin", config, "net10.0", "GALTETRO.Device.dll"))
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            start.Environment["GALTETRO_APP_URL"] = Url;
+            start.Environment["GALTETRO_PHONE_DIR"] = Dir;
+            using var phone = Process.Start(start);
+            var error = phone.StandardError.ReadToEndAsync();
+            foreach (var action in actions) phone.StandardInput.WriteLine(action);
+            phone.StandardInput.WriteLine("quit");
+            var output = phone.StandardOutput.ReadToEnd();
+            phone.WaitForExit();
+            return output + error.Result;
+        }
+
+        public void Dispose()
+        {
+            server.StopAsync().GetAwaiter().GetResult();
+            Directory.Delete(Dir, true);
+        }
+    }
+}
