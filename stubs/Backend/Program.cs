@@ -28,11 +28,14 @@ namespace GALTETRO.Backend
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
             var app = builder.Build();
-            // seed.json, then each area's seed.*.json, as one object.
+            // seed.json, then each area's seed.*.json, as one object (rows of one list are joined).
             var seed = new JsonObject();
             foreach (var file in Directory.GetFiles(AppContext.BaseDirectory, "seed*.json").OrderBy(f => f.Length))
                 foreach (var (name, value) in JsonNode.Parse(File.ReadAllText(file)).AsObject().ToList())
-                    seed[name] = value?.DeepClone();
+                    if (seed[name] is JsonArray rows && value is JsonArray more)
+                        foreach (var row in more) rows.Add(row?.DeepClone());
+                    else
+                        seed[name] = value?.DeepClone();
             var api = new Api(seed.Deserialize<Data>(Json));
             foreach (var method in typeof(Api).GetMethods().Where(m => m.GetParameters() is [{ ParameterType: var type }] && type == typeof(Args)))
             {

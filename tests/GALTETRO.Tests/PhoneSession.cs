@@ -31,10 +31,12 @@ namespace GALTETRO.Tests
 
         public string Run(params string[] actions)
         {
-            var config = Path.GetFileName(Path.GetDirectoryName(AppContext.BaseDirectory.TrimEnd('/')));
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "GALTETRO.sln"))) root = Path.GetDirectoryName(root);
-            var start = new ProcessStartInfo("dotnet", Path.Combine(root, "stubs", "Device", "bin", config, "net10.0", "GALTETRO.Device.dll"))
+            // The phone's build beside this one: bin/<config>/net10.0 in the repo, or an artifacts folder.
+            var here = AppContext.BaseDirectory.TrimEnd('/');
+            var device = Path.Combine(here, "..", "..", "GALTETRO.Device", Path.GetFileName(here), "GALTETRO.Device.dll");
+            if (!File.Exists(device))
+                device = Path.Combine(here, "..", "..", "..", "..", "..", "stubs", "Device", "bin", Path.GetFileName(Path.GetDirectoryName(here)), "net10.0", "GALTETRO.Device.dll");
+            var start = new ProcessStartInfo("dotnet", Path.GetFullPath(device))
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
