@@ -198,7 +198,7 @@ namespace GALTETRO
                     int MarketId = DependencyService.Get<IUserPreferences>().GetInt(Constants.MARKETID);
                     if (!MarketId.Equals((this.PageModel.MarketsDetail.Where(x => x.DisplayName == MarketSelected).Select(x => x.MarketId)).FirstOrDefault()))
                     {
-                        DependencyService.Get<IUserPreferences>().SetInt(Constants.MARKETID, (this.PageModel.MarketsDetail.Where(x => x.DisplayName == MarketSelected).Select(x => x.MarketId)).FirstOrDefault());
+                        DependencyService.Get<IUserPreferences>().SetInt(Constants.MARKETID, PageModel.marketId = (this.PageModel.MarketsDetail.Where(x => x.DisplayName == MarketSelected).Select(x => x.MarketId)).FirstOrDefault());
                         await GlobalAlert.GetUserTypeDetails(DependencyService.Get<IUserPreferences>().GetInt(Constants.USERID), (this.PageModel.MarketsDetail.Where(x => x.DisplayName == MarketSelected).Select(x => x.MarketId)).FirstOrDefault());
 
                         if (DependencyService.Get<IUserPreferences>().GetInt(Constants.USERTYPEID) != 0)

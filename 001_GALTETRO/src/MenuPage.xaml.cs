@@ -150,7 +150,7 @@ namespace GALTETRO
                     await pageModel.CoreMethods.PushPageModel<ExaminationListingPageModel>();
                 }
 
-                else if (item.PageName.Equals(AppResources.MobileTag_SynchronizeData))
+                else if (item.PageName.Equals(AppResources.MobileTag_SynchronizeData.ToUpperInvariant()))
                 {
                     // Sync does not use isNavigated and can be started on every tap. It sends "Y"
                     // on ISRESULTSSYNCING to subscribers, records ISSYNCDATACALLED as "Y", then

@@ -138,6 +138,7 @@ namespace GALTETRO
                     AssessmentResultsVisible = false;
                     MyProfileVisible = false;
                 }
+                changeMenuItems();
             }
             catch (Exception ex)
             {

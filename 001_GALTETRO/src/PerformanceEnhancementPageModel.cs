@@ -640,7 +640,7 @@ namespace GALTETRO
                         //sort by Story 8410,order by method applied in api. so we are reversing it to maintain same sort order. 
                         tempscheduleList.Reverse();
                         assessmentScheduleList.AddRange(tempscheduleList);
-                        assessmentTeamList = assessmentScheduleList;
+                        assessmentTeamList = assessmentScheduleList.ToList();
                     }
                 }
                 else

@@ -895,7 +895,7 @@ namespace GALTETRO
                                         IsNoRecordVisible = !IsMyResultsVisible;
 
                                         SelectedResult = MyResultsBind.Where(x => x.AssessmentScheduleId == SelectedResult.AssessmentScheduleId).FirstOrDefault();
-                                        DependencyService.Get<IUserPreferences>().SetString(Global.Constants.FROMPAGE, "Results");
+                                        DependencyService.Get<IUserPreferences>().SetString(Global.Constants.FROMPAGE, fromPage);
                                         DependencyService.Get<IUserPreferences>().SetString(Global.Constants.ISPERFORMANCERESULT, "Y");
                                         await CoreMethods.PushPageModel<ResultSummaryPageModel>(SelectedResult, animate: false, resetNavigationHierarchy: false);
                                     }

@@ -44,8 +44,9 @@ namespace GALTETRO
                     var selectedratingname = action.Split('-');
 
                     // The name is taken from the text before the first dash, minus one trailing
-                    // character, so "Good - x" gives "Good".
-                    selectedratingname[0] = selectedratingname[0].Remove(selectedratingname[0].Length - 1);
+                    // character, so "Good - x" gives "Good"; "--Select--" gives no name.
+                    if (selectedratingname[0].Length > 0)
+                        selectedratingname[0] = selectedratingname[0].Remove(selectedratingname[0].Length - 1);
                     // If no detail name matches, this yields the default id and colour.
                     PageModel.RatingId = PageModel.RatingDetail.Where(x => x.RatingName == selectedratingname[0]).Select(x => x.RatingId).FirstOrDefault();
                     PageModel.RatingColor = PageModel.RatingDetail.Where(x => x.RatingName == selectedratingname[0]).Select(x => x.RatingColor).FirstOrDefault();

@@ -284,7 +284,7 @@ namespace GALTETRO
                         RatingId = 0;
                     }
                 }
-                if (isLast.Equals(1))
+                if (isSaved && isLast.Equals(1))
                 {
                     await CoreMethods.PopPageModel(false, true);
                 }

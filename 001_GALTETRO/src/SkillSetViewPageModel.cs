@@ -535,6 +535,7 @@ namespace GALTETRO
                 else
                 {
                     list_TeamSkills = App.LocalDBManager.GetTeamMembersViewModel(userId, userType);
+                    TeamSkillsBind = new ObservableCollection<UserProfileViewModel>(list_TeamSkills);
                 }
             }
             catch (System.Exception )

@@ -73,6 +73,11 @@ namespace GALTETRO.Backend
         public bool IsReset { get; set; }
         public int? SupervisorId { get; set; }
         public List<int> MarketIds { get; set; } = new List<int>();
+        public int? DefaultMarketId { get; set; }
+        /// <summary>The picture as base64 text.</summary>
+        public string ProfilePicture { get; set; }
+        /// <summary>Set by SaveQuickTourMobile once the dashboard tour has been shown.</summary>
+        public bool IsMobileQuickTourRequired { get; set; }
         /// <summary>Days before the start of the run; turned into the dates below.</summary>
         public int PasswordChangedDaysAgo { set { PasswordChanged = DateTime.Today.AddDays(-value); } }
         public int? LastLoginDaysAgo { set { LastLoginDate = value == null ? null : DateTime.Today.AddDays(-value.Value); } }
@@ -85,6 +90,8 @@ namespace GALTETRO.Backend
         public int MarketId { get; set; }
         public string MarketName { get; set; }
         public decimal? TimeZoneHours { get; set; }
+        public bool DisplayLearning { get; set; }
+        public bool PerformanceEnhancement { get; set; }
     }
 
     public class Language

@@ -216,6 +216,7 @@ namespace GALTETRO.Backend
         public object saveerrorlog(Args a)
         {
             db.ErrorLogs.Add(new ErrorLog(a.I(0), a.S(1), a.S(2), DateTime.Now));
+            Console.WriteLine($"[error log] user {a.I(0)} in {a.S(2)}: {a.S(1)}");
             return Success;
         }
     }

@@ -58,8 +58,13 @@ namespace GALTETRO.Device
 
         static string Type(string rest)
         {
+            // NAME may hold spaces (a placeholder, or a label shown before the field): the longest start of the line that names a field.
             var (name, text) = Split(rest);
-            if (!(Screen.Find(name, e => e is InputView) is InputView input)) return $"no text field \"{name}\" on screen";
+            var input = rest.IndexOf(' ') < 0 ? Screen.Find(name, e => e is InputView) as InputView : null;
+            for (var cut = rest.LastIndexOf(' '); cut > 0 && input == null; cut = rest.LastIndexOf(' ', cut - 1))
+                if ((input = Screen.Find(rest.Substring(0, cut), e => e is InputView) as InputView ?? Screen.Visible(Screen.Front(out _)).SkipWhile(e => !(e is Label l && string.Equals(Screen.LabelText(l)?.Trim(), rest.Substring(0, cut), StringComparison.OrdinalIgnoreCase))).OfType<InputView>().FirstOrDefault()) != null)
+                    (name, text) = (rest.Substring(0, cut), rest.Substring(cut + 1));
+            if (input == null) return $"no text field \"{name}\" on screen";
             if (!input.IsEnabled || input.IsReadOnly) return $"{name} does not take text";
             // Typing goes into the native field when the app's renderer made one; its watchers send it on.
             if (Platform.GetRenderer(input)?.View is Android.Views.ViewGroup group && group.ChildCount > 0 && group.GetChildAt(0) is Android.Widget.TextView field)

@@ -22,6 +22,8 @@ namespace GALTETRO.Device
         {
             Console.OutputEncoding = System.Text.Encoding.UTF8;
             Looper.PrepareMainLooper();
+            // With the network off (`network off`), the app's server calls fail as they do on a phone without one.
+            System.Net.Http.HttpClient.DefaultProxy = new NoNetwork();
             var app = Assembly.Load(new AssemblyName("GALTETRO.Droid"));
             Phone.Boot(app);
             var reader = new Thread(ReadActions) { IsBackground = true, Name = "input" };
@@ -85,5 +87,13 @@ namespace GALTETRO.Device
                 if (!looper.Working && !looper.HasDueWork && System.Environment.TickCount64 - looper.LastBusy >= 400) return;
             }
         }
+    }
+
+    /// <summary>Sends every request to a closed port while the phone has no network.</summary>
+    class NoNetwork : System.Net.IWebProxy
+    {
+        public System.Net.ICredentials Credentials { get; set; }
+        public Uri GetProxy(Uri destination) => new Uri("http://127.0.0.1:9");
+        public bool IsBypassed(Uri host) => Plugin.Connectivity.CrossConnectivity.Current.IsConnected;
     }
 }

@@ -88,7 +88,8 @@ namespace GALTETRO.Device
         static string Name(Element e) => e == null ? "?" : !string.IsNullOrEmpty(e.StyleId) ? e.StyleId : e.GetType().Name;
 
         public static IEnumerable<Element> Children(Element e) =>
-            e is ContentPage cp ? (cp.Content != null ? new Element[] { cp.Content } : new Element[0])
+            // The page's title view (NavigationPage.TitleView) sits in the bar, after the content.
+            e is ContentPage cp ? new Element[] { cp.Content, NavigationPage.GetTitleView(cp) }.Where(c => c != null).ToArray()
             : ((IElementController)e).LogicalChildren.ToList();
 
         static void Walk(Element e, int depth, StringBuilder sb)
@@ -256,7 +257,7 @@ namespace GALTETRO.Device
             }
         }
 
-        /// <summary>The element named so (x:Name), else the one showing that text, else the first of that kind.</summary>
+        /// <summary>The element named so (x:Name), else the field with that placeholder (the one on top), else the one showing that text, else the first of that kind.</summary>
         public static Element Find(string nameOrText, Func<Element, bool> usable = null)
         {
             var page = Front(out _);
@@ -264,6 +265,7 @@ namespace GALTETRO.Device
             var all = Visible(page).Where(e => usable == null || usable(e)).ToList();
             return all.FirstOrDefault(e => e.StyleId == nameOrText)
                 ?? all.FirstOrDefault(e => string.Equals(e.StyleId, nameOrText, StringComparison.OrdinalIgnoreCase))
+                ?? all.LastOrDefault(e => string.Equals((e as Entry)?.Placeholder ?? (e as Editor)?.Placeholder, nameOrText, StringComparison.OrdinalIgnoreCase))
                 ?? all.FirstOrDefault(e => string.Equals(TextOf(e)?.Trim(), nameOrText, StringComparison.OrdinalIgnoreCase))
                 ?? all.FirstOrDefault(e => e.GetType().Name == nameOrText);
         }
@@ -276,6 +278,7 @@ namespace GALTETRO.Device
             InputView i => string.IsNullOrEmpty(i.Text) ? (i as Entry)?.Placeholder ?? (i as Editor)?.Placeholder : i.Text,
             Image img => (img.Source as FileImageSource)?.File,
             ImageButton ib => (ib.Source as FileImageSource)?.File,
+            Picker p => p.Title,
             _ => null,
         };
     }
