@@ -25,7 +25,7 @@ namespace GALTETRO
             return new DataTemplate(() =>
             {
                 var stringToColorConverter = (IValueConverter)FindStaticResource("StringToColorConverter");
-                var normalFont = (string)FindStaticResource("NormalFont");
+                var normalFont = (string)(OnPlatform<string>)FindStaticResource("NormalFont");
 
                 var background = new GradientBackground
                 {

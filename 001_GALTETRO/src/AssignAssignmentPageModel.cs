@@ -753,7 +753,6 @@ namespace GALTETRO
                             List<AssignAssessmentUserViewModel> changedset = new List<AssignAssessmentUserViewModel>();
                             if (IsShowAllusers)
                             {
-                                changedset = AllUserslist;
                                 foreach (AssignAssessmentUserModel user in ChangedSet)
                                 {
                                     var originaluser = OriginalAllUserslist.Where(x => x.UserId.Equals(user.UserId) && x.Status.Equals(user.Status)).FirstOrDefault();
@@ -767,7 +766,6 @@ namespace GALTETRO
                             }
                             else
                             {
-                                changedset = Teamlist;
                                 foreach (AssignAssessmentUserModel Teamuser in ChangedSet)
                                 {
                                     var originaluser = OriginalTeamlist.Where(x => x.UserId.Equals(Teamuser.UserId) && x.Status == Teamuser.Status).FirstOrDefault();
@@ -895,7 +893,6 @@ namespace GALTETRO
 
                             if (IsShowAllusers)
                             {
-                                changedset = AllUserslist;
 
                                 foreach (AssignAssessmentUserModel user in ChangedSet)
                                 {
@@ -911,7 +908,6 @@ namespace GALTETRO
                             }
                             else
                             {
-                                changedset = Teamlist;
                                 foreach (AssignAssessmentUserModel Teamuser in ChangedSet)
                                 {
                                     var originaluser = OriginalTeamlist.Where(x => x.UserId.Equals(Teamuser.UserId) && x.Status == Teamuser.Status).FirstOrDefault();
@@ -1683,8 +1679,8 @@ namespace GALTETRO
                     }
                 }
 
-                OriginalAllUserslist = new List<AssignAssessmentUserViewModel>(AllUserslist);
-                OriginalTeamlist = new List<AssignAssessmentUserViewModel>(Teamlist);
+                OriginalAllUserslist = ObjectCopier.Clone(AllUserslist);
+                OriginalTeamlist = ObjectCopier.Clone(Teamlist);
                 isUsersRetrived = true;
                 isPageSelectAllCalled = true;
                 SearchText = string.Empty;
@@ -2025,6 +2021,7 @@ namespace GALTETRO
                         lstQuestion[ind].QuestionText = QuestionText;
                         lstQuestion[ind].LevelId = levelList[LevelSelectedIndex].LevelId;
                         lstQuestion[ind].SectionId = sectionList[SectionSelectedIndex].SectionId;
+                        isEditClicked = false;
                         QuestionText = string.Empty;
                         IsSectionEnabled = true;
                         IsQuestionEnabled = true;

@@ -74,7 +74,7 @@ namespace GALTETRO {
 
             var activeText = new Label { AutomationId = "aid_everes_myresult_label" };
             AutomationProperties.SetHelpText(activeText, "aid_everes_myresult_label");
-            activeText.FontFamily = (string)FindStaticResource("NormalFont");
+            activeText.FontFamily = (string)(OnPlatform<string>)FindStaticResource("NormalFont");
             activeText.FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
             activeText.Style = (Style)FindStaticResource("lblStyle");
             activeText.SetBinding(Label.TextProperty, new Binding("MyResult"));
@@ -122,7 +122,7 @@ namespace GALTETRO {
             var historyText = new Label { AutomationId = "aid_everes_teamresults_label" };
             Grid.SetColumn(historyText, 1);
             AutomationProperties.SetHelpText(historyText, "aid_everes_teamresults_label");
-            historyText.FontFamily = (string)FindStaticResource("NormalFont");
+            historyText.FontFamily = (string)(OnPlatform<string>)FindStaticResource("NormalFont");
             historyText.FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
             historyText.Style = (Style)FindStaticResource("lblStyle");
             historyText.SetBinding(Label.TextProperty, new Binding("TeamResults"));

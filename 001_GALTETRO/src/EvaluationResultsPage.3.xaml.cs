@@ -47,7 +47,7 @@ namespace GALTETRO
             {
                 view0 = new Label
                 {
-                    FontFamily = (string)semiBoldFont,
+                    FontFamily = (string)(OnPlatform<string>)semiBoldFont,
                     FontSize = 16,
                     LineBreakMode = LineBreakMode.TailTruncation,
                     VerticalOptions = LayoutOptions.Start,

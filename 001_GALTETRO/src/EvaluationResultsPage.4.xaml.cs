@@ -76,7 +76,7 @@ namespace GALTETRO
             {
                 AutomationId = "aid_myrp_asmttle_label2",
                 FontAttributes = FontAttributes.Bold,
-                FontFamily = (string)FindStaticResource("NormalFont"),
+                FontFamily = (string)(OnPlatform<string>)FindStaticResource("NormalFont"),
                 FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
                 LineBreakMode = LineBreakMode.TailTruncation,
                 TextColor = Color.White
@@ -90,7 +90,7 @@ namespace GALTETRO
             var endDateLabel = new Label
             {
                 AutomationId = "aid_myrp_fshdt_label1",
-                FontFamily = (string)FindStaticResource("NormalFont"),
+                FontFamily = (string)(OnPlatform<string>)FindStaticResource("NormalFont"),
                 FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label)),
                 HorizontalOptions = LayoutOptions.StartAndExpand,
                 TextColor = Color.White
@@ -112,7 +112,7 @@ namespace GALTETRO
             var timeTakenCaptionLabel = new Label
             {
                 AutomationId = "aid_myrp_asmtmtk_label1",
-                FontFamily = (string)FindStaticResource("NormalFont"),
+                FontFamily = (string)(OnPlatform<string>)FindStaticResource("NormalFont"),
                 FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label)),
                 TextColor = Color.FromHex("#FC5861")
             };
@@ -123,7 +123,7 @@ namespace GALTETRO
             {
                 AutomationId = "aid_myrp_tmtk_label2",
                 FontAttributes = FontAttributes.Bold,
-                FontFamily = (string)FindStaticResource("NormalFont"),
+                FontFamily = (string)(OnPlatform<string>)FindStaticResource("NormalFont"),
                 FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label)),
                 HorizontalTextAlignment = TextAlignment.Center,
                 TextColor = Color.FromHex("#FC5861")

@@ -751,6 +751,7 @@ namespace GALTETRO
                 }
 
                 IsTeamResultsVisible = false;
+                uxResult = uxResult?.Where(asst => asst.StatusId.Equals(StatusType)).ToList();
 
                 if (uxResult?.Count > 0)
                 {

@@ -456,7 +456,7 @@ namespace GALTETRO
                         #endregion
 
                         #region Save Question in Locally     
-                    }, TaskCreationOptions.LongRunning);
+                    }, TaskCreationOptions.LongRunning).Unwrap();
                     ShowProgressDialog(false);
                     if (AssesmentQuestions != null)
                     {

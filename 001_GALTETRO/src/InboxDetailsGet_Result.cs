@@ -28,6 +28,8 @@ namespace GALTETRO
 
         public string notificationType { get; set; }
 
+        public int? LevelSectionId { get; set; }
+
         public int? MarketId { get; set; }
 
         public bool? Priority { get; set; }

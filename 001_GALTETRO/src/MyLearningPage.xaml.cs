@@ -97,14 +97,11 @@ namespace GALTETRO
             {
                 var previousItem = e.PreviousSelection;
                 var item = e.CurrentSelection.FirstOrDefault() as SubDocumentManagement;
-                Console.Error.WriteLine("DBG mandatory selected " + (item?.Name ?? "null") + " navigated=" + PageModel.GetType().GetField("IsNavigated", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(PageModel));
                 if (Mandatory.SelectedItem != null)
                 {
                     Mandatory.SelectedItem = null;
-                    Console.Error.WriteLine("DBG cleared, now executing " + (item?.Name ?? "null"));
                 }
                 PageModel.ItemDocumentTappedCommand.Execute(item);
-                Console.Error.WriteLine("DBG executed " + (item?.Name ?? "null"));
             }
             catch (Exception ex)
             {

@@ -255,7 +255,7 @@ namespace GALTETRO
         {
             try
             {
-                var result = await App.ServiceManager.HashtagMobile(LearningCurriculumDetail.IsNullOrEmpty() ? 0 : (LearningCurriculumDetail.Count > 0 && LearningCurriculumSelectedIndex != -1) ? LearningCurriculumDetail[LearningCurriculumSelectedIndex].DocumentManagementId.ToInt32() : 0, (DocumentIDDetails.Count > 0 && DocumentIDSelectedIndex != -1) ? DocumentIDDetails[DocumentIDSelectedIndex].DocumentManagementId.ToInt32() : 0, DependencyService.Get<IUserPreferences>().GetInt(Constants.USERID), DependencyService.Get<IUserPreferences>().GetInt(Constants.MARKETID));
+                var result = await App.ServiceManager.HashtagMobile(LearningCurriculumDetail.IsNullOrEmpty() ? 0 : (LearningCurriculumDetail.Count > 0 && LearningCurriculumSelectedIndex != -1) ? LearningCurriculumDetail[LearningCurriculumSelectedIndex].LearningCurriculumId : 0, (DocumentIDDetails?.Count > 0 && DocumentIDSelectedIndex != -1) ? DocumentIDDetails[DocumentIDSelectedIndex].DocumentManagementId.ToInt32() : 0, DependencyService.Get<IUserPreferences>().GetInt(Constants.USERID), DependencyService.Get<IUserPreferences>().GetInt(Constants.MARKETID));
                 HashtagBindDetails = result;
                 if (HashtagBindDetails.Count > 0)
                 {

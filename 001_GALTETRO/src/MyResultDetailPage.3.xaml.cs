@@ -58,7 +58,7 @@ namespace GALTETRO
 				Padding = new Thickness(0, 25, 0, 0),
 				AutomationId = "aid_myresdt_secdes_label",
 				FontAttributes = FontAttributes.Bold,
-				FontFamily = (string)FindStaticResource("NormalFont"),
+				FontFamily = (string)(OnPlatform<string>)FindStaticResource("NormalFont"),
 				FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
 				LineBreakMode = LineBreakMode.TailTruncation,
 				TextColor = Color.White
@@ -84,7 +84,7 @@ namespace GALTETRO
 			var feedbackLabel = new Label
 			{
 				AutomationId = "aid_myresdt_fdbk_label1",
-				FontFamily = (string)FindStaticResource("NormalFont"),
+				FontFamily = (string)(OnPlatform<string>)FindStaticResource("NormalFont"),
 				FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label)),
 				HorizontalTextAlignment = TextAlignment.Center,
 				TextColor = Color.AliceBlue

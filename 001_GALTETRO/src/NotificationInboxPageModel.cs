@@ -515,7 +515,7 @@ namespace GALTETRO
                                     DependencyService.Get<IUserPreferences>().SetString(Constants.ISLEVEL, "N");
                                     ReportAndResultListingModel reportmodel = new ReportAndResultListingModel
                                     {
-                                        SectionId = DependencyService.Get<IUserPreferences>().GetInt(Constants.LevelSecId),
+                                        SectionId = Convert.ToInt32(SelectedInbox.LevelSectionId),
                                         AssessmentScheduleId = Convert.ToInt32(SelectedInbox.AssessmentScheduleId)
                                     };
                                     await CoreMethods.PushPageModel<FeedbackSuggestionPageModel>(reportmodel, false, false);

@@ -32,7 +32,7 @@ namespace GALTETRO
 			var categoryHeader = new Label
 			{
 				StyleId = "CategoryHeader",
-				FontFamily = (string)FindStaticResource("SemiBoldFont"),
+				FontFamily = (string)(OnPlatform<string>)FindStaticResource("SemiBoldFont"),
 				FontSize = 18,
 				VerticalOptions = LayoutOptions.Start
 			};

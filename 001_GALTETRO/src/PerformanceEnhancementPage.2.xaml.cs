@@ -395,7 +395,7 @@ namespace GALTETRO
                 {
                     pageModel.tab = "EV";
                     pageModel.SelectedType = 1;
-                    pageModel.submit = 1;
+                    pageModel.submit = (int)ExamStatus.Submitted;
                     TeamEnhancementColor();
                     pageModel.TabSelectedCommand.Execute("TEAMRATING");
                 }

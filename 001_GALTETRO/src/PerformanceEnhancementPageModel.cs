@@ -813,7 +813,7 @@ namespace GALTETRO
                     await Task.Factory.StartNew(async () =>
                     {
                         await OnQuestionDownload(assessmentScheduleId, assessmentUserId, assessmentMarketId, AssessmentScheduleExamId, SubType);
-                    }, TaskCreationOptions.LongRunning);
+                    }, TaskCreationOptions.LongRunning).Unwrap();
                     ShowProgressDialog(false);
                     if (AssesmentQuestions != null)
                     {

@@ -78,7 +78,7 @@ namespace GALTETRO
                 AutomationId = "aid_repts_assmttle_label",
                 Font = Font.SystemFontOfSize(20),
                 FontAttributes = FontAttributes.Bold,
-                FontFamily = (string)FindResource("SemiBoldFont"),
+                FontFamily = (string)(OnPlatform<string>)FindResource("SemiBoldFont"),
                 LineBreakMode = LineBreakMode.TailTruncation,
                 TextColor = Color.White
             };
@@ -92,7 +92,7 @@ namespace GALTETRO
             {
                 Margin = new Thickness(15, 0, 0, 0),
                 AutomationId = "aid_repts_exdt_label",
-                FontFamily = (string)FindResource("NormalFont"),
+                FontFamily = (string)(OnPlatform<string>)FindResource("NormalFont"),
                 FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)),
                 HorizontalOptions = LayoutOptions.StartAndExpand,
                 TextColor = Color.White,

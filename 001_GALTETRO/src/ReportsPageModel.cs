@@ -707,7 +707,7 @@ namespace GALTETRO
                                 }
                                 else
                                 {
-                                    schedullerStatusList = App.LocalDBManager.GetAssesmentSchedulerStatus(selectedAssessment.AssessmentScheduleId, userId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
+                                    schedullerStatusList = App.LocalDBManager.GetAssesmentSchedulerStatus(selectedAssessment.AssessmentScheduleId, selectedTeamMember.UserId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
                                 }
                                 if (schedullerStatusList?.Count > 0)
                                 {
@@ -790,7 +790,7 @@ namespace GALTETRO
                                 }
                                 else
                                 {
-                                    schedullerStatusList = App.LocalDBManager.GetAssesmentSchedulerStatus(selectedEvaluation.AssessmentScheduleId, userId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
+                                    schedullerStatusList = App.LocalDBManager.GetAssesmentSchedulerStatus(selectedEvaluation.AssessmentScheduleId, selectedTeamMember.UserId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
                                 }
                                 
                                 if(schedullerStatusList?.Count > 0)
@@ -999,12 +999,12 @@ namespace GALTETRO
                     if (StatusType.Equals(4))
                     {
                         this.Tabs.Where(x => x.TabName == NotAttended).ToList().ForEach(x => x.TabSelected = true);
-                        resultItems = evaluationResult.Where(asst => !asst.Attendedquestions.Equals(0)).ToList();
+                        resultItems = evaluationResult.Where(asst => asst.Attendedquestions.Equals(0)).ToList();
                     }
                     else
                     {
                         this.Tabs.Where(x => x.TabName == Static_Completed).ToList().ForEach(x => x.TabSelected = true);
-                        resultItems = evaluationResult.Where(asst => asst.Attendedquestions.Equals(0)).ToList();
+                        resultItems = evaluationResult.Where(asst => !asst.Attendedquestions.Equals(0)).ToList();
                     }
 
                     this.evalResults = resultItems;

@@ -1,6 +1,7 @@
 /*
  * The app's server calls (IRestService). Every call is POST {APP_URL}/api/{MethodName} with the
- * method's arguments, in order, as a JSON array (an object[] ParameterValues is that array), and
+ * method's arguments, in order, as a JSON array (an object[] ParameterValues is that array; a
+ * member whose getter throws is left out), and
  * the reply is the JSON of the declared return type. The token that GetToken returns goes with
  * every later call as "Authorization: Bearer"; DeleteToken clears it. A failed call throws with
  * the status text that GlobalAlert and the page models test: "Unauthorized", "BadRequest",
@@ -34,7 +35,7 @@ namespace GALTETRO
         {
             var request = new HttpRequestMessage(HttpMethod.Post, address.TrimEnd('/') + "/api/" + methodName)
             {
-                Content = new StringContent(JsonConvert.SerializeObject(parameterValues), Encoding.UTF8, "application/json")
+                Content = new StringContent(JsonConvert.SerializeObject(parameterValues, new JsonSerializerSettings { Error = (s, e) => e.ErrorContext.Handled = true }), Encoding.UTF8, "application/json")
             };
             var bearer = token ?? DependencyService.Get<IUserPreferences>().GetString(Constants.TOKEN);
             if (!string.IsNullOrEmpty(bearer))

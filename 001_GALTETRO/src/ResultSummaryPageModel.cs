@@ -206,12 +206,12 @@ namespace GALTETRO
 
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    IsSecondCompletedBtn = await App.ServiceManager.IsViewAssessmentVisible(reports.AssessmentScheduleId);
+                    IsSecondCompletedBtn = await App.ServiceManager.IsViewAssessmentVisible(assessmentScheduleId);
 
                 }
                 else
                 {
-                    IsSecondCompletedBtn = App.LocalDBManager.GetIsViewAssessmentVisible(reports.AssessmentScheduleId);
+                    IsSecondCompletedBtn = App.LocalDBManager.GetIsViewAssessmentVisible(assessmentScheduleId);
                 }
 
                 if (reports.StatusId == 4 || reports.StatusId == 7)

@@ -241,6 +241,7 @@ namespace GALTETRO.Stubs.Android
                     services[type] = service;
                     service.OnCreate();
                 }
+                Event($"service {type.Name} started");
                 service.OnStartCommand(intent, 0, ++nextStartId);
             });
             return new ComponentName(from, type);
@@ -293,6 +294,8 @@ namespace GALTETRO.Stubs.Android
                 if (key == null || !Notifications.TryGetValue(key.Value, out notification)) return false;
                 if (notification.AutoCancel) Notifications.Remove(key.Value);
             }
+            // A closed app starts again from the notification's intent.
+            AppClosed = false;
             notification.ContentIntent?.Send();
             return true;
         }

@@ -159,7 +159,7 @@ namespace GALTETRO.Backend
             db.UserAssessments.Add(exam);
             var assigner = UserById(assignedBy);
             Notify(user.UserId, "A", $"{schedule.AssessmentTitle} assigned",
-                $"Dear {FullName(user)}, {(assigner == null ? "your supervisor" : FullName(assigner))} has assigned you {schedule.AssessmentTitle} ({schedule.ScheduleStartDate:dd MMM yyyy} - {schedule.ScheduleEndDate:dd MMM yyyy}).",
+                $"{schedule.AssessmentTitle} has been assigned to you by {(assigner == null ? "your supervisor" : FullName(assigner))}, open from {schedule.ScheduleStartDate:dd MMM yyyy} to {schedule.ScheduleEndDate:dd MMM yyyy}.",
                 schedule.AssessmentScheduleId, 0, marketId, exam.UserAssessmentId);
             return exam;
         }
@@ -201,7 +201,7 @@ namespace GALTETRO.Backend
 
         /// <summary>The exams of the chosen users in the schedule (users not given it yet have none).</summary>
         List<UserAssessment> ExamsOf(int scheduleId, List<AssignUser> users) =>
-            (users ?? new List<AssignUser>()).Select(u => ExamOf(scheduleId, u.UserId)).Where(x => x != null).ToList();
+            (users ?? new List<AssignUser>()).Select(u => ExamOf(scheduleId, u.UserId)).Where(x => x != null).Distinct().ToList();
 
         /// <summary>The questions written for one exam (placed for that exam only).</summary>
         List<QuestionBank> WrittenFor(UserAssessment exam) =>
@@ -279,7 +279,7 @@ namespace GALTETRO.Backend
             var schedule = db.AssessmentSchedules.FirstOrDefault(s => s.AssessmentScheduleId == a.I(0));
             if (schedule == null || ScheduleStatus(schedule) == ScheduleClosed)
                 return "The assessment can no longer be changed";
-            var exams = (a.Get<List<AssignUser>>(3) ?? new List<AssignUser>()).Select(u => UserById(u.UserId)).Where(u => u != null)
+            var exams = (a.Get<List<AssignUser>>(3) ?? new List<AssignUser>()).Select(u => UserById(u.UserId)).Where(u => u != null).Distinct()
                 .Select(u => ExamOf(schedule.AssessmentScheduleId, u.UserId) ?? Assign(schedule, u, a.I(2), a.I(1))).ToList();
             var examIds = exams.Select(x => x.AssessmentScheduleExamId).ToHashSet();
             foreach (var question in a.Get<List<AssignedQuestion>>(4) ?? new List<AssignedQuestion>())

@@ -57,6 +57,9 @@ namespace GALTETRO.Backend
 
     public partial class Api
     {
+        /// <summary>The status of an enhancement whose every answer its supervisor has rated.</summary>
+        public const int Rated = 8;
+
         /// <summary>
         /// The answered questions of a user's exam in question order, one row each (the first of the
         /// question's answer rows stands for it), with its answer text and the stored rating.
@@ -131,7 +134,7 @@ namespace GALTETRO.Backend
             exam.UserScore = rows.Sum(r => scale.FirstOrDefault(s => s.RatingId == r.Rating.RatingId)?.Score ?? 0);
             exam.TotalScore = rows.Count * scale.Max(s => s.Score);
             exam.Percentage = exam.TotalScore > 0 ? Math.Round(100m * exam.UserScore.Value / exam.TotalScore.Value, 2) : 0;
-            exam.StatusId = AssessmentStatus.Completed;
+            exam.StatusId = Rated;
             exam.SchedullerStatus = 2;
             exam.CompletedDate = DateTime.Now;
             exam.Updated = DateTime.Now;

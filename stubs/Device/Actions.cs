@@ -24,7 +24,8 @@ namespace GALTETRO.Device
             var space = line.IndexOf(' ');
             var verb = space < 0 ? line : line.Substring(0, space);
             var rest = space < 0 ? "" : line.Substring(space + 1).Trim();
-            if (Phone.AppClosed) return "the app is closed";
+            // With the app closed, pushes still arrive and a tapped notification starts it again.
+            if (Phone.AppClosed && verb != "push" && line != "tap notification") return "the app is closed";
             switch (verb)
             {
                 case "show": return Screen.Show();
@@ -159,7 +160,7 @@ namespace GALTETRO.Device
 
         static string Check(string name)
         {
-            switch (Screen.Find(name, e => e is CheckBox || e is RadioButton || e is Switch))
+            switch (Screen.Find(name, e => e is CheckBox || e is RadioButton || e is Switch) ?? RowCheckBox(name))
             {
                 case CheckBox c when c.IsEnabled: c.IsChecked = !c.IsChecked; return null;
                 case RadioButton r when r.IsEnabled: r.IsChecked = true; return null;
@@ -167,6 +168,15 @@ namespace GALTETRO.Device
                 case null: return $"no check box \"{name}\" on screen";
                 default: return $"{name} is disabled";
             }
+        }
+
+        /// <summary>The check box of the list row that shows the text (a row's box has no name of its own).</summary>
+        static Element RowCheckBox(string text)
+        {
+            var row = Screen.Find(text, e => e is Label);
+            while (row != null && !(row is ViewCell)) row = row.Parent;
+            IEnumerable<Element> All(Element e) => new[] { e }.Concat(Screen.Children(e).SelectMany(All));
+            return row == null ? null : All(((ViewCell)row).View).FirstOrDefault(e => e is CheckBox);
         }
 
         /// <summary>Taps a list's row; rows count from 1 as `show` numbers them.</summary>

@@ -39,7 +39,7 @@ namespace GALTETRO.Device
             PrintEvents();
             Console.WriteLine($"phone ready (folder {Phone.Dir}); actions: {Actions.Help}");
             string line;
-            while (!Phone.AppClosed && (line = Console.ReadLine()) != null)
+            while ((line = Console.ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
@@ -52,15 +52,13 @@ namespace GALTETRO.Device
                 }
                 else
                 {
-                    string output = null;
-                    using var done = new ManualResetEventSlim();
-                    Phone.Handler.Post(() =>
+                    // What is not on screen yet may still come (a dialog or tour after a delay): a person looks again for 1.5 s.
+                    var output = RunOnMainThread(line);
+                    for (var tries = 0; tries < 6 && output != null && (output.StartsWith("nothing called") || output.StartsWith("no ")); tries++)
                     {
-                        try { output = Actions.Run(line); }
-                        catch (Exception e) { output = "error: " + e; }
-                        finally { done.Set(); }
-                    });
-                    done.Wait();
+                        Thread.Sleep(250);
+                        output = RunOnMainThread(line);
+                    }
                     if (!string.IsNullOrEmpty(output)) Console.WriteLine(output);
                 }
                 WaitUntilIdle();
@@ -69,6 +67,20 @@ namespace GALTETRO.Device
             WaitUntilIdle();
             PrintEvents();
             Looper.MainLooper.Quit();
+        }
+
+        static string RunOnMainThread(string line)
+        {
+            string output = null;
+            using var done = new ManualResetEventSlim();
+            Phone.Handler.Post(() =>
+            {
+                try { output = Actions.Run(line); }
+                catch (Exception e) { output = "error: " + e; }
+                finally { done.Set(); }
+            });
+            done.Wait();
+            return output;
         }
 
         static void PrintEvents()

@@ -114,7 +114,7 @@ namespace GALTETRO.Device
             switch (e)
             {
                 case Label l: value = Quote(LabelText(l)); if (value == "\"\"" && name == "" && tap == "") return null; break;
-                case Button b: value = Quote(b.Text); break;
+                case Button b: value = Quote(b.Text) + RadioState(b); break;
                 case Entry en: value = Quote(en.IsPassword && !string.IsNullOrEmpty(en.Text) ? new string('•', en.Text.Length) : en.Text) + (string.IsNullOrEmpty(en.Placeholder) ? "" : $" (placeholder \"{en.Placeholder}\")"); break;
                 case Editor ed: value = Quote(ed.Text) + (string.IsNullOrEmpty(ed.Placeholder) ? "" : $" (placeholder \"{ed.Placeholder}\")"); break;
                 case SearchBar sbar: value = Quote(sbar.Text) + (string.IsNullOrEmpty(sbar.Placeholder) ? "" : $" (placeholder \"{sbar.Placeholder}\")"); break;
@@ -129,7 +129,11 @@ namespace GALTETRO.Device
                 case ProgressBar pb: value = $"{pb.Progress:P0}"; break;
                 case ActivityIndicator ai: if (!ai.IsRunning) return null; value = "running"; break;
                 case WebView w: value = w.Source is UrlWebViewSource u ? u.Url : w.Source is HtmlWebViewSource h ? $"(html, {h.Html?.Length ?? 0} chars)" : ""; break;
-                case Image img: if (name == "" && tap == "") return null; value = (img.Source as FileImageSource)?.File ?? img.Source?.ToString() ?? ""; break;
+                case Image img:
+                    // A picture from data (a profile photo) shows with its size; an empty one shows nothing.
+                    var bytes = img.Source is StreamImageSource picture ? Bytes(picture) : 0;
+                    if (name == "" && tap == "" && bytes == 0) return null;
+                    value = bytes > 0 ? $"picture ({bytes} bytes)" : (img.Source as FileImageSource)?.File ?? img.Source?.ToString() ?? ""; break;
                 case ImageButton ib: value = (ib.Source as FileImageSource)?.File ?? ib.Source?.ToString() ?? ""; break;
                 case ListView lv: value = $"list ({Count(lv.ItemsSource)} items)"; break;
                 case ItemsView iv: value = $"list ({Count(iv.ItemsSource)} items)"; break;
@@ -144,7 +148,17 @@ namespace GALTETRO.Device
             return kind + name + (value.Length > 0 ? ": " + value : "") + tap + disabled;
         }
 
+        static long Bytes(StreamImageSource picture)
+        {
+            try { using var stream = picture.Stream(System.Threading.CancellationToken.None).Result; return stream?.Length ?? 0; }
+            catch (Exception) { return 0; }
+        }
+
         static string Quote(string s) => "\"" + (s ?? "") + "\"";
+
+        /// <summary>An option of the app's radio group (CustomRadioButton): checked or not, and its text colour when set.</summary>
+        static string RadioState(Button b) => b.GetType().Name != "CustomRadioButton" ? ""
+            : (b.GetType().GetProperty("Checked")?.GetValue(b) is true ? " (o)" : " ( )") + (b.TextColor.IsDefault ? "" : " text " + Hex(b.TextColor));
 
         public static string LabelText(Label l) => l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text;
 
@@ -174,6 +188,9 @@ namespace GALTETRO.Device
             return rows;
         }
 
+        static readonly ConditionalWeakTable<Cell, object> appeared = new ConditionalWeakTable<Cell, object>();
+
+        /// <summary>The rows as the user sees them, scrolling to the list's end: each row appears once (ItemAppearing).</summary>
         static void ListItems(ListView list, int depth, StringBuilder sb)
         {
             var n = 0;
@@ -181,6 +198,7 @@ namespace GALTETRO.Device
             {
                 if (index < 0) { sb.Append(' ', depth * 2).AppendLine("group: " + CellText(cell)); continue; }
                 sb.Append(' ', depth * 2).AppendLine($"{++n}. {CellText(cell)}");
+                if (!appeared.TryGetValue(cell, out _)) { appeared.Add(cell, null); list.SendCellAppearing(cell); }
             }
         }
 
@@ -257,16 +275,17 @@ namespace GALTETRO.Device
             }
         }
 
-        /// <summary>The element named so (x:Name), else the field with that placeholder (the one on top), else the one showing that text, else the first of that kind.</summary>
+        /// <summary>The element named so (x:Name or AutomationId), else the one showing that text, else the field with that placeholder (the one on top), else the first of that kind.</summary>
         public static Element Find(string nameOrText, Func<Element, bool> usable = null)
         {
             var page = Front(out _);
             if (page == null) return null;
             var all = Visible(page).Where(e => usable == null || usable(e)).ToList();
             return all.FirstOrDefault(e => e.StyleId == nameOrText)
+                ?? all.FirstOrDefault(e => (e as VisualElement)?.AutomationId == nameOrText)
                 ?? all.FirstOrDefault(e => string.Equals(e.StyleId, nameOrText, StringComparison.OrdinalIgnoreCase))
-                ?? all.LastOrDefault(e => string.Equals((e as Entry)?.Placeholder ?? (e as Editor)?.Placeholder, nameOrText, StringComparison.OrdinalIgnoreCase))
                 ?? all.FirstOrDefault(e => string.Equals(TextOf(e)?.Trim(), nameOrText, StringComparison.OrdinalIgnoreCase))
+                ?? all.LastOrDefault(e => string.Equals((e as Entry)?.Placeholder ?? (e as Editor)?.Placeholder, nameOrText, StringComparison.OrdinalIgnoreCase))
                 ?? all.FirstOrDefault(e => e.GetType().Name == nameOrText);
         }
 
@@ -275,7 +294,7 @@ namespace GALTETRO.Device
             Label l => LabelText(l),
             Button b => b.Text,
             RadioButton r => r.Content?.ToString(),
-            InputView i => string.IsNullOrEmpty(i.Text) ? (i as Entry)?.Placeholder ?? (i as Editor)?.Placeholder : i.Text,
+            InputView i => i.Text,
             Image img => (img.Source as FileImageSource)?.File,
             ImageButton ib => (ib.Source as FileImageSource)?.File,
             Picker p => p.Title,

@@ -1,5 +1,6 @@
 /*
- * A stack of CustomRadioButton, one per item of ItemsSource (its text is the item's ToString),
+ * A stack of CustomRadioButton, one per item of ItemsSource (its text is the item's ToString, or a
+ * GlobalAlert.ButtonTextAndColour's text in its colour),
  * rebuilt when the source or its collection changes. At most one is checked: SelectedIndex (two
  * way, -1 for none) checks the matching option, and checking an option sets SelectedIndex and
  * raises CheckedChanged with that option as sender and its index.
@@ -83,10 +84,10 @@ namespace GALTETRO
             {
                 var button = new CustomRadioButton
                 {
-                    Text = item?.ToString(),
+                    Text = item is GlobalAlert.ButtonTextAndColour option ? option.Text : item?.ToString(),
                     Index = Items.Count,
                     FontSize = FontSize,
-                    TextColor = TextColor,
+                    TextColor = item is GlobalAlert.ButtonTextAndColour coloured ? (Color)new ColorTypeConverter().ConvertFromInvariantString(coloured.Colour) : TextColor,
                     Checked = Items.Count == SelectedIndex
                 };
                 button.CheckedChanged += OnButtonCheckedChanged;

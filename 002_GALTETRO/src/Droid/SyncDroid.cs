@@ -88,9 +88,7 @@ namespace GALTETRO.Droid
                         App.OfflineDataAccessManager.DeleteSynchedQuestionsAndAnswer((int)answer.ChoiceId, answer.AssessmentScheduleId, answer.UserId);
                 }
             }
-            catch (Exception)
-            {
-            }
+            catch (Exception DBG) { Console.Error.WriteLine("DBGSYNC " + DBG); }
             finally
             {
                 preferences.SetString(Constants.ISSYNCING, "N");

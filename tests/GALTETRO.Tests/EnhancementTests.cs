@@ -1,0 +1,116 @@
+using System.Linq;
+using Xunit;
+
+namespace GALTETRO.Tests
+{
+    /// <summary>P1-P4: performance enhancement, rating by a supervisor, its results and the skill set.</summary>
+    public class EnhancementTests
+    {
+        static string[] Login(string user, string password, bool market = false) =>
+            new[] { "type UserName_Port " + user, "type Password_Port " + password, "tap button_login_port", "wait 3", "answer OK",
+                    "tap taplayout", "tap taplayout", "tap taplayout", "tap taplayout" }
+            .Concat(market ? new[] { "tap --select--", "answer North", "wait 2" } : new string[0]).ToArray();
+
+        static string[] Screens(string output) => output.Split("> show");
+
+        // P1 and P3 (my results): the member's enhancement list, its attachments, download (and
+        // "already downloaded"), the start of the enhancement; then the rated ones in My Results.
+        [Fact]
+        public void MyEnhancementDownloadsStartsAndShowsMyResults()
+        {
+            using var s = new PhoneSession();
+            var screens = Screens(s.FirstStart(Login("ravi", "Ravi2024").Concat(new[] {
+                "tap Performance Enhancement", "wait 2", "show",
+                "tap ic_attachment_b.png", "wait 2", "tap ic_download_w.png", "wait 2", "show", "answer Cancel", "tap ic_backarrow", "wait 1",
+                "tap ic_download_s.png", "wait 2", "show", "answer OK", "wait 1",
+                "tap ic_download_s.png", "wait 2", "show", "answer OK", "tap ic_backarrow", "wait 1",
+                "tap Performance Enhancement Results", "wait 2", "show", "tap ic_backarrow", "wait 1",
+                "tap Performance Enhancement", "wait 2", "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2", "show" }).ToArray()));
+            Assert.Contains("Label: \"Store Visit Enhancement\"", screens[1]);
+            Assert.DoesNotContain("Merchandising Review", screens[1]);
+            Assert.Contains("1. Label: \"Store visit checklist.txt\"", screens[2]);
+            Assert.Contains("dialog: GALTETRO / Attachment downloaded successfully", screens[2]);
+            Assert.Contains("dialog: GALTETRO / You have successfully downloaded the assessment", screens[3]);
+            Assert.Contains("dialog: GALTETRO / You have already downloaded", screens[4]);
+            Assert.Contains("Label: \"Service Review\"", screens[5]);
+            Assert.Contains("(ExaminationDetailsPage)", screens[6]);
+            Assert.Contains("Label ChoiceLabel: \"Daily\"", screens[6]);
+        }
+
+        // P2: the supervisor rates each answer of a member's submitted enhancement. "--Select--"
+        // neither throws nor leaves the page busy (Remove(-1)) and Next then asks for a rating;
+        // Previous shows the stored rating and remarks; Save on the last one stores it and closes
+        // the page; the enhancement leaves the team list and the member gains its skill.
+        // The team list shows the submitted enhancement, which removals from the schedule list
+        // (sharing the same list) had dropped.
+        [Fact]
+        public void SupervisorRatesEachAnswerOfATeamEnhancement()
+        {
+            using var s = new PhoneSession();
+            var screens = Screens(s.FirstStart(Login("sara", "Sara2024", true).Concat(new[] {
+                "tap Performance Enhancement", "wait 2", "tap Team Enhancement", "wait 2", "show",
+                "item ListView 1", "wait 2", "tap Evaluate", "wait 2",
+                "tap Rating", "answer --Select--", "show",
+                "tap NextArrow", "wait 1", "show", "answer OK",
+                "tap Rating", "answer Good - 3", "type ExtendedEditor Neat and at eye level", "tap NextArrow", "wait 2", "show",
+                "tap ic_arrow.png", "wait 2", "show",
+                "tap NextArrow", "wait 2", "tap Rating", "answer Average - 2", "tap NextArrow", "wait 2", "show",
+                "tap Rating", "answer Poor - 1", "tap Save", "wait 2", "show",
+                "tap ic_backarrow", "wait 2", "show", "tap ic_backarrow", "wait 1",
+                "tap Skill Set View", "wait 2", "tap Team Skills", "wait 2", "item ListView 1", "wait 2", "show" }).ToArray()));
+            Assert.Contains("Label: \"Merchandising Review\"", screens[1]);
+            Assert.Contains("Label: \"Nair, Ravi\"", screens[1]);
+            Assert.Contains("Label Rating: \"--Select--\"", screens[2]);
+            Assert.DoesNotContain("ActivityIndicator: running", screens[2]);
+            Assert.DoesNotContain("dialog:", screens[2]);
+            Assert.Contains("dialog: GALTETRO / Please Select Rating", screens[3]);
+            Assert.Contains("Label: \"How did you set up the last promotion display?\"", screens[4]);
+            Assert.Contains("Label Rating: \"--Select--\"", screens[4]);
+            Assert.Contains("ExtendedEditor: \"Neat and at eye level\"", screens[5]);
+            Assert.Contains("Label Rating: \"Good - 3\"", screens[5]);
+            Assert.Contains("Label: \"Do you face the products forward every morning?\"", screens[6]);
+            Assert.Contains("Label: \"Save\"", screens[6]);
+            Assert.Contains("(ResultSummaryPage)", screens[7]);
+            Assert.Contains("Label: \"No Records Found\"", screens[8]);
+            Assert.Contains("Label: \"Product Knowledge\"", screens[9]);
+            Assert.Contains("Label: \"Customer Handling\"", screens[9]);
+        }
+
+        // P3 (team): a member's results open the member's summary, not the supervisor's own
+        // (FROMPAGE "Results" was written where the member view needs "Reports").
+        [Fact]
+        public void TeamEnhancementResultsOpenTheMembersSummary()
+        {
+            using var s = new PhoneSession();
+            var screens = Screens(s.FirstStart(Login("sara", "Sara2024", true).Concat(new[] {
+                "tap Performance Enhancement Results", "wait 2", "tap Team Results", "wait 2", "show",
+                "item ListView 1", "wait 2", "show", "item ListView 1", "wait 2", "show" }).ToArray()));
+            Assert.Contains("1. SKCanvasView · Label: \"Nair, Ravi\"", screens[1]);
+            Assert.Contains("Label: \"Nair, Ravi RESULTS\"", screens[2]);
+            Assert.Contains("Label: \"Merchandising Review\"", screens[2]);
+            Assert.Contains("(ResultSummaryPage)", screens[3]);
+            Assert.Contains("Label: \"Nair, Ravi\"", screens[3]);
+            Assert.DoesNotContain("Lind, Sara", screens[3]);
+        }
+
+        // P4: my skills, team skills, search, a member's skills; offline the team comes from the
+        // local tables that the background sync filled (they were loaded but never shown).
+        [Fact]
+        public void SkillSetShowsMyTeamAndAMembersSkillsAndTheTeamOffline()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Login("sara", "Sara2024", true).Concat(new[] {
+                "tap Skill Set View", "wait 2", "show",
+                "tap Team Skills", "wait 2", "type CustomEntry Berg", "show",
+                "item ListView 1", "wait 2", "show",
+                "network off", "tap Team Skills", "wait 2", "show" }).ToArray());
+            var screens = Screens(output);
+            Assert.Contains("Label: \"Team Leadership\"", screens[1]);
+            Assert.Contains("1. SKCanvasView · Label: \"Berg, Mia\"", screens[2]);
+            Assert.DoesNotContain("Nair, Ravi", screens[2]);
+            Assert.Contains("Label: \"Product Knowledge\" · Label: \"02 May 2026\"", screens[3]);
+            Assert.Contains("ListView: list (2 items)", screens[4]);
+            Assert.Contains("Nair, Ravi", screens[4]);
+        }
+    }
+}

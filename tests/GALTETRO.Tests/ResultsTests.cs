@@ -1,0 +1,128 @@
+using System.Linq;
+using Xunit;
+
+namespace GALTETRO.Tests
+{
+    /// <summary>
+    /// Jobs R1-R7: results, answer review, coaching results, a team member's reports and feedback,
+    /// on the seed of stubs/Backend/seed.results.json (ravi: Retail Maths completed 4 of 6, Stock
+    /// Count not attended, Counter Coaching completed but not yet calculated, Display Coaching not
+    /// attended; sara supervises him).
+    /// </summary>
+    public class ResultsTests
+    {
+        static readonly string[] Ravi = { "type UserName_Port ravi", "type Password_Port Ravi2024", "tap button_login_port", "wait 3", "answer OK" };
+        static readonly string[] Sara = { "type UserName_Port sara", "type Password_Port Sara2024", "tap button_login_port", "wait 3", "answer OK", "tap --select--", "answer North", "wait 3" };
+        static readonly string[] LogOut = { "tap ic_menu.png", "wait 1", "item ListView 9", "wait 2" };
+
+        static string[] Steps(params string[][] parts) => parts.SelectMany(p => p).ToArray();
+
+        // R1, R2, R3: my results by tab and search, the summary, the marks by section with their pies,
+        // and the answers with the right choice green and a wrong chosen one red.
+        [Fact]
+        public void MyResultsShowTheMarksWorkedOutFromTheStoredAnswers()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Steps(Ravi, new[]
+            {
+                "tap Exam Results", "wait 2", "show",
+                "tap Not Attended", "wait 1", "show",
+                "tap Completed", "wait 1", "type CustomEntry Retail", "show",
+                "item ListView 1", "wait 3", "show",
+                "tap View Details", "wait 2", "show", "tap ic_backarrow", "wait 1",
+                "tap View Exam", "wait 3", "show",
+            }));
+            var screens = output.Split("== ");
+            var completed = screens.First(x => x.StartsWith("MENU (MyResultsPage)"));
+            Assert.Contains("Label: \"67%\" · Label: \"Retail Maths\"", completed);
+            Assert.Contains("Label: \"67/100\"", completed);
+            Assert.DoesNotContain("Stock Count", completed);
+            var notAttended = screens.Where(x => x.StartsWith("MENU (MyResultsPage)")).ElementAt(1);
+            Assert.Contains("Stock Count", notAttended);
+            Assert.DoesNotContain("Retail Maths", notAttended);
+            Assert.Contains("CustomEntry: \"Retail\"", output);
+            Assert.Contains("list (1 items)\n    1. GradientBackground Active_label · SKCanvasView · Label: \"67%\" · Label: \"Retail Maths\"", output);
+
+            var summary = screens.First(x => x.StartsWith("MENU (ResultSummaryPage)"));
+            Assert.Contains("Label: \"Total Questions\"\n  Label: \"3\"", summary);
+            Assert.Contains("Label: \"Time Remaining\"\n  Label: \"00:25:00\"", summary);
+
+            var details = screens.First(x => x.StartsWith("My Results Details"));
+            Assert.Contains("Label: \"Prices\"", details);
+            Assert.Contains("CrossPie PieChart · Label: \"25\" · Label: \"/\" · Label: \"50\"", details);
+            Assert.Contains("Label: \"Discounts\"", details);
+
+            var answers = screens.First(x => x.StartsWith("MENU (EvaluationResultDetailsPage)"));
+            Assert.Contains("\"2. What is 10% of 50?\"", answers);
+            Assert.Contains("CustomRadioButton: \"15\" (o) text #FF0000", answers);
+            Assert.Contains("CustomRadioButton: \"5\" ( ) text #008000", answers);
+        }
+
+        // R5, R6 and R2's feedback: sara opens ravi's reports, writes feedback on a section; ravi reads
+        // it and has been told (FL/FS in his inbox through the server's Notify).
+        [Fact]
+        public void SupervisorFeedbackOnAMembersSectionReachesTheMember()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Steps(Sara, new[]
+            {
+                "tap Exam Results", "wait 2", "tap Team Results", "wait 2", "item ListView 1", "wait 3", "show",
+                "tap Completed", "wait 1", "item ListView 1", "wait 3", "tap View Details", "wait 2",
+                "item ListView 1", "wait 2", "tap Save", "wait 1", "show", "answer OK",
+                "type ExtendedEditor Reads shelf prices well", "tap Save", "wait 2", "show", "answer OK", "wait 1",
+            }, LogOut, Ravi, new[]
+            {
+                "tap Exam Results", "wait 2", "item ListView 1", "wait 3", "tap View Details", "wait 2",
+                "item ListView 1", "wait 2", "show",
+            }));
+            var screens = output.Split("== ");
+            var reports = screens.First(x => x.StartsWith("MENU (ReportsPage)"));
+            Assert.Contains("Label: \"Nair, Ravi\"", reports);
+            Assert.Contains("Label CategoryHeader: \"Open\"", reports);
+            Assert.Contains("Product Knowledge", reports);
+            Assert.Contains("dialog: GALTETRO / Feedback saved [OK]", output);
+            var read = screens.Last(x => x.StartsWith("MENU (FeedbackSuggestionPage)"));
+            Assert.Contains("Label: \"Strengths\" · ExtendedEditor: \"Reads shelf prices well\"", read);
+            Assert.DoesNotContain("[Save]", read);
+        }
+
+        // R4, R3: coaching results. Sara's team tab lists ravi's attended coaching under Completed and the
+        // unattended one under Not attended (the filter was reversed). Ravi opens his coaching, whose result
+        // the server calculates on the tap; back on his list the Completed tab still holds only completed
+        // ones (the refresh dropped the filter); he disagrees with remarks, stored once.
+        [Fact]
+        public void CoachingResultsKeepTheirTabsAndTheCoachedUserDisagreesWithRemarks()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Steps(Sara, new[]
+            {
+                "tap Evaluation Results", "wait 2", "tap Team Results", "wait 2", "item ListView 1", "wait 3", "show",
+                "tap Not Attended", "wait 2", "show",
+            }, LogOut, Ravi, new[]
+            {
+                "tap Evaluation Results", "wait 2", "item ListView 1", "wait 3", "tap ic_backarrow", "wait 2", "show",
+                "item ListView 1", "wait 3", "tap View Evaluation", "wait 3", "tap Disagree", "show",
+                "type Editor The offers were explained", "tap Submit", "wait 2", "answer OK", "wait 1",
+                "item ListView 1", "wait 3", "tap View Evaluation", "wait 3", "show",
+            }));
+            var screens = output.Split("== ");
+            var team = screens.Where(x => x.StartsWith("MENU (ReportsPage)")).ToList();
+            Assert.Contains("Counter Coaching", team[0]);
+            Assert.DoesNotContain("Display Coaching", team[0]);
+            Assert.Contains("Display Coaching", team[1]);
+            Assert.DoesNotContain("Counter Coaching", team[1]);
+
+            var mine = screens.First(x => x.StartsWith("MENU (EvaluationResultsPage)"));
+            Assert.Contains("Label: \"100\" · Label: \"Counter Coaching\"", mine);
+            Assert.DoesNotContain("Display Coaching", mine);
+
+            var disagree = screens.First(x => x.StartsWith("MENU (EvaluationResultDetailsPage)"));
+            Assert.Contains("CustomRadioButton: \"Disagree\" (o)", disagree);
+            Assert.Contains("Button: \"Submit\" (disabled)", disagree);
+            var stored = screens.Last(x => x.StartsWith("MENU (EvaluationResultDetailsPage)"));
+            Assert.Contains("CustomRadioButton: \"Disagree\" (o)", stored);
+            Assert.Contains("Editor: \"The offers were explained\"", stored);
+            Assert.DoesNotContain("Submit", stored);
+        }
+    }
+}
