@@ -270,10 +270,11 @@ namespace GALTETRO
                             DependencyService.Get<IUserPreferences>().SetInt(Constants.USERASSESSMENTID, Convert.ToInt32(Message[5]));
 
                         }
-                        // Stays null when offline, so "A" and "AE" notifications then return
-                        // without navigating; the other types do not need assessment details.
+                        // Stays null when offline or when the message names no user assessment, so
+                        // "A" and "AE" notifications then return without navigating; the other
+                        // types do not need assessment details.
                         AssessmentDetails assessmentDetails = null;
-                        if (CrossConnectivity.Current.IsConnected)
+                        if (CrossConnectivity.Current.IsConnected && !string.IsNullOrEmpty(Message[5]))
                             assessmentDetails = await ServiceManager.GetAssessmentDetails(Convert.ToInt32(Message[1]), Convert.ToInt32(Message[5]));
                         //Navigating to screen based on notification type
                         //checking for examination notification

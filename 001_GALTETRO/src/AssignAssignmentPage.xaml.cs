@@ -146,8 +146,8 @@ namespace GALTETRO
                     pageModel.isShowNormalUserChanged = false;
                     pageModel.isShowSupervisorChanged = false;
 
-                    pageModel.IsShowSupervisors = true;
-                    pageModel.IsShowNormalUser = true;
+                    pageModel.IsShowSupervisors = checkboxShowSupervisor.Checked;
+                    pageModel.IsShowNormalUser = checkboxShowAlluser.Checked;
 
                     pageModel.assessmentId = selectedAssesment.AssessmentScheduleId.IsStringEmpty();
                     pageModel.assessmentExamId = selectedAssesment.AssessmentScheduleExamId.IsStringEmpty();

@@ -681,7 +681,7 @@ namespace GALTETRO
                                             AssessmentDetails GetAssessmentDetailsResult = null;
                                             if (CrossConnectivity.Current.IsConnected)
                                             {
-                                                GetAssessmentDetailsResult = await App.ServiceManager.GetAssessmentDetails(DependencyService.Get<IUserPreferences>().GetInt(Constants.USERID), Convert.ToInt32(DependencyService.Get<IUserPreferences>().GetString(Constants.USERASSESSMENTID)));
+                                                GetAssessmentDetailsResult = await App.ServiceManager.GetAssessmentDetails(DependencyService.Get<IUserPreferences>().GetInt(Constants.USERID), DependencyService.Get<IUserPreferences>().GetInt(Constants.USERASSESSMENTID));
                                             }
 
                                             var preference = DependencyService.Get<IUserPreferences>().GetString(Constants.NOTIFICATIONTYPE);

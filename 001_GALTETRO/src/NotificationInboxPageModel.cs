@@ -504,7 +504,7 @@ namespace GALTETRO
                                     DependencyService.Get<IUserPreferences>().SetString(Constants.ISLEVEL, "Y");
                                     ReportAndResultListingModel reportmodel = new ReportAndResultListingModel
                                     {
-                                        LevelId = DependencyService.Get<IUserPreferences>().GetInt(Constants.LevelSecId),
+                                        LevelId = Convert.ToInt32(SelectedInbox.LevelSectionId),
                                         AssessmentScheduleId = Convert.ToInt32(SelectedInbox.AssessmentScheduleId)
                                     };
                                     await CoreMethods.PushPageModel<FeedbackSuggestionPageModel>(reportmodel, false, false);

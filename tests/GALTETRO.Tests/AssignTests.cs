@@ -69,7 +69,8 @@ namespace GALTETRO.Tests
         // G4: tab P writes questions for the checked users: a text the schedule already has is
         // refused, saved questions come back for the user, one is deleted and one edited; after an
         // edit Save adds again (it kept editing the old row) up to the limit; unchecking the user
-        // takes the schedule back ("no items selected").
+        // takes the schedule back ("no items selected"). Opened again, the schedule still lists the
+        // team alone, as its unticked boxes say (the filters were reset to "all" behind them).
         [Fact]
         public void QuestionsAreWrittenEditedDeletedAndAssignedForUsers()
         {
@@ -100,6 +101,7 @@ namespace GALTETRO.Tests
             Assert.Contains("dialog: GALTETRO / Maximum number of questions exceeded", screens[6]);
             Assert.Contains("dialog: GALTETRO / No items selected", screens[7]);
             Assert.Contains("Label: \"Mia Berg\" · Image: actionbar_edit.png [tap] · CheckBox: [ ]", screens[8]);
+            Assert.DoesNotContain("Sara Lind", screens[8]);
         }
     }
 }

@@ -13,28 +13,35 @@ namespace GALTETRO.Tests
 
         static string[] Screens(string output) => output.Split("> show");
 
-        // P1 and P3 (my results): the member's enhancement list, its attachments, download (and
-        // "already downloaded"), the start of the enhancement; then the rated ones in My Results.
+        // P1 and P3 (my results): the member's enhancement list, its attachment, download (and
+        // "already downloaded"), take it, leave, continue it from In progress, submit it (synced);
+        // then it stands, submitted, in My Results beside the rated one.
         [Fact]
-        public void MyEnhancementDownloadsStartsAndShowsMyResults()
+        public void MyEnhancementDownloadsIsTakenContinuedSubmittedAndShowsInMyResults()
         {
             using var s = new PhoneSession();
             var screens = Screens(s.FirstStart(Login("ravi", "Ravi2024").Concat(new[] {
                 "tap Performance Enhancement", "wait 2", "show",
                 "tap ic_attachment_b.png", "wait 2", "tap ic_download_w.png", "wait 2", "show", "answer Cancel", "tap ic_backarrow", "wait 1",
                 "tap ic_download_s.png", "wait 2", "show", "answer OK", "wait 1",
-                "tap ic_download_s.png", "wait 2", "show", "answer OK", "tap ic_backarrow", "wait 1",
-                "tap Performance Enhancement Results", "wait 2", "show", "tap ic_backarrow", "wait 1",
-                "tap Performance Enhancement", "wait 2", "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2", "show" }).ToArray()));
+                "tap ic_download_s.png", "wait 2", "show", "answer OK",
+                "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2", "check Checkbox", "tap ic_arrow.png", "wait 2",
+                "tap ic_backarrow", "wait 2", "tap Performance Enhancement", "wait 2", "tap In progress", "wait 2", "show",
+                "item ListView 1", "wait 2", "show",
+                "type Answer : I smile and offer help.", "tap ic_arrow.png", "wait 3", "show", "answer OK", "wait 3", "show" }).ToArray()));
             Assert.Contains("Label: \"Store Visit Enhancement\"", screens[1]);
             Assert.DoesNotContain("Merchandising Review", screens[1]);
             Assert.Contains("1. Label: \"Store visit checklist.txt\"", screens[2]);
             Assert.Contains("dialog: GALTETRO / Attachment downloaded successfully", screens[2]);
             Assert.Contains("dialog: GALTETRO / You have successfully downloaded the assessment", screens[3]);
             Assert.Contains("dialog: GALTETRO / You have already downloaded", screens[4]);
-            Assert.Contains("Label: \"Service Review\"", screens[5]);
-            Assert.Contains("(ExaminationDetailsPage)", screens[6]);
-            Assert.Contains("Label ChoiceLabel: \"Daily\"", screens[6]);
+            Assert.Contains("Label: \"Store Visit Enhancement\"", screens[5]);
+            Assert.Contains("Label: \"In progress\" · Label: \"50 %\"", screens[5]);
+            Assert.Contains("Label: \"2\"", screens[6]);
+            Assert.Contains("dialog: GALTETRO / Assessment submitted successfully", screens[7]);
+            Assert.Contains("(PerformanceEnhancementResultPage)", screens[8]);
+            Assert.Matches("Label: \"Store Visit Enhancement\".*Label: \"Submitted\"", screens[8]);
+            Assert.Contains("Label: \"Service Review\"", screens[8]);
         }
 
         // P2: the supervisor rates each answer of a member's submitted enhancement. "--Select--"

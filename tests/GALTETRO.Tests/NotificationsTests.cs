@@ -41,15 +41,15 @@ namespace GALTETRO.Tests
         }
 
         // N2: a push tapped when the app is closed (back on the dashboard closes it) starts it, logs in and
-        // opens the type's page, though the push names no user assessment; back on the dashboard, one
-        // tapped while the app runs opens its page too.
+        // opens the type's page; back on the dashboard, one tapped while the app runs opens its page
+        // too. Neither push names a user assessment, which only A and AE need.
         [Fact]
         public void TappedPushOpensItsPageAtStartAndWhileRunning()
         {
             using var s = new PhoneSession();
             s.FirstStart(LoginRavi);
             var output = s.Run("wait 1", "back", "push AC,2,1201,,1,,Your score card is ready", "tap notification", "wait 3", "show", "tap ic_backarrow", "wait 2",
-                "push FS,2,1201,1202,1,1201,Feedback on Retail Maths", "tap notification", "wait 2", "show");
+                "push FS,2,1201,1202,1,,Feedback on Retail Maths", "tap notification", "wait 2", "show");
             var screens = output.Split("== ");
             Assert.Contains("* the app has closed", output);
             Assert.Contains("notification", output);

@@ -13,7 +13,9 @@ namespace GALTETRO.Tests
     {
         static readonly string[] Ravi = { "type UserName_Port ravi", "type Password_Port Ravi2024", "tap button_login_port", "wait 3", "answer OK" };
         static readonly string[] Sara = { "type UserName_Port sara", "type Password_Port Sara2024", "tap button_login_port", "wait 3", "answer OK", "tap --select--", "answer North", "wait 3" };
-        static readonly string[] LogOut = { "tap ic_menu.png", "wait 1", "item ListView 9", "wait 2" };
+        // Sara logs out (the login tour shows again) and ravi logs in, agreeing to drop her offline data.
+        static readonly string[] ThenRavi = { "tap menu", "wait 1", "item ListView 9", "wait 2", "tap Tap", "tap Tap", "tap Tap", "tap Tap",
+            "type UserName_Port ravi", "type Password_Port Ravi2024", "tap button_login_port", "wait 2", "answer Yes", "wait 3", "answer OK" };
 
         static string[] Steps(params string[][] parts) => parts.SelectMany(p => p).ToArray();
 
@@ -70,7 +72,7 @@ namespace GALTETRO.Tests
                 "tap Completed", "wait 1", "item ListView 1", "wait 3", "tap View Details", "wait 2",
                 "item ListView 1", "wait 2", "tap Save", "wait 1", "show", "answer OK",
                 "type ExtendedEditor Reads shelf prices well", "tap Save", "wait 2", "show", "answer OK", "wait 1",
-            }, LogOut, Ravi, new[]
+            }, ThenRavi, new[]
             {
                 "tap Exam Results", "wait 2", "item ListView 1", "wait 3", "tap View Details", "wait 2",
                 "item ListView 1", "wait 2", "show",
@@ -98,7 +100,7 @@ namespace GALTETRO.Tests
             {
                 "tap Evaluation Results", "wait 2", "tap Team Results", "wait 2", "item ListView 1", "wait 3", "show",
                 "tap Not Attended", "wait 2", "show",
-            }, LogOut, Ravi, new[]
+            }, ThenRavi, new[]
             {
                 "tap Evaluation Results", "wait 2", "item ListView 1", "wait 3", "tap ic_backarrow", "wait 2", "show",
                 "item ListView 1", "wait 3", "tap View Evaluation", "wait 3", "tap Disagree", "show",

@@ -1,7 +1,7 @@
 /*
  * Stand-in for FreshMvvm's page model CoreMethods (the FreshMvvm package is not served here).
- * Pushes and pops through the navigation of the page model's current page (PushAsync /
- * PushModalAsync, PopAsync / PopModalAsync) and shows alerts and action sheets through that
+ * Pushes and pops through the navigation of the page model's current page, or of the container
+ * it was popped from (PushAsync / PushModalAsync, PopAsync / PopModalAsync) and shows alerts and action sheets through that
  * page's DisplayAlert / DisplayActionSheet, which the platform answers.
  */
 using System.Linq;
@@ -19,7 +19,11 @@ namespace FreshMvvm
             _pageModel = pageModel;
         }
 
-        INavigation Navigation => _pageModel.CurrentPage.Navigation;
+        NavigationPage container;
+
+        /// <summary>The navigation of the container the page is in, kept so that a page model whose page was
+        /// just popped still pushes onto that container, as FreshMvvm's navigation service does.</summary>
+        INavigation Navigation => (container = _pageModel.CurrentPage.Parent as NavigationPage ?? container)?.Navigation ?? _pageModel.CurrentPage.Navigation;
 
         public Task PushPageModel<T>() where T : FreshBasePageModel, new()
         {
