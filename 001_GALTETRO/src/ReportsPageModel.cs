@@ -999,12 +999,12 @@ namespace GALTETRO
                     if (StatusType.Equals(4))
                     {
                         this.Tabs.Where(x => x.TabName == NotAttended).ToList().ForEach(x => x.TabSelected = true);
-                        resultItems = evaluationResult.Where(asst => !asst.Attendedquestions.Equals(0)).ToList();
+                        resultItems = evaluationResult.Where(asst => asst.Attendedquestions.Equals(0)).ToList();
                     }
                     else
                     {
                         this.Tabs.Where(x => x.TabName == Static_Completed).ToList().ForEach(x => x.TabSelected = true);
-                        resultItems = evaluationResult.Where(asst => asst.Attendedquestions.Equals(0)).ToList();
+                        resultItems = evaluationResult.Where(asst => !asst.Attendedquestions.Equals(0)).ToList();
                     }
 
                     this.evalResults = resultItems;
