@@ -465,7 +465,7 @@ namespace GALTETRO
                     DashBoardList.Add(new DashboardViewModel { Count = 0, TotalCount = 4, Percentage = 0, Title = Completed, TileStartColor = "#30CFBB", TileEndColor = "#7EDACF" });
                     DashBoardList.Add(new DashboardViewModel { Count = 0, TotalCount = 2, Percentage = 0, Title = InProgress, TileStartColor = "#F6A742", TileEndColor = "#F2C35B" });
                     DashBoardList.Add(new DashboardViewModel { Count = 0, TotalCount = 1, Percentage = 0, Title = NotStarted, TileStartColor = "#7E74F1", TileEndColor = "#729EF7" });
-                    DashBoardList.Add(new DashboardViewModel { Count = 0, TotalCount = 5, Percentage = 0, Title = NotAttended, TileStartColor = "#904DC1", TileEndColor = "#729EF7" });
+                    DashBoardList.Add(new DashboardViewModel { Count = 0, TotalCount = 6, Percentage = 0, Title = NotAttended, TileStartColor = "#904DC1", TileEndColor = "#729EF7" });
                 }
             }
             catch (Exception ex)

@@ -188,7 +188,7 @@ namespace GALTETRO
                     }
                     else
                     {
-                        responseData = App.LocalDBManager.GetEvaluationViewModel(selecteduserId, AssessmentScheduleId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
+                        responseData = App.LocalDBManager.GetEvaluationViewModel(userId, AssessmentScheduleId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
                     }
                     IsNoRecordVisible = responseData?.Count == 0;
                     localQuestionandAnswers = new List<AssesmentViewModel>();

@@ -233,7 +233,7 @@ namespace GALTETRO
                         }
                     }
 
-                    if(this.AssessmentDetails.LevelWiseMarks?.Count > 0)
+                    if(this.AssessmentDetails.LevelWiseMarks.Count > 0)
                     {
                         if(this.AssessmentDetails.LevelWiseMarks[0].feedback.Equals(1))
                         {
@@ -245,7 +245,7 @@ namespace GALTETRO
                         }
                     }
 
-                    if (this.AssessmentDetails.IsLevelEligibilityQualificationRequired && this.AssessmentDetails.LevelWiseMarks?.Count > 0)
+                    if (this.AssessmentDetails.IsLevelEligibilityQualificationRequired && this.AssessmentDetails.LevelWiseMarks.Count > 0)
                     {
                         if (this.AssessmentDetails.LevelWiseMarks[0].Qualification.Equals("DisQualified"))
                         {

@@ -206,12 +206,12 @@ namespace GALTETRO
 
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    IsSecondCompletedBtn = await App.ServiceManager.IsViewAssessmentVisible(assessmentScheduleId);
+                    IsSecondCompletedBtn = await App.ServiceManager.IsViewAssessmentVisible(reports.AssessmentScheduleId);
 
                 }
                 else
                 {
-                    IsSecondCompletedBtn = App.LocalDBManager.GetIsViewAssessmentVisible(assessmentScheduleId);
+                    IsSecondCompletedBtn = App.LocalDBManager.GetIsViewAssessmentVisible(reports.AssessmentScheduleId);
                 }
 
                 if (reports.StatusId == 4 || reports.StatusId == 7)

@@ -433,6 +433,87 @@ namespace GALTETRO.Backend
             }).ToList();
         }
 
+        /// <summary>An exam as a row of the app's offline result table (one section: the first).</summary>
+        object OfflineRow(UserAssessment exam)
+        {
+            var s = Schedule(exam.AssessmentScheduleId);
+            var user = UserById(exam.UserId);
+            var level = LevelMarks(exam);
+            var section = SectionMarks(exam).FirstOrDefault() ?? new ResultMarks(0, "", 0, 0, 0, false, 0);
+            var status = StatusOf(exam);
+            var remark = db.CoachingRemarks.FirstOrDefault(r => r.AssessmentScheduleExamId == exam.AssessmentScheduleExamId);
+            return new
+            {
+                UserId = (int?)exam.UserId, AssessmentScheduleId = (int?)exam.AssessmentScheduleId, s.AssessmentTitle, s.AssessmentCode,
+                s.ScheduleStartDate, s.ScheduleEndDate, AssessmentScheduleStatus = status, StatusDescription = AssessmentStatus.Description(status), StatusId = status,
+                Duration = HasDuration(s) ? s.Duration : "", IsShowResultToAttendees = (bool?)s.IsShowResultToAttendees, UserScore = exam.UserScore,
+                exam.Updated, DurationTaken = Time(exam.TimeTaken), TotalNumberOfQuestions = (int?)ExamQuestions(exam).Count,
+                AttendQuestionCount = (int?)Answers(exam).Select(x => x.QuestionBankId).Distinct().Count(), IsSetDuration = (bool?)HasDuration(s),
+                RemainingTime = Remaining(s, exam), exam.SchedullerStatus, IsScoreCalculationRequired = (bool?)s.IsScoreCalculationRequired,
+                IsMobileDownload = (bool?)s.IsMobileDownload, user?.FirstName, user?.LastName, user?.Designation, marketId = (int?)exam.MarketId,
+                LevelId = (int?)level.Id, IsViewAssessment = (bool?)s.IsShowResultToAttendees,
+                IsSectionEligibilityQualificationRequired = (bool?)section.QualificationRequired, IsLevelEligibilityQualificationRequired = (bool?)level.QualificationRequired,
+                LevelDisplayFormat = s.DisplayFormat, SectionDisplayFormat = s.DisplayFormat, LevelWeightage = level.Weightage,
+                Levelmark = (int)Math.Round(level.Mark), LevelPercentage = (int)Math.Round(level.Percentage), SectionId = section.Id,
+                sectionWeightage = section.Weightage, sectionPercentage = (int)Math.Round(section.Percentage), Sectionmark = (int)Math.Round(section.Mark),
+                SectionQualification = section.Qualification, LevelQualification = level.Qualification, SupervisorId = user?.SupervisorId,
+                FeedbackDescription = remark?.FeedbackDescription, CoachingFeedback = remark?.CoachingFeedback, completeddate = exam.CompletedDate ?? exam.Updated,
+                IsLevelFeedback = (bool?)HasFeedback(exam.UserId, s.AssessmentScheduleId, level.Id, null),
+                IsSectionFeedback = (bool?)HasFeedback(exam.UserId, s.AssessmentScheduleId, null, section.Id),
+                Levelfeedback = (bool?)true, Sectionfeedback = (bool?)true,
+                LevelDescription = level.Description, SectionDescription = section.Description,
+                levelcontribution = "100", sectioncontribution = (level.Max > 0 ? Math.Round(100m * section.Scored / level.Max, 2) : 0).ToString(System.Globalization.CultureInfo.InvariantCulture),
+            };
+        }
+
+        /// <summary>
+        /// userId, marketId, user type: the results the app keeps for offline use (its offline tables):
+        /// the finished assessments and coachings of the user and the user's team, their feedback and
+        /// answers, and the team.
+        /// </summary>
+        public object OfflineAssessmentResultsGet(Args a)
+        {
+            var team = db.Users.Where(u => u.SupervisorId == a.I(0) && (a.I(1) == 0 || u.MarketIds.Contains(a.I(1)))).ToList();
+            var exams = team.Select(u => u.UserId).Append(a.I(0))
+                .SelectMany(id => ExamsOf(id, a.I(1), t => t != "P")).Where(u => Finished(StatusOf(u))).ToList();
+            object Details(string type) => exams.Where(u => Schedule(u.AssessmentScheduleId).ExamType == type).Select(OfflineRow).ToList();
+            object Feedback(string type, bool level) => exams.Where(u => Schedule(u.AssessmentScheduleId).ExamType == type)
+                .SelectMany(u => db.ResultFeedbacks.Where(f => f.UserId == u.UserId && f.AssessmentScheduleId == u.AssessmentScheduleId && (level ? f.LevelId != null : f.SectionId != null)))
+                .Select(f => new
+                {
+                    f.UserId, f.AssessmentScheduleId, f.LevelId, f.SectionId,
+                    LevelDescription = db.AssessmentLevels.FirstOrDefault(l => l.LevelId == f.LevelId)?.LevelDescription,
+                    SectionDescription = db.AssessmentSections.FirstOrDefault(x => x.SectionId == f.SectionId)?.SectionDescription,
+                    f.FeedBackTypeId, db.FeedbackTypes.FirstOrDefault(t => t.FeedBackTypeId == f.FeedBackTypeId)?.FeedBackTypeDescription,
+                    FeedBackDescription = f.FeedbackDescription, SupervisorId = (int?)f.SupervisorId,
+                }).ToList();
+            object Evaluation(string type) => exams.Where(u => Schedule(u.AssessmentScheduleId).ExamType == type).SelectMany(u =>
+                ((List<object>)GetEvaluationResult(new Args(new System.Text.Json.Nodes.JsonArray(u.AssessmentScheduleId, u.UserId, u.AssessmentScheduleExamId), null)))
+                .Select(row => System.Text.Json.JsonSerializer.SerializeToNode(row, Backend.Json).AsObject()).Select(row =>
+                {
+                    row["UserId"] = u.UserId;
+                    row["UserAssessmentId"] = u.UserAssessmentId;
+                    row["StatusId"] = StatusOf(u);
+                    row["AnswerScore"] = row["answerScore"]?.GetValue<int>() ?? 0;
+                    row["Score"] = row["Score"]?.GetValue<int>() ?? 0;
+                    foreach (var name in new[] { "ChoiceTypeId", "QuestionareTypeId", "QuestionTypeId" })
+                        row[name] = row[name]?.GetValue<int>() ?? 0;
+                    return row;
+                })).ToList();
+            return new
+            {
+                AssessmentDetailsList = Details("E"), AssessmentLevelFeedbackList = Feedback("E", true), AssessmentSectionFeedbackList = Feedback("E", false),
+                AssessmentEvaluationList = Evaluation("E"),
+                CoachingDetailsList = Details("V"), CoachingLevelFeedbackList = Feedback("V", true), CoachingSectionFeedbackList = Feedback("V", false),
+                CoachingEvaluationList = Evaluation("V"),
+                TeamMembersList = team.Select(u => new
+                {
+                    UserId = (int?)u.UserId, u.FirstName, u.LastName, u.Designation, FilePath = u.ProfilePicture ?? "", u.Gender,
+                    UserDisplayName = db.UserTypes.FirstOrDefault(t => t.UserTypeId == u.UserTypeId)?.Description, u.SupervisorId, UserTypeId = (int?)u.UserTypeId,
+                }).ToList(),
+            };
+        }
+
         /// <summary>marketId: the market's rating scale.</summary>
         public object GetRatingDetails(Args a) =>
             db.Ratings.Where(r => r.MarketId == a.I(0)).OrderBy(r => r.Score)

@@ -52,5 +52,94 @@ namespace GALTETRO.Tests
             Assert.Contains("== MENU (MyResultsPage)", result);
             Assert.Contains("Label: \"86%\" · Label: \"Product Knowledge\"", result);
         }
+
+        // A3 save and continue, A8 offline, A5 sync from the card: a downloaded exam is saved and continued, then taken to
+        // its end with the network off (kept on the phone as completed, 0 % synced); with the network back its card's sync
+        // sends it, and the server's list no longer offers it. Then the timed exam runs out.
+        [Fact]
+        public void AnExamTakenOfflineIsSyncedFromItsCardAndATimedExamRunsOut()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Steps(Login("ravi", "Ravi2024"), OpenMyAssessments,
+                new[] { "tap ic_download_s.png", "wait 1", "answer OK", "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2",
+                    "check Gold Tea", "check Gold Coffee", "tap Save", "wait 2", "tap In progress", "wait 2", "show",
+                    "network off", "wait 1", "tap ic_play_b.png", "wait 2", "answer OK", "show",
+                    "tap False", "tap ic_arrow.png", "wait 1", "tap 2", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1",
+                    "type Editor Offline answer.", "tap ic_arrow.png", "wait 2", "answer OK", "wait 1", "tap In progress", "wait 2", "show",
+                    "network on", "wait 2", "tap menu_databasesync.png", "wait 3", "tap Open", "wait 2", "tap In progress", "wait 2", "show",
+                    "tap Open", "wait 2", "show", "tap ic_download_s.png", "wait 1", "answer OK", "tap ic_play_b.png", "wait 1", "tap Start Assessment",
+                    "wait 22", "show", "answer OK", "wait 2", "tap In progress", "wait 2", "show" }));
+
+            var saved = After(output, "tap Save").Substring(0, After(output, "tap Save").IndexOf("> network off"));
+            Assert.Contains("Label: \"In progress\" · Label: \"16 %\" · Label: \"Product Knowledge\"", saved);
+            // Continued at question 2, offline.
+            var continued = After(output, "tap False");
+            Assert.Contains("Label: \"2\"", output.Substring(output.IndexOf("> network off"), output.IndexOf("> tap False") - output.IndexOf("> network off")));
+            var offline = After(output, "network on");
+            Assert.Contains("Label: \"Completed\" · Label: \"0 %\" · Label: \"Product Knowledge\"", continued.Substring(0, continued.IndexOf("> network on")));
+            var synced = offline.Substring(0, offline.IndexOf("> tap Open", offline.IndexOf("> tap In progress")));
+            Assert.Contains("No Records Found", synced);
+            var open = After(output, "wait 22");
+            Assert.Contains("Your examination time finished", open);
+            Assert.Contains("Label: \"Safety Quiz\"", After(output, "tap Open"));
+        }
+
+        // A7: the assessment dashboard counts the user's exams by status from the server, per category, and a tile drills
+        // down to its list (Not attended -> the results' not attended tab).
+        [Fact]
+        public void TheAssessmentDashboardCountsByStatusAndATileDrillsDown()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Steps(Login("ravi", "Ravi2024"),
+                new[] { "tap Dashboard", "wait 2", "show", "tap Coachingtxt", "wait 2", "show", "tap Assessmenttxt", "wait 2", "item Dashboard 5", "wait 3", "show" }));
+
+            var mine = After(output, "tap Dashboard");
+            Assert.Contains("1. SKCanvasView · Label: \"Assigned Assessments\"", mine);
+            Assert.Contains("Label: \"In progress\" · Label: \"0\"", mine);
+            Assert.Contains("Label: \"Not Attended\" · Label: \"1\"", mine);
+            var coaching = After(output, "tap Coachingtxt");
+            Assert.Contains("Label CategoryHeader: \"MY EVALUATION\"", coaching);
+            Assert.Contains("Label: \"Not Attended\" · Label: \"0\"", coaching);
+            var drilled = After(output, "item Dashboard 5");
+            Assert.Contains("== MENU (MyResultsPage)", drilled);
+            Assert.Contains("\"Compliance Basics\"", drilled);
+        }
+
+        // A5 background sync: an exam completed offline goes with SyncFullAssessmentToServer when the menu's Synchronize
+        // Data starts DataSyncService, and the server's marks show in the results.
+        [Fact]
+        public void TheBackgroundSyncSendsAnExamCompletedOffline()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Steps(Login("ravi", "Ravi2024"), OpenMyAssessments,
+                new[] { "tap ic_download_s.png", "wait 1", "answer OK", "network off", "wait 1", "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 1", "answer OK",
+                    "check Gold Tea", "check Gold Coffee", "tap ic_arrow.png", "wait 1", "tap False", "tap ic_arrow.png", "wait 1", "tap 2", "tap ic_arrow.png", "wait 1",
+                    "tap Agree", "tap ic_arrow.png", "wait 1", "type Editor Offline answer.", "tap ic_arrow.png", "wait 2", "answer OK", "wait 1", "tap ic_backarrow", "wait 1",
+                    "network on", "wait 2", "tap menu", "tap Synchronize Data", "wait 4", "tap Exam Results", "wait 3", "show" }));
+
+            Assert.Contains("service DataSyncService started", output);
+            // 2 + 0 + 1 + 1 of 6: the wrong true or false answer opens no child question.
+            Assert.Contains("Label: \"67%\" · Label: \"Product Knowledge\"", After(output, "tap Exam Results"));
+        }
+
+        // A1 team coaching (V): the supervisor's Team Evaluation tab lists each team member's coaching; she takes one for
+        // Ravi and, submitted, it opens the coaching results.
+        [Fact]
+        public void TheSupervisorTakesATeamMembersCoaching()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Steps(Login("sara", "Sara2024"),
+                new[] { "tap --select--", "answer North", "wait 3", "tap My Assessments", "wait 2", "tap Team Evaluation", "wait 2", "show",
+                    "tap ic_download_s.png", "wait 1", "answer OK", "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2",
+                    "tap Agree", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1", "type Editor Good visit.", "tap ic_arrow.png", "wait 2", "show",
+                    "answer OK", "wait 3", "show" }));
+
+            var team = After(output, "tap Team Evaluation");
+            Assert.Contains("Label: \"Store Visit Coaching\"", team);
+            Assert.Contains("Label: \"Nair, Ravi\"", team);
+            Assert.Contains("Label: \"Berg, Mia\"", team);
+            Assert.Contains("Assessment submitted successfully", output);
+            Assert.Contains("== MENU (EvaluationResultsPage)", After(output, "wait 3"));
+        }
     }
 }

@@ -116,7 +116,7 @@ namespace GALTETRO.Tests
             Assert.Contains("1. SKCanvasView · Label: \"Berg, Mia\"", screens[2]);
             Assert.DoesNotContain("Nair, Ravi", screens[2]);
             Assert.Contains("Label: \"Product Knowledge\" · Label: \"02 May 2026\"", screens[3]);
-            Assert.Contains("ListView: list (2 items)", screens[4]);
+            Assert.Contains("ListView: list (3 items)", screens[4]);
             Assert.Contains("Nair, Ravi", screens[4]);
         }
     }

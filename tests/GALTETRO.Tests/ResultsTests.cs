@@ -60,8 +60,8 @@ namespace GALTETRO.Tests
             Assert.Contains("CustomRadioButton: \"5\" ( ) text #008000", answers);
         }
 
-        // R5, R6 and R2's feedback: sara opens ravi's reports, writes feedback on a section; ravi reads
-        // it and has been told (FL/FS in his inbox through the server's Notify).
+        // R5, R6 and R2's feedback: sara opens ravi's reports and writes feedback on a section (none
+        // written is refused); ravi finds the server's notice first in his inbox and reads the feedback.
         [Fact]
         public void SupervisorFeedbackOnAMembersSectionReachesTheMember()
         {
@@ -74,6 +74,7 @@ namespace GALTETRO.Tests
                 "type ExtendedEditor Reads shelf prices well", "tap Save", "wait 2", "show", "answer OK", "wait 1",
             }, ThenRavi, new[]
             {
+                "tap Notifications", "wait 3", "show", "tap ic_backarrow", "wait 2",
                 "tap Exam Results", "wait 2", "item ListView 1", "wait 3", "tap View Details", "wait 2",
                 "item ListView 1", "wait 2", "show",
             }));
@@ -82,7 +83,10 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"Nair, Ravi\"", reports);
             Assert.Contains("Label CategoryHeader: \"Open\"", reports);
             Assert.Contains("Product Knowledge", reports);
+            Assert.Contains("dialog: GALTETRO / Please provide a feedback to save [OK]", output);
             Assert.Contains("dialog: GALTETRO / Feedback saved [OK]", output);
+            var inbox = screens.First(x => x.StartsWith("MENU (NotificationInboxPage)"));
+            Assert.Contains("1. GradientBackground Active_label · SKCanvasView · Label: \"Your supervisor has given feedback on \"Retail Maths\", section Prices.\"", inbox);
             var read = screens.Last(x => x.StartsWith("MENU (FeedbackSuggestionPage)"));
             Assert.Contains("Label: \"Strengths\" · ExtendedEditor: \"Reads shelf prices well\"", read);
             Assert.DoesNotContain("[Save]", read);
@@ -125,6 +129,25 @@ namespace GALTETRO.Tests
             Assert.Contains("CustomRadioButton: \"Disagree\" (o)", stored);
             Assert.Contains("Editor: \"The offers were explained\"", stored);
             Assert.DoesNotContain("Submit", stored);
+        }
+
+        // R7: after a sync (the menu's Synchronize Data fills the offline tables from the server), the
+        // result tabs read those tables with the network off.
+        [Fact]
+        public void ResultsReadTheOfflineTablesWithTheNetworkOff()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Steps(Ravi, new[]
+            {
+                "tap menu", "wait 1", "tap Synchronize Data", "wait 4", "tap menu", "wait 1",
+                "tap Exam Results", "wait 3", "network off",
+                "tap Not Attended", "wait 2", "show", "tap Completed", "wait 2", "show",
+            }));
+            var screens = output.Split("== ").Where(x => x.StartsWith("MENU (MyResultsPage)")).ToList();
+            Assert.Contains("Label: \"Stock Count\"", screens[0]);
+            Assert.DoesNotContain("Retail Maths", screens[0]);
+            Assert.Contains("Label: \"67%\" · Label: \"Retail Maths\"", screens[1]);
+            Assert.DoesNotContain("Stock Count", screens[1]);
         }
     }
 }

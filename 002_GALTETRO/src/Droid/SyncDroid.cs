@@ -88,7 +88,9 @@ namespace GALTETRO.Droid
                         App.OfflineDataAccessManager.DeleteSynchedQuestionsAndAnswer((int)answer.ChoiceId, answer.AssessmentScheduleId, answer.UserId);
                 }
             }
-            catch (Exception DBG) { Console.Error.WriteLine("DBGSYNC " + DBG); }
+            catch (Exception)
+            {
+            }
             finally
             {
                 preferences.SetString(Constants.ISSYNCING, "N");
