@@ -979,7 +979,7 @@ namespace GALTETRO
                                     {
                                         if (AssessmentQueAns[0].QuestionTypeId == (int)ApplicationEnum.QuestionType.FillInTheBlanks)
                                         {
-                                            App.OfflineDataAccessManager.UpdateQuestionsAnswers(answers[0], DependencyService.Get<IUserPreferences>().GetInt("LanguageCode"), true, serialNo);
+                                            App.OfflineDataAccessManager.UpdateQuestionsAnswers(AssessmentQueAns.ToList(), DependencyService.Get<IUserPreferences>().GetInt("LanguageCode"), true, serialNo);
                                             UpdateAssessmentTotal(assessmentScheduledId, marketId, true, false);
                                             isNavigated = false;
                                             BackCommand.Execute(null);

@@ -141,5 +141,33 @@ namespace GALTETRO.Tests
             Assert.Contains("Assessment submitted successfully", output);
             Assert.Contains("== MENU (EvaluationResultsPage)", After(output, "wait 3"));
         }
+
+        // Save and exit on a fill in the blank question left blank stores that question (not the first one), so the exam
+        // continues with the next question.
+        [Fact]
+        public void SavingABlankFillInTheBlankQuestionContinuesWithTheNextQuestion()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Steps(Login("ravi", "Ravi2024"), OpenMyAssessments, DownloadAndStart,
+                new[] { "check Gold Tea", "check Gold Coffee", "tap ic_arrow.png", "wait 1", "tap True", "tap ic_arrow.png", "wait 1", "tap True", "tap ic_arrow.png", "wait 1",
+                    "tap Save", "wait 2", "tap In progress", "wait 2", "tap ic_play_b.png", "wait 2", "show" }));
+
+            var continued = After(output, "tap ic_play_b.png");
+            Assert.Contains("Label: \"5\"", continued);
+            Assert.Contains("Label ChoiceAgree: \"Every customer is greeted\"", continued);
+        }
+
+        // The team dashboard before an assessment is picked shows the default tiles; their Not attended tile carries the
+        // not attended code (6), not the Assigned one (5, which opens nothing), so it drills down to the team's results.
+        [Fact]
+        public void TheDefaultNotAttendedTileDrillsDown()
+        {
+            using var s = new PhoneSession();
+            var output = s.FirstStart(Steps(Login("sara", "Sara2024"),
+                new[] { "tap --select--", "answer North", "wait 3", "tap Dashboard", "wait 2", "tap TEAM ASSESSMENT", "wait 2", "show", "item Dashboard 5", "wait 3", "show" }));
+
+            Assert.Contains("5. SKCanvasView · Label: \"Not Attended\" · Label: \"0\"", After(output, "tap TEAM ASSESSMENT"));
+            Assert.Contains("== MENU (MyResultsPage)", After(output, "item Dashboard 5"));
+        }
     }
 }
