@@ -24,6 +24,7 @@ namespace GALTETRO.Device
             Looper.PrepareMainLooper();
             // With the network off (`network off`), the app's server calls fail as they do on a phone without one.
             System.Net.Http.HttpClient.DefaultProxy = new NoNetwork();
+            System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(new HttpCalls());
             var app = Assembly.Load(new AssemblyName("GALTETRO.Droid"));
             Phone.Boot(app);
             var reader = new Thread(ReadActions) { IsBackground = true, Name = "input" };
@@ -88,7 +89,7 @@ namespace GALTETRO.Device
             foreach (var e in Phone.TakeEvents()) Console.WriteLine("* " + e);
         }
 
-        /// <summary>Waits until the main thread has had nothing to do for a moment (at most 20 s).</summary>
+        /// <summary>Waits until the main thread and the network have had nothing to do for a moment (at most 20 s).</summary>
         static void WaitUntilIdle()
         {
             var looper = Looper.MainLooper;
@@ -96,9 +97,36 @@ namespace GALTETRO.Device
             while (System.Environment.TickCount64 < until)
             {
                 Thread.Sleep(50);
-                if (!looper.Working && !looper.HasDueWork && System.Environment.TickCount64 - looper.LastBusy >= 400) return;
+                if (!looper.Working && !looper.HasDueWork && HttpCalls.Open == 0
+                    && System.Environment.TickCount64 - Math.Max(looper.LastBusy, HttpCalls.LastEnded) >= 400) return;
             }
         }
+    }
+
+    /// <summary>Counts the requests on their way (the runtime's HTTP diagnostic events), so a slow reply is waited for.</summary>
+    class HttpCalls : IObserver<System.Diagnostics.DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    {
+        static int open;
+        public static int Open => Volatile.Read(ref open);
+        public static long LastEnded;
+
+        public void OnNext(System.Diagnostics.DiagnosticListener listener)
+        {
+            if (listener.Name == "HttpHandlerDiagnosticListener") listener.Subscribe(this, name => name == "System.Net.Http.Request" || name == "System.Net.Http.Response");
+        }
+
+        public void OnNext(KeyValuePair<string, object> e)
+        {
+            if (e.Key == "System.Net.Http.Request") Interlocked.Increment(ref open);
+            else if (e.Key == "System.Net.Http.Response")
+            {
+                LastEnded = System.Environment.TickCount64;
+                Interlocked.Decrement(ref open);
+            }
+        }
+
+        public void OnCompleted() { }
+        public void OnError(Exception error) { }
     }
 
     /// <summary>Sends every request to a closed port while the phone has no network.</summary>
