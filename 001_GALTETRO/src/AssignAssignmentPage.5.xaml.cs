@@ -1,4 +1,8 @@
+using GALTETRO.i18n;
 using GALTETRO.Models;
+using GALTETRO.Models.AppModels;
+using GALTETRO.Models.LocalModels;
+using GALTETRO.ViewModel;
 using Newtonsoft.Json;
 using System;
 using Xamarin.Forms;

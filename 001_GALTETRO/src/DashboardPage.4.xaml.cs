@@ -1,6 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
+using GALTETRO.ViewModels;
 using GALTETRO.Models;
 using Plugin.CrossPlatformTintedImage.Abstractions;
 

@@ -1,4 +1,6 @@
+using GALTETRO.Data_Models;
 using GALTETRO.Models;
+using GALTETRO.Services_and_Manager_Classes;
 using Plugin.CrossPlatformTintedImage.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,14 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using GALTETRO.Services.Networking;
+using GALTETRO.Services.Persistence;
+using GALTETRO.Models.BusinessEntities.ModuleEvaluation;
+using GALTETRO.Models.TransferModels.ModuleEvaluation.Responses;
+using GALTETRO.Models.BusinessEntities.Modules;
+using GALTETRO.ValueConverters;
+using GALTETRO.Pages;
+using GALTETRO.Pages.Dialogs;
 using Plugin.Connectivity;
 
 namespace GALTETRO

@@ -1,3 +1,5 @@
+using GALTETRO.Pages;
+using GALTETRO.ViewModels.Children;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,3 +1,4 @@
+using GALTETRO.Common.Services.Models;
 using FreshMvvm;
 using Newtonsoft.Json;
 using Xamarin.Forms;

@@ -1,4 +1,5 @@
 using GALTETRO.Models;
+using GALTETRO.Services;
 using FreshMvvm;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

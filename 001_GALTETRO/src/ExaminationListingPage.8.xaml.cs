@@ -1,3 +1,7 @@
+using GALTETRO.Infrastructure;
+using GALTETRO.Infrastructure.Enum;
+using GALTETRO.Pages.Templates;
+using GALTETRO.Queries;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

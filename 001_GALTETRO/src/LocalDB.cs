@@ -859,8 +859,8 @@ namespace GALTETRO
         public AssessmentFeedback GetCoachingFeedBack(int AssessmentScheduleId,int UserId, string assessmentType)
         {          
             var result = sqlConnection.Table<AssesmentDetailsViewModel>().Where(t => t.UserId == UserId && t.AssessmentScheduleId == AssessmentScheduleId && t.AssessmentType == assessmentType).FirstOrDefault();
-            var assessmentFeedback = new AssessmentFeedback();
-            if (result != null)
+            AssessmentFeedback assessmentFeedback = null;
+            if (result?.CoachingFeedback != null)
             {
                 assessmentFeedback = new AssessmentFeedback()
                 {

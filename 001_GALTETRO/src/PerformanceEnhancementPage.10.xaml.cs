@@ -1,3 +1,5 @@
+using GALTETRO.Controls;
+using GALTETRO.PageModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

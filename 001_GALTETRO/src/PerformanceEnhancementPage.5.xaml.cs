@@ -1,5 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using GALTETRO.Util;
+using GALTETRO.Items;
 using Plugin.Connectivity;
 
 namespace GALTETRO

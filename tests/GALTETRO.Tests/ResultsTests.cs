@@ -132,7 +132,7 @@ namespace GALTETRO.Tests
         }
 
         // R7: after a sync (the menu's Synchronize Data fills the offline tables from the server), the
-        // result tabs read those tables with the network off.
+        // result tabs and a coaching's evaluation read those tables with the network off.
         [Fact]
         public void ResultsReadTheOfflineTablesWithTheNetworkOff()
         {
@@ -143,6 +143,12 @@ namespace GALTETRO.Tests
                 "tap Exam Results", "wait 3", "network off",
                 "tap Not Attended", "wait 2", "show", "tap Completed", "wait 2", "show",
             }));
+            // The next start: a coaching not yet agreed to offers Agree / Disagree offline as it does online.
+            var evaluation = s.Run("network on", "wait 2", "tap Evaluation Results", "wait 3", "item ListView 1", "wait 3",
+                "network off", "tap View Evaluation", "wait 3", "show").Split("== ").Last(x => x.StartsWith("MENU (EvaluationResultDetailsPage)"));
+            Assert.Contains("CustomRadioButton: \"Agree\" ( )", evaluation);
+            Assert.Contains("Button: \"Submit\"", evaluation);
+            Assert.DoesNotContain("Object reference", evaluation);
             var screens = output.Split("== ").Where(x => x.StartsWith("MENU (MyResultsPage)")).ToList();
             Assert.Contains("Label: \"Stock Count\"", screens[0]);
             Assert.DoesNotContain("Retail Maths", screens[0]);
