@@ -395,7 +395,7 @@ namespace GALTETRO
                 {
                     pageModel.tab = "EV";
                     pageModel.SelectedType = 1;
-                    pageModel.submit = (int)ExamStatus.Submitted;
+                    pageModel.submit = 1;
                     TeamEnhancementColor();
                     pageModel.TabSelectedCommand.Execute("TEAMRATING");
                 }

@@ -52,7 +52,7 @@ namespace GALTETRO.Tests
                 "push FS,2,1201,1202,1,,Feedback on Retail Maths", "tap notification", "wait 2", "show");
             var screens = output.Split("== ");
             Assert.Contains("* the app has closed", output);
-            Assert.Contains("notification", output);
+            Assert.Matches(@"\* notification \d+: .* - Your score card is ready", output);
             Assert.Contains(screens, x => x.StartsWith("MyResultsPage") && x.Contains("Retail Maths"));
             Assert.Contains(screens, x => x.StartsWith("FeedbackSuggestionPage") && x.Contains("Work a discount through before you say it."));
         }

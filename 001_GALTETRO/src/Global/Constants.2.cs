@@ -53,7 +53,8 @@ namespace GALTETRO.Global
         /// Result status codes, the same numbers as the dashboard tiles (4 completed, 6 not attended)
         /// and as MyDocument, whose values are compared with these.
         /// </summary>
-        public enum Status {
+        public enum Status
+        {
             InProgress = 2,
             Completed = 4,
             NotAttended = 6

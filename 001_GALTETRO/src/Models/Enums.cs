@@ -32,7 +32,7 @@ namespace GALTETRO
     {
         Open = 1,
         InProgress = 2,
-        Submitted = 7
+        Submitted = 1
     }
 
     public enum SubStatus
@@ -44,7 +44,7 @@ namespace GALTETRO
 
     public enum ExamStatus
     {
-        Submitted = 7
+        Submitted = 1
     }
 
     /// <summary>
