@@ -766,7 +766,7 @@ namespace GALTETRO
                             }
                             else
                             {
-                                foreach (AssignAssessmentUserModel Teamuser in ChangedSet)
+                                foreach (AssignAssessmentUserModel Teamuser in ChangedSet.Where(x => Teamlist.Any(user => user.UserId.Equals(x.UserId))))
                                 {
                                     var originaluser = OriginalTeamlist.Where(x => x.UserId.Equals(Teamuser.UserId) && x.Status == Teamuser.Status).FirstOrDefault();
                                     if (originaluser == null)
@@ -908,7 +908,7 @@ namespace GALTETRO
                             }
                             else
                             {
-                                foreach (AssignAssessmentUserModel Teamuser in ChangedSet)
+                                foreach (AssignAssessmentUserModel Teamuser in ChangedSet.Where(x => Teamlist.Any(user => user.UserId.Equals(x.UserId))))
                                 {
                                     var originaluser = OriginalTeamlist.Where(x => x.UserId.Equals(Teamuser.UserId) && x.Status == Teamuser.Status).FirstOrDefault();
                                     if (originaluser == null)
@@ -919,7 +919,7 @@ namespace GALTETRO
                                     }
                                 }
                             }
-                            foreach (AssignAssessmentUserViewModel user in AllUserslist)
+                            foreach (AssignAssessmentUserViewModel user in IsShowAllusers ? AllUserslist : Teamlist)
                             {
                                 SelectedUsersList.Add(new AssignAssessmentUserGet_Result
                                 {
@@ -1724,20 +1724,18 @@ namespace GALTETRO
                 lstQuestion = new List<AssignAssessmentQuestionDetail_Result>();
                 List<AssignAssessmentQuestionDetail_Result> AssignedQuestions = await App.ServiceManager.AssignAssessmentQuestionGridData(assessmentId, assessmentExamId, SelectedUsersList);
 
+                IsSaveEnabled = assessmentStatusId != 2;
+                IsAssignQuestionsEnabled = assessmentStatusId != 2;
                 if (AssignedQuestions?.Count > 0)
                 {
                     AssignedQuestions.Where(x => x.Flag == 1).ToList().ForEach(x => x.IsEditVisible = true);
                     AssignedQuestions.Where(x => x.Flag == 1).ToList().ForEach(x => x.IsDeleteVisible = true);
                     if (assessmentStatusId == 2)
                     {
-                        IsSaveEnabled = false;
-                        IsAssignQuestionsEnabled = false;
                         AssignedQuestions.ForEach(x => x.IsDeleteEnabled = false);
                     }
                     else
                     {
-                        IsSaveEnabled = true;
-                        IsAssignQuestionsEnabled = true;
                         AssignedQuestions.ForEach(x => x.IsDeleteEnabled = true);
                     }
                     QuestionsBind = new ObservableCollection<AssignAssessmentQuestionDetail_Result>(AssignedQuestions);
@@ -2021,6 +2019,7 @@ namespace GALTETRO
                         lstQuestion[ind].QuestionText = QuestionText;
                         lstQuestion[ind].LevelId = levelList[LevelSelectedIndex].LevelId;
                         lstQuestion[ind].SectionId = sectionList[SectionSelectedIndex].SectionId;
+                        QuestionsBind = new ObservableCollection<AssignAssessmentQuestionDetail_Result>(QuestionsBind);
                         isEditClicked = false;
                         QuestionText = string.Empty;
                         IsSectionEnabled = true;
