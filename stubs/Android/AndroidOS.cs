@@ -1,8 +1,9 @@
 /*
  * Stand-in for Android.OS, Android.Runtime and Android.Util: the main thread's Looper (a
  * single-threaded message loop that the phone runs, with a SynchronizationContext so awaits come
- * back to it), Handler, Bundle, Build, SystemClock, Environment, Log (written to logcat.txt in the
- * phone's folder) and the binding attributes and helpers that 002 calls.
+ * back to it; an exception that nothing catches there ends the app), Handler, Bundle, Build,
+ * SystemClock, Environment, Log (written to logcat.txt in the phone's folder) and the binding
+ * attributes and helpers that 002 calls.
  */
 using System;
 using System.Collections.Generic;
@@ -28,10 +29,10 @@ namespace Android.OS
         public long LastBusy { get; private set; } = System.Environment.TickCount64;
         public bool Working { get; private set; }
         /// <summary>
-        /// Called with every exception a message throws: the crash report that Android writes
-        /// before it ends the app. The stand-in prints it to standard error and keeps the app running.
+        /// Called with every exception a message throws (and one that ends an app's worker thread):
+        /// as on Android, the crash report goes to logcat.txt and standard error and the app ends.
         /// </summary>
-        public static Action<System.Exception> UncaughtException = e => Console.Error.WriteLine("E/AndroidRuntime: FATAL EXCEPTION: main\n" + e);
+        public static Action<System.Exception> UncaughtException = Phone.Crash;
 
         public static void PrepareMainLooper()
         {
@@ -60,6 +61,12 @@ namespace Android.OS
         public bool HasDueWork
         {
             get { lock (gate) return queue.Any(m => m.Due <= SystemClock.UptimeMillis()); }
+        }
+
+        /// <summary>Drops every waiting message (the app's process has ended).</summary>
+        internal void RemoveAll()
+        {
+            lock (gate) queue.Clear();
         }
 
         public void Quit()

@@ -253,13 +253,22 @@ namespace Xamarin.Forms.Platform.Android
             state = State.Started;
         }
 
+        /// <summary>In front (at the start, or back after another app): the pages in view appear.</summary>
+        protected override void OnResume()
+        {
+            base.OnResume();
+            Platform.Hidden = false;
+        }
+
         protected override void OnPause() { base.OnPause(); state = State.Paused; }
 
+        /// <summary>Out of sight (another app in front, or finishing): the app sleeps and the pages in view disappear.</summary>
         protected override void OnStop()
         {
             base.OnStop();
             if (state == State.Paused) application?.SendSleep();
             state = State.Stopped;
+            Platform.Hidden = true;
         }
 
         /// <summary>The page in front handles the back key first, then a modal page closes, else the activity finishes.</summary>
@@ -511,16 +520,26 @@ namespace Xamarin.Forms.Platform.Android
 
     /// <summary>
     /// The headless screen: after each message on the main thread it finds the pages in view, sends
-    /// them appearing and disappearing, gives them the screen's size, and makes the renderers that
-    /// the app registers for the elements on screen.
+    /// them appearing and disappearing (all of them disappear while the activity is stopped and
+    /// appear again when it resumes), gives them the screen's size, makes the renderers that the app
+    /// registers for the elements on screen, and answers each scroll view's ScrollToAsync as the
+    /// scroll view renderer does (scrolls there, then SendScrollFinished).
     /// </summary>
     public class Platform
     {
         static readonly ConditionalWeakTable<VisualElement, IVisualElementRenderer> renderers = new ConditionalWeakTable<VisualElement, IVisualElementRenderer>();
         static Xamarin.Forms.Application application;
+        static readonly ConditionalWeakTable<ScrollView, object> scrollViews = new ConditionalWeakTable<ScrollView, object>();
         static List<Page> shown = new List<Page>();
         static bool dirty;
         static bool hooked;
+        static bool hidden;
+
+        /// <summary>True while the app's activity is stopped: no page of it is in view.</summary>
+        internal static bool Hidden
+        {
+            set { if (hidden != value) { hidden = value; dirty = true; } }
+        }
 
         public static IVisualElementRenderer GetRenderer(VisualElement element) => element != null && renderers.TryGetValue(element, out var r) ? r : null;
 
@@ -542,11 +561,20 @@ namespace Xamarin.Forms.Platform.Android
         {
             application = app;
             dirty = true;
+            // The pages of an app that ended before are gone with it.
+            shown = new List<Page>();
             if (hooked) return;
             hooked = true;
             Looper.AfterMessage += Refresh;
             app.DescendantAdded += (s, e) => dirty = true;
             app.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(Xamarin.Forms.Application.MainPage)) dirty = true; };
+        }
+
+        /// <summary>The app has crashed: its pages are gone from the screen, with no calls into it.</summary>
+        internal static void Forget()
+        {
+            shown = new List<Page>();
+            hidden = true;
         }
 
         /// <summary>The pages in view, outermost first: a modal page covers the main page.</summary>
@@ -577,7 +605,7 @@ namespace Xamarin.Forms.Platform.Android
         {
             try
             {
-                var now = PagesInView();
+                var now = hidden ? new List<Page>() : PagesInView();
                 if (!dirty && now.SequenceEqual(shown)) return;
                 dirty = false;
                 var gone = shown.Except(now).Reverse().ToList();
@@ -607,10 +635,26 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
+        static void OnScrollToRequested(object sender, ScrollToRequestedEventArgs e)
+        {
+            var controller = (IScrollViewController)sender;
+            var to = e.Mode == ScrollToMode.Element ? controller.GetScrollPositionForElement((VisualElement)e.Element, e.Position) : new Point(e.ScrollX, e.ScrollY);
+            Phone.Handler.Post(() =>
+            {
+                controller.SetScrolledPosition(Math.Max(0, to.X), Math.Max(0, to.Y));
+                controller.SendScrollFinished();
+            });
+        }
+
         static void OnDescendantAdded(object sender, ElementEventArgs e) => dirty = true;
 
         static void MakeRenderers(Element element)
         {
+            if (element is ScrollView scrollView && !scrollViews.TryGetValue(scrollView, out _))
+            {
+                scrollViews.Add(scrollView, null);
+                ((IScrollViewController)scrollView).ScrollToRequested += OnScrollToRequested;
+            }
             if (element is VisualElement visual && GetRenderer(visual) == null)
             {
                 if (visual is Page) visual.IsPlatformEnabled = true;

@@ -2,8 +2,10 @@
  * The stand-in phone's system side (what Android's system server does for an app): its folder
  * (GALTETRO_PHONE_DIR, default ~/.galtetro-phone) where preferences and files persist, the app's
  * manifest, the main thread's handler, the activity back stack with the lifecycle calls, running
- * services, broadcasts, the notification shade, pending dialogs, the quick-tour overlay and the
- * runtime permissions. The phone program (stubs/Device) drives it; nothing is drawn.
+ * services, broadcasts, the notification shade, pending dialogs, the quick-tour overlay, the
+ * runtime permissions, other apps coming in front (the app is stopped until the user comes back)
+ * and crashes (an uncaught exception ends the app). The phone program (stubs/Device) drives it;
+ * nothing is drawn.
  */
 using System;
 using System.Collections.Generic;
@@ -86,6 +88,8 @@ namespace GALTETRO.Stubs.Android
         public static readonly List<PhoneDialog> Dialogs = new List<PhoneDialog>();
         public static ShowcaseView.Models.ShowCaseView Overlay { get; private set; }
         public static bool AppClosed { get; private set; }
+        /// <summary>True while another app (a viewer, the browser, the camera) has the screen.</summary>
+        public static bool OtherAppInFront { get; private set; }
         public static bool IsMainThread => Looper.MainLooper != null && Thread.CurrentThread == Looper.MainLooper.Thread;
 
         /// <summary>Something the user would see outside the app's screen (a notification, another app opening ...).</summary>
@@ -131,9 +135,68 @@ namespace GALTETRO.Stubs.Android
             var application = new Application();
             Application.Context = application;
             application.OnCreate();
-            var launcher = app.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+            Launch();
+        }
+
+        /// <summary>
+        /// The app's icon in the launcher: starts the MainLauncher activity when the app is closed and
+        /// brings the app back when another app is in front; false when the app is already in front.
+        /// </summary>
+        public static bool Launch()
+        {
+            if (OtherAppInFront) { ReturnFromOtherApp(); return true; }
+            if (Activities.Count > 0) return false;
+            var launcher = AppTypes.FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
                 ?? throw new InvalidOperationException("The app has no MainLauncher activity.");
-            StartActivity(application, new Intent(application, launcher).SetAction(Intent.ActionMain).AddFlags(ActivityFlags.NewTask));
+            AppClosed = false;
+            StartActivity(Application.Context, new Intent(Application.Context, launcher).SetAction(Intent.ActionMain).AddFlags(ActivityFlags.NewTask));
+            return true;
+        }
+
+        /// <summary>Another app comes in front (the event says which): after the current message the app's activity is paused and stopped.</summary>
+        public static void OpenOtherApp(string what)
+        {
+            Event(what);
+            OtherAppInFront = true;
+            Handler.Post(() =>
+            {
+                TopActivity?.PerformPause();
+                TopActivity?.PerformStop();
+            });
+        }
+
+        /// <summary>The user leaves the other app (its back key): the app's activity starts and resumes again.</summary>
+        public static void ReturnFromOtherApp()
+        {
+            if (!OtherAppInFront) return;
+            OtherAppInFront = false;
+            TopActivity?.PerformStart();
+            TopActivity?.PerformResume();
+        }
+
+        /// <summary>
+        /// An exception nothing caught: as on Android, the crash report goes to logcat (and standard
+        /// error) and the app's process ends at once, with no lifecycle calls and none of its pending
+        /// work run; the user is told the app has stopped.
+        /// </summary>
+        public static void Crash(Exception e)
+        {
+            var report = $"FATAL EXCEPTION: {Thread.CurrentThread.Name ?? "main"}\nProcess: {Manifest.Package}, PID: {System.Environment.ProcessId}\n{e}";
+            global::Android.Util.Log.Error("AndroidRuntime", report);
+            Console.Error.WriteLine("E/AndroidRuntime: " + report);
+            RunOnMainThread(() =>
+            {
+                if (AppClosed) return;
+                Looper.MainLooper.RemoveAll();
+                Activities.Clear();
+                services.Clear();
+                Dialogs.Clear();
+                Overlay = null;
+                OtherAppInFront = false;
+                Xamarin.Forms.Platform.Android.Platform.Forget();
+                AppClosed = true;
+                Event($"{Manifest.Label} has stopped");
+            });
         }
 
         static IEnumerable<Type> AppTypes => AppAssemblies.SelectMany(a => a.GetTypes());
@@ -145,9 +208,9 @@ namespace GALTETRO.Stubs.Android
             if (type == null)
             {
                 if (intent.Action == Intent.ActionChooser && intent.GetExtraObject(Intent.ExtraIntent) is Intent target)
-                    Event($"\"{intent.GetStringExtra(Intent.ExtraTitle)}\": another app opens {target.Data} ({target.Type})");
+                    OpenOtherApp($"\"{intent.GetStringExtra(Intent.ExtraTitle)}\": another app opens {target.Data} ({target.Type})");
                 else if (intent.Action == Intent.ActionView)
-                    Event($"another app opens {intent.Data}" + (intent.Type != null ? $" ({intent.Type})" : ""));
+                    OpenOtherApp($"another app opens {intent.Data}" + (intent.Type != null ? $" ({intent.Type})" : ""));
                 else
                     throw new ActivityNotFoundException("No Activity found to handle " + intent.Action);
                 return;
@@ -294,8 +357,9 @@ namespace GALTETRO.Stubs.Android
                 if (key == null || !Notifications.TryGetValue(key.Value, out notification)) return false;
                 if (notification.AutoCancel) Notifications.Remove(key.Value);
             }
-            // A closed app starts again from the notification's intent.
+            // A closed app starts again from the notification's intent; one behind another app comes back.
             AppClosed = false;
+            ReturnFromOtherApp();
             notification.ContentIntent?.Send();
             return true;
         }
@@ -319,10 +383,11 @@ namespace GALTETRO.Stubs.Android
 
         internal static void HideOverlay(ShowcaseView.Models.ShowCaseView overlay) => RunOnMainThread(() => { if (Overlay == overlay) Overlay = null; });
 
-        /// <summary>The back key: closes a dialog or the overlay, else the activity in front handles it.</summary>
+        /// <summary>The back key: leaves another app in front, else closes a dialog or the overlay, else the activity in front handles it.</summary>
         public static void Back()
         {
-            if (Dialogs.Count > 0)
+            if (OtherAppInFront) ReturnFromOtherApp();
+            else if (Dialogs.Count > 0)
             {
                 var dialog = Dialogs.Last();
                 Dialogs.Remove(dialog);

@@ -2,6 +2,7 @@
  * The user's actions on the phone, each carried out on the main thread the way the touch or key
  * would reach the app: through the native view where the app's renderer made one, else through
  * the Xamarin.Forms controller calls a renderer makes (clicked, tapped, value from the renderer).
+ * A touch goes to what is on top of the named element (Screen.Touched).
  */
 using System;
 using System.Collections.Generic;
@@ -16,16 +17,20 @@ namespace GALTETRO.Device
 {
     static class Actions
     {
-        /// <summary>NAME is an x:Name, else the text shown, else a kind (Entry, ListView ...) for the first of it.</summary>
-        public const string Help = "show · type NAME TEXT · tap NAME-or-TEXT · pick NAME INDEX · check NAME · item LIST INDEX · back · answer TEXT · network on|off · push type,userId,assessmentId,levelSectionId,marketId,userAssessmentId[,message] · tap notification · photo PATH · wait SECONDS · quit";
+        /// <summary>NAME is an x:Name, else the text shown, else a kind (Entry, ListView ...) for the first of it; NAME #N the Nth of several.</summary>
+        public const string Help = "show · type NAME TEXT · tap NAME-or-TEXT · pick NAME INDEX · check NAME · item LIST INDEX · (NAME #N: the Nth match) · back · answer TEXT · network on|off · push type,userId,assessmentId,levelSectionId,marketId,userAssessmentId[,message] · tap notification · photo PATH · launch · wait SECONDS · quit";
 
         public static string Run(string line)
         {
             var space = line.IndexOf(' ');
             var verb = space < 0 ? line : line.Substring(0, space);
             var rest = space < 0 ? "" : line.Substring(space + 1).Trim();
-            // With the app closed, pushes still arrive and a tapped notification starts it again.
-            if (Phone.AppClosed && verb != "push" && line != "tap notification") return "the app is closed";
+            // The phone's own parts work whatever is in front: the network, pushes and the notification shade, the launcher, the camera's file.
+            var phone = verb == "push" || verb == "network" || verb == "photo" || verb == "launch" || line == "tap notification";
+            // With the app closed, the launcher or a tapped notification starts it again.
+            if (Phone.AppClosed && !phone) return "the app is closed (launch starts it)";
+            // Another app in front (a file or link opened) has the screen until the back key returns to the app.
+            if (Phone.OtherAppInFront && !phone && verb != "back") return "another app is in front (back returns to the app)";
             switch (verb)
             {
                 case "show": return Screen.Show();
@@ -39,6 +44,7 @@ namespace GALTETRO.Device
                 case "network": return Network(rest);
                 case "push": return Push(rest);
                 case "photo": return Photo(rest);
+                case "launch": return Phone.Launch() ? null : "the app is already open";
                 default: return "unknown action; actions: " + Help;
             }
         }
@@ -66,6 +72,7 @@ namespace GALTETRO.Device
                 if ((input = Screen.Find(rest.Substring(0, cut), e => e is InputView) as InputView ?? Screen.Visible(Screen.Front(out _)).SkipWhile(e => !(e is Label l && string.Equals(Screen.LabelText(l)?.Trim(), rest.Substring(0, cut), StringComparison.OrdinalIgnoreCase))).OfType<InputView>().FirstOrDefault()) != null)
                     (name, text) = (rest.Substring(0, cut), rest.Substring(cut + 1));
             if (input == null) return $"no text field \"{name}\" on screen";
+            if (Covered(input, name) is string covered) return covered;
             if (!input.IsEnabled || input.IsReadOnly) return $"{name} does not take text";
             // Typing goes into the native field when the app's renderer made one; its watchers send it on.
             if (Platform.GetRenderer(input)?.View is Android.Views.ViewGroup group && group.ChildCount > 0 && group.GetChildAt(0) is Android.Widget.TextView field)
@@ -79,8 +86,10 @@ namespace GALTETRO.Device
         {
             // The notification shade is always within reach, above the app and its dialogs.
             if (target == "notification") return Phone.TapNotification() ? null : "no notification";
+            // The quick-tour overlay covers the whole screen: a touch on its title or on what shows through it lands on the overlay.
             if (Phone.Overlay is ShowcaseView.Models.ShowCaseView overlay && overlay.CloseOnTouch)
             {
+                if (!string.Equals(overlay.Title, target, StringComparison.OrdinalIgnoreCase) && Screen.Find(target) == null) return $"nothing called or showing \"{target}\" on screen";
                 overlay.Hide();
                 return "(the touch closed the overlay)";
             }
@@ -107,6 +116,23 @@ namespace GALTETRO.Device
                 return null;
             }
             if (element == null) return $"nothing called or showing \"{target}\" on screen";
+            return TapElement(Screen.Touched(element), target);
+        }
+
+        /// <summary>A touch that something on top of the element takes instead (the quick-tour overlay, a view over it); null when the element itself gets it.</summary>
+        static string Covered(Element element, string name)
+        {
+            if (Phone.Overlay is ShowcaseView.Models.ShowCaseView overlay && overlay.CloseOnTouch)
+            {
+                overlay.Hide();
+                return "(the touch closed the overlay)";
+            }
+            var touched = Screen.Touched(element);
+            return touched == element ? null : TapElement(touched, name) ?? $"(the touch landed on {Screen.Describe(touched)})";
+        }
+
+        static string TapElement(Element element, string target)
+        {
             if (element is VisualElement v && !v.IsEnabled) return $"{target} is disabled";
             switch (element)
             {
@@ -123,7 +149,7 @@ namespace GALTETRO.Device
             }
             if (element is Label label && label.FormattedText != null)
             {
-                var span = label.FormattedText.Spans.FirstOrDefault(s => string.Equals(s.Text?.Trim(), target, StringComparison.OrdinalIgnoreCase) && s.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                var span = label.FormattedText.Spans.FirstOrDefault(s => string.Equals(s.Text?.Trim(), Screen.Numbered(target).Name, StringComparison.OrdinalIgnoreCase) && s.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
                     ?? label.FormattedText.Spans.FirstOrDefault(s => s.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
                 if (span != null) { span.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(label); return null; }
             }
@@ -152,6 +178,7 @@ namespace GALTETRO.Device
         {
             var (name, index) = NameAndNumber(rest);
             if (!(Screen.Find(name, e => e is Picker) is Picker picker)) return $"no picker \"{name}\" on screen";
+            if (Covered(picker, name) is string covered) return covered;
             if (!picker.IsEnabled) return $"{name} is disabled";
             if (index < 0 || index >= picker.Items.Count) return $"{name} has items 0 to {picker.Items.Count - 1}";
             ((IElementController)picker).SetValueFromRenderer(Picker.SelectedIndexProperty, index);
@@ -160,7 +187,9 @@ namespace GALTETRO.Device
 
         static string Check(string name)
         {
-            switch (Screen.Find(name, e => e is CheckBox || e is RadioButton || e is Switch) ?? RowCheckBox(name))
+            var box = Screen.Find(name, e => e is CheckBox || e is RadioButton || e is Switch) ?? RowCheckBox(name);
+            if (box != null && Covered(box, name) is string covered) return covered;
+            switch (box)
             {
                 case CheckBox c when c.IsEnabled: c.IsChecked = !c.IsChecked; return null;
                 case RadioButton r when r.IsEnabled: r.IsChecked = true; return null;
@@ -183,7 +212,9 @@ namespace GALTETRO.Device
         static string Item(string rest)
         {
             var (name, number) = NameAndNumber(rest);
-            switch (Screen.Find(name == "list" ? "ListView" : name, e => e is ListView || e is ItemsView))
+            var found = Screen.Find(name == "list" ? "ListView" : name, e => e is ListView || e is ItemsView);
+            if (found != null && Covered(found, name) is string covered) return covered;
+            switch (found)
             {
                 case ListView list:
                     var rows = Screen.Rows(list).Where(r => r.Index >= 0).ToList();
@@ -205,6 +236,8 @@ namespace GALTETRO.Device
         {
             if (state != "on" && state != "off") return "network on|off";
             Plugin.Connectivity.CrossConnectivity.Current.IsConnected = state == "on";
+            // The phone keeps the setting while the app is closed.
+            File.WriteAllText(Path.Combine(Phone.Dir, "network"), state);
             return null;
         }
 

@@ -24,6 +24,17 @@ namespace GALTETRO.Device
             Looper.PrepareMainLooper();
             // With the network off (`network off`), the app's server calls fail as they do on a phone without one.
             System.Net.Http.HttpClient.DefaultProxy = new NoNetwork();
+            // The phone keeps its network setting in its folder, while the app is closed and from one run to the next.
+            var network = Path.Combine(Phone.Dir, "network");
+            Plugin.Connectivity.CrossConnectivity.Current.IsConnected = !File.Exists(network) || File.ReadAllText(network).Trim() != "off";
+            // The camera and gallery are other apps: they come in front and return at once with the file that `photo` chose.
+            Plugin.Media.CrossMedia.Current.OpenApp = app =>
+            {
+                var back = new System.Threading.Tasks.TaskCompletionSource(System.Threading.Tasks.TaskCreationOptions.RunContinuationsAsynchronously);
+                Phone.OpenOtherApp(app + " opens");
+                Phone.Handler.Post(() => { Phone.ReturnFromOtherApp(); back.SetResult(); });
+                return back.Task;
+            };
             System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(new HttpCalls());
             var app = Assembly.Load(new AssemblyName("GALTETRO.Droid"));
             Phone.Boot(app);

@@ -1,8 +1,9 @@
 /*
  * What the phone's screen shows, read from the Xamarin.Forms tree of the pages in view: the page
  * in front with its title, bar colour, back button and toolbar items, each visible element with
- * its x:Name, kind and text or value, each list's items through their item templates (numbered),
- * and the quick-tour overlay or the dialog in front. Also finds the elements that actions name.
+ * its x:Name, kind and text or value, each list's header and items through their templates (items
+ * numbered), and the quick-tour overlay or the dialog in front. Also finds the elements that
+ * actions name, and what a touch on one of them reaches.
  */
 using System;
 using System.Collections;
@@ -97,7 +98,12 @@ namespace GALTETRO.Device
             if (e is VisualElement v && !v.IsVisible) return;
             var line = Describe(e);
             if (line != null) { sb.Append(' ', depth * 2).AppendLine(line); depth++; }
-            if (e is ListView list) { ListItems(list, depth, sb); return; }
+            if (e is ListView list)
+            {
+                if (((IListViewController)list).HeaderElement is Element header) Walk(header, depth, sb);
+                ListItems(list, depth, sb);
+                return;
+            }
             if (e is CollectionView cv) { CollectionItems(cv, depth, sb); return; }
             if (e is Picker) return;
             foreach (var child in Children(e)) Walk(child, depth, sb);
@@ -267,7 +273,7 @@ namespace GALTETRO.Device
                 yield return e;
                 IEnumerable<Element> children = e switch
                 {
-                    ListView list => Rows(list).Select(r => r.Cell).OfType<ViewCell>().Select(c => (Element)c.View).Where(x => x != null),
+                    ListView list => new[] { ((IListViewController)list).HeaderElement }.Concat(Rows(list).Select(r => r.Cell).OfType<ViewCell>().Select(c => (Element)c.View)).Where(x => x != null),
                     ItemsView iv => CollectionRows(iv).Select(r => (Element)r.View),
                     _ => Children(e),
                 };
@@ -275,18 +281,77 @@ namespace GALTETRO.Device
             }
         }
 
-        /// <summary>The element named so (x:Name or AutomationId), else the one showing that text, else the field with that placeholder (the one on top), else the first of that kind.</summary>
+        /// <summary>
+        /// The element named so (x:Name or AutomationId), else the one showing that text, else the field with that placeholder (the one on top), else the first of that kind.
+        /// A last word #N names the Nth of several such matches, in the order `show` prints them.
+        /// </summary>
         public static Element Find(string nameOrText, Func<Element, bool> usable = null)
         {
             var page = Front(out _);
             if (page == null) return null;
+            var (name, nth) = Numbered(nameOrText);
             var all = Visible(page).Where(e => usable == null || usable(e)).ToList();
-            return all.FirstOrDefault(e => e.StyleId == nameOrText)
-                ?? all.FirstOrDefault(e => (e as VisualElement)?.AutomationId == nameOrText)
-                ?? all.FirstOrDefault(e => string.Equals(e.StyleId, nameOrText, StringComparison.OrdinalIgnoreCase))
-                ?? all.FirstOrDefault(e => string.Equals(TextOf(e)?.Trim(), nameOrText, StringComparison.OrdinalIgnoreCase))
-                ?? all.LastOrDefault(e => string.Equals((e as Entry)?.Placeholder ?? (e as Editor)?.Placeholder, nameOrText, StringComparison.OrdinalIgnoreCase))
-                ?? all.FirstOrDefault(e => e.GetType().Name == nameOrText);
+            var placeholders = all.Where(e => string.Equals((e as Entry)?.Placeholder ?? (e as Editor)?.Placeholder, name, StringComparison.OrdinalIgnoreCase)).ToList();
+            if (nth == 0) placeholders.Reverse();
+            var matches = new[]
+            {
+                all.Where(e => e.StyleId == name).ToList(),
+                all.Where(e => (e as VisualElement)?.AutomationId == name).ToList(),
+                all.Where(e => string.Equals(e.StyleId, name, StringComparison.OrdinalIgnoreCase)).ToList(),
+                all.Where(e => string.Equals(TextOf(e)?.Trim(), name, StringComparison.OrdinalIgnoreCase)).ToList(),
+                placeholders,
+                all.Where(e => e.GetType().Name == name).ToList(),
+            }.FirstOrDefault(m => m.Count > 0);
+            return matches?.ElementAtOrDefault(Math.Max(nth, 1) - 1);
+        }
+
+        /// <summary>"Agree #2" is the second "Agree": the name and N (0 when no number is given).</summary>
+        public static (string Name, int Nth) Numbered(string nameOrText)
+        {
+            var mark = nameOrText.LastIndexOf(" #", StringComparison.Ordinal);
+            return mark > 0 && int.TryParse(nameOrText.Substring(mark + 2), out var n) && n >= 1 ? (nameOrText.Substring(0, mark), n) : (nameOrText, 0);
+        }
+
+        /// <summary>
+        /// What a finger on the element touches: the topmost view at that place that takes touches (a
+        /// control, a list, a view with a tap gesture), as Android hands a touch from the view in front
+        /// down; an InputTransparent view, and a view that takes no touch, let it through to the view
+        /// below. Nothing is measured here, so a view is over another where a later child of a Grid fills
+        /// cells that hold the other (an overlay spanning the page's rows); the view itself or one around
+        /// it gives the element back.
+        /// </summary>
+        public static Element Touched(Element target)
+        {
+            var path = new List<Element>();
+            for (var e = target; e != null && !(e is Page); e = e.Parent) path.Insert(0, e);
+            var front = new List<Element>();
+            void Level(int i)
+            {
+                var siblings = i > 0 ? Children(path[i - 1]).ToList() : new List<Element>();
+                var at = siblings.IndexOf(path[i]);
+                bool Over(Element e) => path[i - 1] is Grid && e is View v && v.IsVisible && Fills(v, (View)path[i]);
+                if (at >= 0) front.AddRange(siblings.Skip(at + 1).Reverse().Where(Over));
+                if (i + 1 < path.Count) Level(i + 1); else front.Add(path[i]);
+                if (at >= 0) front.AddRange(siblings.Take(at).Reverse().Where(Over));
+                if (i > 0) front.Add(path[i - 1]);
+            }
+            if (path.Count > 0) Level(0);
+            var touched = front.FirstOrDefault(TakesTouches);
+            return touched == null || path.Contains(touched) ? target : touched;
+        }
+
+        static bool Fills(View over, View under) =>
+            over.HorizontalOptions.Alignment == LayoutAlignment.Fill && over.VerticalOptions.Alignment == LayoutAlignment.Fill
+            && Grid.GetRow(over) <= Grid.GetRow(under) && Grid.GetRow(over) + Grid.GetRowSpan(over) >= Grid.GetRow(under) + Grid.GetRowSpan(under)
+            && Grid.GetColumn(over) <= Grid.GetColumn(under) && Grid.GetColumn(over) + Grid.GetColumnSpan(over) >= Grid.GetColumn(under) + Grid.GetColumnSpan(under);
+
+        static bool TakesTouches(Element e)
+        {
+            if (!(e is View view) || !(HasTap(e) || e is Button || e is ImageButton || e is InputView || e is Picker || e is DatePicker || e is TimePicker
+                || e is CheckBox || e is RadioButton || e is Switch || e is Slider || e is Stepper || e is ListView || e is ItemsView || e is WebView)) return false;
+            for (var v = (VisualElement)view; v != null; v = v.Parent as VisualElement)
+                if (v.InputTransparent && (v == view || !(v is Layout l) || l.CascadeInputTransparent)) return false;
+            return true;
         }
 
         static string TextOf(Element e) => e switch

@@ -7,7 +7,8 @@ namespace GALTETRO.Tests
     public class AssessmentsTests
     {
         static string[] Login(string user, string password) =>
-            new[] { "type UserName_Port " + user, "type Password_Port " + password, "tap button_login_port", "wait 2", "answer OK" };
+            new[] { "type UserName_Port " + user, "type Password_Port " + password, "tap button_login_port", "wait 2", "answer OK" }
+            .Concat(PhoneSession.DashboardTour(user == "sara" ? 2 : 4)).ToArray();
 
         static string[] Steps(params string[][] parts) => parts.SelectMany(p => p).ToArray();
 
@@ -25,11 +26,11 @@ namespace GALTETRO.Tests
         {
             using var s = new PhoneSession();
             var output = s.FirstStart(Steps(Login("ravi", "Ravi2024"), OpenMyAssessments,
-                new[] { "tap ic_attachment_b.png", "wait 1", "tap ic_download_w.png", "wait 1", "show", "answer Cancel", "tap ic_eye.png", "tap ic_backarrow", "wait 1" },
+                new[] { "tap ic_attachment_b.png", "wait 1", "tap ic_download_w.png", "wait 1", "show", "answer Cancel", "tap ic_eye.png", "back", "tap ic_backarrow", "wait 1" },
                 DownloadAndStart,
                 new[] { "show", "tap ic_arrow.png", "show", "answer OK", "check Gold Tea", "check Gold Coffee", "tap ic_arrow.png", "wait 1",
                     "tap True", "tap ic_arrow.png", "wait 1", "show", "tap True", "tap ic_arrow.png", "wait 1",
-                    "tap 2", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1",
+                    "tap 2", "tap ic_arrow.png", "wait 1", "show", "tap Agree", "tap Disagree #2", "tap ic_arrow.png", "wait 1",
                     "tap ic_arrow.png", "show", "answer OK", "type Editor I greet them and offer help.", "tap ic_arrow.png", "wait 2", "show", "answer OK", "wait 3", "show" }));
 
             var listing = After(output, "tap My Assessments");
@@ -47,10 +48,12 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"3\"", child.Substring(0, child.IndexOf("> tap True", 5)));
             Assert.Contains("Feedback should not be empty", output);
             Assert.Contains("Assessment submitted successfully", output);
-            // Marked on the server: 2 + 1 + 1 + 1 + 1 of 7 (one agree statement of two answered).
+            // The agree/disagree question shows its text in the list's header; its second statement is answered by number.
+            Assert.Contains("Label: \"Agree or disagree with each statement.\"\n    1. ", After(output, "tap 2"));
+            // Marked on the server: 2 + 1 + 1 + 1 + 2 of 7.
             var result = After(output, "wait 3");
             Assert.Contains("== MENU (MyResultsPage)", result);
-            Assert.Contains("Label: \"86%\" · Label: \"Product Knowledge\"", result);
+            Assert.Contains("Label: \"100%\" · Label: \"Product Knowledge\"", result);
         }
 
         // A3 save and continue, A8 offline, A5 sync from the card: a downloaded exam is saved and continued, then taken to
@@ -64,7 +67,7 @@ namespace GALTETRO.Tests
                 new[] { "tap ic_download_s.png", "wait 1", "answer OK", "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2",
                     "check Gold Tea", "check Gold Coffee", "tap Save", "wait 2", "tap In progress", "wait 2", "show",
                     "network off", "wait 1", "tap ic_play_b.png", "wait 2", "answer OK", "show",
-                    "tap False", "tap ic_arrow.png", "wait 1", "tap 2", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1",
+                    "tap False", "tap ic_arrow.png", "wait 1", "tap 2", "tap ic_arrow.png", "wait 1", "show", "tap Agree", "tap Disagree #2", "tap ic_arrow.png", "wait 1",
                     "type Editor Offline answer.", "tap ic_arrow.png", "wait 2", "answer OK", "wait 1", "tap In progress", "wait 2", "show",
                     "network on", "wait 2", "tap menu_databasesync.png", "wait 3", "tap Open", "wait 2", "tap In progress", "wait 2", "show",
                     "tap Open", "wait 2", "show", "tap ic_download_s.png", "wait 1", "answer OK", "tap ic_play_b.png", "wait 1", "tap Start Assessment",

@@ -9,7 +9,7 @@ namespace GALTETRO.Tests
         /// <summary>sara logs in, takes market North and opens the dashboard's Assign tile.</summary>
         static string[] OpenAssign(params string[] actions) =>
             new[] { "type UserName_Port sara", "type Password_Port Sara2024", "tap button_login_port", "wait 3", "answer OK",
-                    "tap taplayout", "tap taplayout", "tap taplayout", "tap taplayout",
+                    "tap Tap to continue", "tap Tap to continue",
                     "tap --select--", "answer North", "wait 2", "tap Assign Assessment", "wait 2" }
             .Concat(actions).ToArray();
 

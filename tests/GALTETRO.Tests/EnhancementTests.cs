@@ -8,7 +8,8 @@ namespace GALTETRO.Tests
     {
         static string[] Login(string user, string password, bool market = false) =>
             new[] { "type UserName_Port " + user, "type Password_Port " + password, "tap button_login_port", "wait 3", "answer OK",
-                    "tap taplayout", "tap taplayout", "tap taplayout", "tap taplayout" }
+                     }
+            .Concat(PhoneSession.DashboardTour(market ? 2 : 4))
             .Concat(market ? new[] { "tap --select--", "answer North", "wait 2" } : new string[0]).ToArray();
 
         static string[] Screens(string output) => output.Split("> show");

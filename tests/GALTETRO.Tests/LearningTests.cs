@@ -8,7 +8,8 @@ namespace GALTETRO.Tests
     {
         static string[] Login(string user, string password, bool market = false) =>
             new[] { "type UserName_Port " + user, "type Password_Port " + password, "tap button_login_port", "wait 3", "answer OK",
-                    "tap taplayout", "tap taplayout", "tap taplayout", "tap taplayout" }
+                     }
+            .Concat(PhoneSession.DashboardTour(market ? 2 : 4))
             .Concat(market ? new[] { "tap --select--", "answer North", "wait 1" } : new string[0]).ToArray();
 
         static string[] Screens(PhoneSession s, params string[] actions) => s.FirstStart(actions).Split("> show");
@@ -49,19 +50,19 @@ namespace GALTETRO.Tests
 
         // K2: a link opens in the browser; each file is downloaded into the phone's storage and
         // opened, and the progress the server stores moves the course to 50 % and 100 %, which
-        // makes its certificate available; offline the documents come from SQLite and the stored
-        // file opens.
+        // makes its certificate available; back from the other app, the next file opens in the same
+        // visit. Offline the documents come from SQLite and the stored file opens.
         [Fact]
         public void OpeningEveryFileCompletesTheCourseAndItsDocumentsStayOffline()
         {
             using var s = new PhoneSession();
             var screens = Screens(s, Login("ravi", "Ravi2024").Concat(new[] {
                 "tap My Learning", "wait 1", "item CollectionView 1", "wait 1", "show",
-                "item ListView 3",
-                "tap ic_download.png", "answer OK", "wait 1", "show",
+                "item ListView 3", "back",
+                "tap ic_download.png", "answer OK", "wait 1", "back", "show",
+                "item ListView 2", "answer OK", "wait 1", "back", "show",
                 "tap ic_backarrow", "wait 1", "show",
-                "item CollectionView 1", "wait 1", "item ListView 2", "answer OK", "wait 1",
-                "tap ic_backarrow", "item CollectionView 1", "wait 1", "show",
+                "item CollectionView 1", "wait 1", "show",
                 "network off", "tap ic_backarrow", "item CollectionView 1", "wait 1", "show",
                 "item ListView 2", "wait 1" }).ToArray());
             Assert.Contains("Label: \"0 %  Completed\"", screens[1]);
@@ -69,11 +70,12 @@ namespace GALTETRO.Tests
             Assert.Contains("another app opens https://learning.example.com/safety-video", screens[1]);
             Assert.Contains("another app opens content://com.galtetro.droid.fileprovider/files/safety-basics.pdf (application/pdf)", screens[1]);
             Assert.Contains("Label: \"50 %  Completed\"", screens[2]);
-            Assert.Contains("1. SKCanvasView · Label: \"Store Safety Basics\" · ProgressTile: 50 % · Label: \"50 %\"", screens[3]);
-            Assert.Contains("Label: \"100 %  Completed\"", screens[4]);
-            Assert.Contains("Label: \"View Certificate\"", screens[4]);
-            Assert.Contains("ListView: list (3 items)\n    1. Label: \"safety-basics.pdf\"", screens[5]);
-            Assert.Contains("another app opens content://com.galtetro.droid.fileprovider/files/fire-drill.txt (text/plain)", screens[5]);
+            Assert.Contains("another app opens content://com.galtetro.droid.fileprovider/files/fire-drill.txt (text/plain)", screens[2]);
+            Assert.Contains("Label: \"100 %  Completed\"", screens[3]);
+            Assert.Contains("1. SKCanvasView · Label: \"Store Safety Basics\" · ProgressTile: 100 % · Label: \"100 %\"", screens[4]);
+            Assert.Contains("Label: \"View Certificate\"", screens[5]);
+            Assert.Contains("ListView: list (3 items)\n    1. Label: \"safety-basics.pdf\"", screens[6]);
+            Assert.Contains("another app opens content://com.galtetro.droid.fileprovider/files/fire-drill.txt (text/plain)", screens[6]);
         }
 
         // K3: a completed course's certificate from the dashboard tile: shown, downloaded and
@@ -84,7 +86,7 @@ namespace GALTETRO.Tests
             using var s = new PhoneSession();
             var screens = Screens(s, Login("sara", "Sara2024", true).Concat(new[] {
                 "item Mandatory 1", "tap View Certificate", "wait 1", "show",
-                "tap Downloads", "wait 1", "show", "answer OK",
+                "tap Downloads", "wait 1", "back", "show", "answer OK",
                 "tap View Certificate", "tap Email", "wait 1", "show" }).ToArray());
             Assert.Contains("== MENU (CertificatePage) ==", screens[1]);
             Assert.Matches("WebView webView: \\(html, [1-9][0-9]+ chars\\)", screens[1]);

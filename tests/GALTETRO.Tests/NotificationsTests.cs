@@ -12,7 +12,8 @@ namespace GALTETRO.Tests
 {
     public class NotificationsTests
     {
-        static readonly string[] LoginRavi = { "type UserName_Port ravi", "type Password_Port Ravi2024", "tap button_login_port", "wait 2" };
+        static readonly string[] LoginRavi = new[] { "type UserName_Port ravi", "type Password_Port Ravi2024", "tap button_login_port", "wait 2" }
+            .Concat(PhoneSession.DashboardTour(4)).ToArray();
 
         // N1: the inbox loads its second page as the list reaches its end, deletes a row and then all
         // (after the confirmation), and an opened feedback item shows the feedback of its own level.

@@ -25,9 +25,18 @@ namespace GALTETRO.Tests
             Url = server.Urls.First();
         }
 
+        /// <summary>The login page's quick tour on a new phone, closed by tapping each step's text.</summary>
+        public static readonly string[] LoginTour = { "tap Enter Username", "tap Enter Password", "tap Click to login", "tap You can able to reset password" };
+
+        /// <summary>
+        /// The dashboard's quick tour of a user's first login, closed by tapping "Tap to continue" once
+        /// a step: 2 for sara with no market chosen (market, tiles), 4 for a user with the three trainings.
+        /// </summary>
+        public static string[] DashboardTour(int steps) => Enumerable.Repeat("tap Tap to continue", steps).ToArray();
+
         /// <summary>The phone's first start: allows the camera and closes the login quick tour.</summary>
         public string FirstStart(params string[] actions) =>
-            Run(new[] { "answer Allow", "tap Tap", "tap Tap", "tap Tap", "tap Tap" }.Concat(actions).ToArray());
+            Run(new[] { "answer Allow" }.Concat(LoginTour).Concat(actions).ToArray());
 
         public string Run(params string[] actions)
         {

@@ -11,11 +11,12 @@ namespace GALTETRO.Tests
     /// </summary>
     public class ResultsTests
     {
-        static readonly string[] Ravi = { "type UserName_Port ravi", "type Password_Port Ravi2024", "tap button_login_port", "wait 3", "answer OK" };
-        static readonly string[] Sara = { "type UserName_Port sara", "type Password_Port Sara2024", "tap button_login_port", "wait 3", "answer OK", "tap --select--", "answer North", "wait 3" };
+        static readonly string[] Ravi = Steps(new[] { "type UserName_Port ravi", "type Password_Port Ravi2024", "tap button_login_port", "wait 3", "answer OK" }, PhoneSession.DashboardTour(4));
+        static readonly string[] Sara = Steps(new[] { "type UserName_Port sara", "type Password_Port Sara2024", "tap button_login_port", "wait 3", "answer OK" }, PhoneSession.DashboardTour(2),
+            new[] { "tap --select--", "answer North", "wait 3" });
         // Sara logs out (the login tour shows again) and ravi logs in, agreeing to drop her offline data.
-        static readonly string[] ThenRavi = { "tap menu", "wait 1", "item ListView 9", "wait 2", "tap Tap", "tap Tap", "tap Tap", "tap Tap",
-            "type UserName_Port ravi", "type Password_Port Ravi2024", "tap button_login_port", "wait 2", "answer Yes", "wait 3", "answer OK" };
+        static readonly string[] ThenRavi = Steps(new[] { "tap menu", "wait 1", "item ListView 9", "wait 2" }, PhoneSession.LoginTour, new[] {
+            "type UserName_Port ravi", "type Password_Port Ravi2024", "tap button_login_port", "wait 2", "answer Yes", "wait 3", "answer OK" }, PhoneSession.DashboardTour(4));
 
         static string[] Steps(params string[][] parts) => parts.SelectMany(p => p).ToArray();
 

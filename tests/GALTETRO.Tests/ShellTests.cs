@@ -11,11 +11,11 @@ namespace GALTETRO.Tests
         static string[] Login(string user, string password) =>
             new[] { "type User Name " + user, "type Password " + password, "tap Login", "wait 2" };
 
-        /// <summary>The dashboard's quick tour of a first login, closed tap by tap.</summary>
-        static readonly string[] CloseTour = { "tap tourlayout", "tap tourlayout", "tap tourlayout" };
+        /// <summary>The dashboard's quick tour of a first login: sara's (no market chosen) and the others'.</summary>
+        static readonly string[] SaraTour = PhoneSession.DashboardTour(2), CloseTour = PhoneSession.DashboardTour(4);
 
         /// <summary>Back on the login page in the same run, its quick tour comes again after a second.</summary>
-        static readonly string[] CloseLoginTour = { "wait 1.5", "tap Tap", "tap Tap", "tap Tap", "tap Tap" };
+        static readonly string[] CloseLoginTour = new[] { "wait 1.5" }.Concat(PhoneSession.LoginTour).ToArray();
 
         static string[] Steps(params object[] parts) => parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
 
@@ -43,12 +43,12 @@ namespace GALTETRO.Tests
         }
 
         // S4 and Logout: a user stored by an online login logs in again with the network off (a
-        // wrong password and a user never stored refused), and the next start logs in by itself.
+        // wrong password and a user never stored refused), and the next start, still offline, logs in by itself.
         [Fact]
         public void StoredUserLogsInOfflineAfterLogoutAndThenAutomatically()
         {
             using var s = new PhoneSession();
-            var output = s.FirstStart(Steps(Login("sara", "Sara2024"), CloseTour, "tap menu", "tap Log Out", "show", CloseLoginTour,
+            var output = s.FirstStart(Steps(Login("sara", "Sara2024"), SaraTour, "tap menu", "tap Log Out", "show", CloseLoginTour,
                 "network off", Login("ravi", "Ravi2024"), "show", "answer OK",
                 Login("sara", "Sara2025"), "show", "answer OK",
                 Login("sara", "Sara2024"), "show"));
@@ -117,7 +117,7 @@ namespace GALTETRO.Tests
         public void MenuFollowsPrivilegesSyncsChangesLanguageAndSendsASuggestion()
         {
             using var s = new PhoneSession();
-            var output = s.FirstStart(Steps(Login("sara", "Sara2024"), CloseTour, "tap menu", "show",
+            var output = s.FirstStart(Steps(Login("sara", "Sara2024"), SaraTour, "tap menu", "show",
                 "tap Synchronize Data", "tap Language", "answer French", "show",
                 "tap Suggestions", "tap Submit", "show", "answer OK",
                 "type Subject Shelf labels", "type Suggestions Print the labels larger.", "tap Submit", "show", "answer OK",
@@ -142,7 +142,7 @@ namespace GALTETRO.Tests
         public void DashboardMarketChangeOpensTilesAndTheMarketsTeam()
         {
             using var s = new PhoneSession();
-            var screens = s.FirstStart(Steps(Login("sara", "Sara2024"), "show", CloseTour, "tap ic_team.png", "show", "answer Close",
+            var screens = s.FirstStart(Steps(Login("sara", "Sara2024"), "show", SaraTour, "tap ic_team.png", "show", "answer Close",
                 "tap --select--", "show", "answer South", "tap ic_team.png", "show", "tap ic_backarrow",
                 "tap South", "answer North", "show", "tap ic_team.png", "show", "item ListView 2", "show", "tap ic_backarrow", "tap ic_backarrow",
                 "tap Exam Results", "show")).Split("> show");

@@ -2,8 +2,9 @@
  * Stand-in for FreshMvvm's FreshPageModelResolver (the FreshMvvm package is not served here).
  * ResolvePageModel<XPageModel>(data) finds the page type XPage by name (the page model's full
  * type name with "PageModel" replaced by "Page", in the page model's assembly), creates both,
- * binds the page to the page model, gives the page model its page and CoreMethods, hooks the
- * page's Appearing/Disappearing to ViewIsAppearing/ViewIsDisappearing and calls Init(data).
+ * then, in the library's order, hooks the page's Appearing/Disappearing to ViewIsAppearing/
+ * ViewIsDisappearing, gives the page model its page and CoreMethods, calls Init(data) and only
+ * then binds the page to the page model (so Init runs while the page is not yet bound).
  */
 using System;
 using Xamarin.Forms;
@@ -24,11 +25,11 @@ namespace FreshMvvm
             }
 
             var page = (Page)Activator.CreateInstance(pageType);
-            page.BindingContext = pageModel;
+            pageModel.WirePageEvents(page);
             pageModel.CurrentPage = page;
             pageModel.CoreMethods = new PageModelCoreMethods(pageModel);
-            pageModel.WirePageEvents(page);
             pageModel.Init(initData);
+            page.BindingContext = pageModel;
             return page;
         }
     }

@@ -2,10 +2,13 @@
  * Stand-in for Plugin.Media (Xam.Plugin.Media is not served here): the phone's camera and gallery.
  * The phone stand-in's `photo PATH` action sets CrossMedia.Current.PhotoPath, the file that the
  * next photo taken or picked returns; null (the start) means the user cancelled, and the calls
- * return null. TakePhotoAsync stores the photo as the camera does, under the options' Directory
- * and Name (in the machine's temp folder); PickPhotoAsync returns the chosen file itself.
+ * return null. Each call first opens the camera or gallery app in front of the app (OpenApp, which
+ * the phone sets: the app is stopped, and resumed when the user comes back, as on Android).
+ * TakePhotoAsync stores the photo as the camera does, under the options' Directory and Name (in
+ * the machine's temp folder); PickPhotoAsync returns the chosen file itself.
  * Size and quality options are kept but not applied: the app compresses the file itself.
  */
+using System;
 using System.IO;
 using System.Threading.Tasks;
 using Plugin.Media.Abstractions;
@@ -22,36 +25,41 @@ namespace Plugin.Media
         /// <summary>The file the camera or gallery returns next; null = cancelled.</summary>
         public string PhotoPath { get; set; }
 
+        /// <summary>Opens the camera or gallery app in front of the app (set by the phone); done when the user is back.</summary>
+        public Func<string, Task> OpenApp { get; set; } = app => Task.CompletedTask;
+
         public bool IsCameraAvailable => true;
 
         public bool IsTakePhotoSupported => true;
 
         public bool IsPickPhotoSupported => true;
 
-        public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options)
+        public async Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options)
         {
+            await OpenApp("the camera");
             if (PhotoPath == null)
             {
-                return Task.FromResult<MediaFile>(null);
+                return null;
             }
             var folder = Path.Combine(Path.GetTempPath(), options.Directory ?? string.Empty);
             Directory.CreateDirectory(folder);
             var stored = Path.Combine(folder, options.Name ?? Path.GetFileName(PhotoPath));
             File.Copy(PhotoPath, stored, true);
-            return Task.FromResult(new MediaFile(stored));
+            return new MediaFile(stored);
         }
 
-        public Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null)
+        public async Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null)
         {
+            await OpenApp("the gallery");
             if (PhotoPath == null)
             {
-                return Task.FromResult<MediaFile>(null);
+                return null;
             }
             if (!File.Exists(PhotoPath))
             {
                 throw new FileNotFoundException("File not found", PhotoPath);
             }
-            return Task.FromResult(new MediaFile(PhotoPath));
+            return new MediaFile(PhotoPath);
         }
     }
 }
