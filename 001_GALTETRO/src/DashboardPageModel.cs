@@ -798,7 +798,8 @@ namespace GALTETRO
                                 dashBoardPage.IsSupervisor = IsSupervisor;
                                 dashBoardPage.UserTypeId = DependencyService.Get<IUserPreferences>().GetInt(Constants.USERTYPEID);
                                 dashBoardPage.DashboardGridControl.IsVisible = true;
-                                dashBoardPage.ChangeLanguageTags();
+                                // After the resolver has bound the page model, which the tiles read.
+                                Device.BeginInvokeOnMainThread(dashBoardPage.ChangeLanguageTags);
                             }
                             else
                             {

@@ -16,7 +16,7 @@ namespace GALTETRO.Tests
         /// <summary>nina (one market, her team only: omar) logs in and opens the dashboard's Assign tile.</summary>
         static string[] OpenAssignTeamOnly(params string[] actions) =>
             new[] { "type UserName_Port nina", "type Password_Port Nina2024", "tap button_login_port", "wait 3",
-                    "tap taplayout", "tap taplayout", "tap taplayout", "tap taplayout", "tap Assign Assessment", "wait 2" }
+                    "tap Tap to continue", "tap Tap to continue", "tap Tap to continue", "tap Tap to continue", "tap Assign Assessment", "wait 2" }
             .Concat(actions).ToArray();
 
         static string[] Screens(string output) => output.Split("> show");

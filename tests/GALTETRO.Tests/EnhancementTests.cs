@@ -59,10 +59,10 @@ namespace GALTETRO.Tests
                 "tap Performance Enhancement", "wait 2", "tap Team Enhancement", "wait 2", "show",
                 "item ListView 1", "wait 2", "tap Evaluate", "wait 2",
                 "tap Rating", "answer --Select--", "show",
-                "tap NextArrow", "wait 1", "show", "answer OK",
-                "tap Rating", "answer Good - 3", "type ExtendedEditor Neat and at eye level", "tap NextArrow", "wait 2", "show",
+                "tap ic_arrow.png #2", "wait 1", "show", "answer OK",
+                "tap Rating", "answer Good - 3", "type ExtendedEditor Neat and at eye level", "tap ic_arrow.png #2", "wait 2", "show",
                 "tap ic_arrow.png", "wait 2", "show",
-                "tap NextArrow", "wait 2", "tap Rating", "answer Average - 2", "tap NextArrow", "wait 2", "show",
+                "tap ic_arrow.png #2", "wait 2", "tap Rating", "answer Average - 2", "tap ic_arrow.png #2", "wait 2", "show",
                 "tap Rating", "answer Poor - 1", "tap Save", "wait 2", "show",
                 "tap ic_backarrow", "wait 2", "show", "tap ic_backarrow", "wait 1",
                 "tap Skill Set View", "wait 2", "tap Team Skills", "wait 2", "item ListView 1", "wait 2", "show" }).ToArray()));

@@ -142,10 +142,10 @@ namespace GALTETRO.Tests
             {
                 "tap menu", "wait 1", "tap Synchronize Data", "wait 4", "tap menu", "wait 1",
                 "tap Exam Results", "wait 3", "network off",
-                "tap Not Attended", "wait 2", "show", "tap Completed", "wait 2", "show",
+                "tap Not Attended", "wait 2", "show", "tap Completed", "wait 2", "show", "network on",
             }));
             // The next start: a coaching not yet agreed to offers Agree / Disagree offline as it does online.
-            var evaluation = s.Run("network on", "wait 2", "tap Evaluation Results", "wait 3", "item ListView 1", "wait 3",
+            var evaluation = s.Run("tap Evaluation Results", "wait 3", "item ListView 1", "wait 3",
                 "network off", "tap View Evaluation", "wait 3", "show").Split("== ").Last(x => x.StartsWith("MENU (EvaluationResultDetailsPage)"));
             Assert.Contains("CustomRadioButton: \"Agree\" ( )", evaluation);
             Assert.Contains("Button: \"Submit\"", evaluation);

@@ -32,7 +32,7 @@ namespace GALTETRO
     {
         Open = 1,
         InProgress = 2,
-        Submitted = 1
+        Submitted = 7
     }
 
     public enum SubStatus
