@@ -381,7 +381,7 @@ namespace GALTETRO
                 List<ReportAndResultListingModel> myAssessmentList = new List<ReportAndResultListingModel>();
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    myAssessmentList = await App.ServiceManager.AssesmentListGet(userId, DependencyService.Get<IUserPreferences>().GetInt(Constants.MARKETID));
+                    myAssessmentList = await App.ServiceManager.AssesmentListGet(userId, DependencyService.Get<IUserPreferences>().GetInt(Constants.MARKETID), "E");
                 }
                 else
                 {

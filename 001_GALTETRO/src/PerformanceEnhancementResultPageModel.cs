@@ -339,7 +339,7 @@ namespace GALTETRO
                     List<ReportAndResultListingModel> lst = new List<ReportAndResultListingModel>();
                     if (CrossConnectivity.Current.IsConnected)
                     {
-                        lst = await App.ServiceManager.AssesmentListGet(userId, DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.MARKETID));
+                        lst = await App.ServiceManager.AssesmentListGet(userId, DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.MARKETID), "P");
                     }
                     else
                     {
@@ -412,7 +412,7 @@ namespace GALTETRO
                 var lst = new List<ReportAndResultListingModel>();
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    lst = await App.ServiceManager.AssesmentListGet(userId, DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.MARKETID));
+                    lst = await App.ServiceManager.AssesmentListGet(userId, DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.MARKETID), "P");
                 }
                 else
                 {
@@ -879,7 +879,7 @@ namespace GALTETRO
                                     var lst = new List<ReportAndResultListingModel>();
                                     if (CrossConnectivity.Current.IsConnected)
                                     {
-                                        lst = await App.ServiceManager.AssesmentListGet(userId, DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.MARKETID));
+                                        lst = await App.ServiceManager.AssesmentListGet(userId, DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.MARKETID), "P");
                                     }
                                     else
                                     {

@@ -944,7 +944,7 @@ namespace GALTETRO
                 List<ReportAndResultListingModel> assessmentResult = new List<ReportAndResultListingModel>();
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    assessmentResult = await App.ServiceManager.AssesmentListGet(new object[] { selectedTeamMember.UserId, DependencyService.Get<IUserPreferences>().GetInt(Constants.MARKETID) });
+                    assessmentResult = await App.ServiceManager.AssesmentListGet(new object[] { selectedTeamMember.UserId, DependencyService.Get<IUserPreferences>().GetInt(Constants.MARKETID), "E" });
                 }
                 else
                 {

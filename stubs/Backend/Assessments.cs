@@ -31,7 +31,7 @@ namespace GALTETRO.Backend
         public static string Description(int statusId) => statusId switch
         {
             Open => "Open", InProgress => "In-progress", Completed => "Completed", Assigned => "Assigned",
-            NotAttended => "Not Attended", Submitted => "Submitted", Reopened => "Reopened", _ => "",
+            NotAttended => "Not Attended", Submitted => "Submitted", Api.Rated => "Evaluated", Reopened => "Reopened", _ => "",
         };
     }
 
@@ -271,7 +271,7 @@ namespace GALTETRO.Backend
                     exam.StatusId,
                     StatusDescription = AssessmentStatus.Description(exam.StatusId),
                     TotalQuestions = total,
-                    Attendedquestions = 0,
+                    Attendedquestions = answered,
                     TimeTakenInSeconds = exam.TimeTaken,
                     exam.ChosenLanguage,
                     schedule.IsShowResultToAttendees,
@@ -494,19 +494,21 @@ namespace GALTETRO.Backend
         /// <summary>The exams of a type in a market, as the dashboard counts them.</summary>
         IEnumerable<UserAssessment> ExamsOfType(int marketId, string type) => db.UserAssessments.Where(x => x.MarketId == marketId && ScheduleOf(x)?.ExamType == type);
 
-        /// <summary>Counts of a set of exams by status, with percentages of the whole.</summary>
-        static List<DashboardCounts> Counts(List<UserAssessment> exams)
+        /// <summary>Counts of a set of exams by status, with percentages of the whole; a submitted enhancement is being
+        /// evaluated while its schedule runs (it is on the rating list) and not evaluated once the schedule has ended.</summary>
+        List<DashboardCounts> Counts(List<UserAssessment> exams)
         {
             int Count(params int[] statuses) => exams.Count(x => statuses.Contains(x.StatusId));
             decimal? Share(int count) => exams.Count == 0 ? 0 : Math.Round(100m * count / exams.Count, 2);
             int completed = Count(AssessmentStatus.Completed), inProgress = Count(AssessmentStatus.InProgress, AssessmentStatus.Reopened),
-                open = Count(AssessmentStatus.Open), notAttended = Count(AssessmentStatus.NotAttended), submitted = Count(AssessmentStatus.Submitted);
+                open = Count(AssessmentStatus.Open), notAttended = Count(AssessmentStatus.NotAttended), submitted = Count(AssessmentStatus.Submitted),
+                notEvaluated = exams.Count(x => x.StatusId == AssessmentStatus.Submitted && ScheduleOf(x).ScheduleEndDate < DateTime.Now);
             return new List<DashboardCounts>
             {
                 new DashboardCounts
                 {
                     TotalCount = exams.Count, CompletedCount = completed, InprogressCount = inProgress, OpenCount = open, NotAttendedCount = notAttended,
-                    SubmittedCount = submitted, EvaluatingCount = submitted, EvaluatedCount = completed, NotEvaluatedCount = 0,
+                    SubmittedCount = submitted, EvaluatingCount = submitted - notEvaluated, EvaluatedCount = Count(Api.Rated), NotEvaluatedCount = notEvaluated,
                     CompletedPercentage = Share(completed), InprogressPercentage = Share(inProgress), OpenPercentage = Share(open), NotAttendedPercentage = Share(notAttended),
                 },
             };

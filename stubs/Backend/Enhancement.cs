@@ -83,6 +83,14 @@ namespace GALTETRO.Backend
             }).ToList();
         }
 
+        /// <summary>A question's marks in a rated enhancement (got, out of): its rating's score of the scale's highest; an unrated one counts for none.</summary>
+        internal (int Got, int Of) RatingMarks(UserAssessment exam, QuestionBank question)
+        {
+            var scale = db.Ratings.Where(r => r.MarketId == exam.MarketId).ToList();
+            var rating = RatedAnswers(exam.AssessmentScheduleExamId, exam.UserId).FirstOrDefault(r => r.Question?.QuestionBankId == question.QuestionBankId).Rating;
+            return rating == null || scale.Count == 0 ? (0, 0) : (scale.FirstOrDefault(r => r.RatingId == rating.RatingId)?.Score ?? 0, scale.Max(r => r.Score));
+        }
+
         /// <summary>assessmentScheduleId, userId, currentRowId, examId, isEvaluate, isPrevious: the answer at that row, or none past the last.</summary>
         public object getnextevaluationresult(Args a)
         {

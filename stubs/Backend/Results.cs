@@ -90,8 +90,8 @@ namespace GALTETRO.Backend
             return ExamQuestions(exam).Where(q => q.Section != null).GroupBy(q => q.Section.SectionId).Select(g =>
             {
                 var section = g.First().Section;
-                // Each question marked as the assessments data marks it (Marks: got, out of).
-                var marks = g.Select(q => Marks(exam, q.Question)).ToList();
+                // Each question marked as the assessments data marks it (Marks: got, out of), a rated enhancement's by its rating.
+                var marks = g.Select(q => exam.StatusId == Rated ? RatingMarks(exam, q.Question) : Marks(exam, q.Question)).ToList();
                 decimal max = marks.Sum(m => m.Of), scored = marks.Sum(m => m.Got);
                 return new ResultMarks(section.SectionId, section.SectionDescription, section.sectionWeightage, scored, max,
                     section.IsSectionEligibilityQualificationRequired, section.SectionEligibilityQualificationValue);
@@ -208,9 +208,9 @@ namespace GALTETRO.Backend
         public object CompletedAssesmentList(Args a) =>
             ExamsOf(a.I(0), a.I(1), t => t == "E").Where(u => Finished(StatusOf(u))).Select(ResultRow).ToList();
 
-        /// <summary>userId, marketId: every assessment and enhancement of the user (a team member's reports), open ones too.</summary>
+        /// <summary>userId, marketId, type E or P: the user's assessments or enhancements of that type (a team member's reports), open ones too.</summary>
         public object AssesmentListGet(Args a) =>
-            ExamsOf(a.I(0), a.I(1), t => t != "V").Select(ResultRow).ToList();
+            ExamsOf(a.I(0), a.I(1), t => t == a.S(2)).Select(ResultRow).ToList();
 
         /// <summary>
         /// userId, requesting user, marketId, MY or TEAM, MYEVAL or TEAMEVAL: the user's coaching results
@@ -259,6 +259,10 @@ namespace GALTETRO.Backend
             };
         }
 
+        /// <summary>Whether the exam's level and sections take feedback: there are kinds of it and someone to give it (the user's supervisor or evaluator).</summary>
+        bool TakesFeedback(UserAssessment exam) =>
+            db.FeedbackTypes.Count > 0 && (UserById(exam.UserId)?.SupervisorId != null || exam.EvaluatorId != exam.UserId);
+
         bool HasFeedback(int userId, int scheduleId, int? levelId, int? sectionId) =>
             db.ResultFeedbacks.Any(f => f.UserId == userId && f.AssessmentScheduleId == scheduleId && !string.IsNullOrWhiteSpace(f.FeedbackDescription)
                 && (levelId == null || f.LevelId == levelId) && (sectionId == null || f.SectionId == sectionId));
@@ -293,8 +297,7 @@ namespace GALTETRO.Backend
                     Percentage = (double?)(double)m.Percentage,
                     m.Qualification,
                     DisplayFormat = s.DisplayFormat,
-                    // Every section and level takes feedback (1): the app shows its feedback button.
-                    feedback = 1,
+                    feedback = TakesFeedback(exam) ? 1 : 0,
                     WeightageOutput_Contribution = (decimal?)(level.Max > 0 ? Math.Round(100m * m.Scored / level.Max, 2) : 0),
                 }).ToList(),
                 LevelWiseMarks = new[]
@@ -307,7 +310,7 @@ namespace GALTETRO.Backend
                         Mark = (decimal?)level.Mark,
                         Percentage = (decimal?)level.Percentage,
                         level.Qualification,
-                        feedback = 1,
+                        feedback = TakesFeedback(exam) ? 1 : 0,
                     },
                 },
             };
@@ -392,11 +395,16 @@ namespace GALTETRO.Backend
             {
                 var mine = answers.Where(x => x.QuestionBankId == q.Question.QuestionBankId).ToList();
                 var rating = rated.FirstOrDefault(r => r.Question?.QuestionBankId == q.Question.QuestionBankId).Rating;
-                return db.Choices.Where(c => c.QuestionBankId == q.Question.QuestionBankId).Select(c =>
+                var choices = db.Choices.Where(c => c.QuestionBankId == q.Question.QuestionBankId).ToList();
+                return choices.Select(c =>
                 {
                     var answer = mine.FirstOrDefault(x => x.ChoiceId == c.ChoiceId && x.ChoosedAnswer != false);
-                    var text = answer == null ? "" : !string.IsNullOrEmpty(answer.FreeTextDescription) ? answer.FreeTextDescription
+                    // Agree or disagree: the word the review page tests; free text: what was written.
+                    var text = answer == null ? "" : answer.IsAgree is bool agreed ? (agreed ? "Agree" : "Disagree")
+                        : !string.IsNullOrEmpty(answer.FreeTextDescription) ? answer.FreeTextDescription
                         : !string.IsNullOrEmpty(answer.AnsweredText) ? answer.AnsweredText : c.ChoiceText;
+                    // The question's rating goes on its last row, the one the review page shows it on.
+                    var rowRating = c == choices[^1] ? rating : null;
                     return (object)new
                     {
                         AssessmentQuestionId = (int?)questionIds.FirstOrDefault(x => x.QuestionBankId == q.Question.QuestionBankId)?.AssessmentQuestionId ?? 0,
@@ -416,7 +424,7 @@ namespace GALTETRO.Backend
                         IsRegionalLanguage = (bool?)q.Question.IsRegionalLanguage,
                         q.Question.RegionalLanguageQuestionText,
                         ChoiceId = (int?)c.ChoiceId,
-                        c.ChoiceText,
+                        ChoiceText = string.IsNullOrEmpty(answer?.FreeTextDescription) ? c.ChoiceText : answer.FreeTextDescription,
                         c.RegionalLanguageChoiceText,
                         ChildQuestionId = (int?)c.ChildQuestionId,
                         IsAllowMultipleAnswer = (bool?)q.Question.IsAllowMultipleAnswer,
@@ -426,27 +434,29 @@ namespace GALTETRO.Backend
                         // The right choice is marked; a chosen choice that is wrong is marked as wrong.
                         HighlightCorrectChoice = (bool?)c.CorrectAnswer,
                         HighlightWrongChoice = (bool?)(answer != null && !c.CorrectAnswer),
-                        RatingId = rating?.RatingId,
-                        rating?.RatingRemarks,
+                        RatingId = rowRating?.RatingId,
+                        rowRating?.RatingRemarks,
                     };
                 });
             }).ToList();
         }
 
-        /// <summary>An exam as a row of the app's offline result table (one section: the first).</summary>
-        object OfflineRow(UserAssessment exam)
+        /// <summary>An exam as rows of the app's offline result table, one per section.</summary>
+        IEnumerable<object> OfflineRows(UserAssessment exam)
         {
             var s = Schedule(exam.AssessmentScheduleId);
             var user = UserById(exam.UserId);
             var level = LevelMarks(exam);
-            var section = SectionMarks(exam).FirstOrDefault() ?? new ResultMarks(0, "", 0, 0, 0, false, 0);
+            var sections = SectionMarks(exam).DefaultIfEmpty(new ResultMarks(0, "", 0, 0, 0, false, 0));
             var status = StatusOf(exam);
             var remark = db.CoachingRemarks.FirstOrDefault(r => r.AssessmentScheduleExamId == exam.AssessmentScheduleExamId);
-            return new
+            var feedback = TakesFeedback(exam);
+            return sections.Select(section => new
             {
                 UserId = (int?)exam.UserId, AssessmentScheduleId = (int?)exam.AssessmentScheduleId, s.AssessmentTitle, s.AssessmentCode,
                 s.ScheduleStartDate, s.ScheduleEndDate, AssessmentScheduleStatus = status, StatusDescription = AssessmentStatus.Description(status), StatusId = status,
-                Duration = HasDuration(s) ? s.Duration : "", IsShowResultToAttendees = (bool?)s.IsShowResultToAttendees, UserScore = exam.UserScore,
+                Duration = HasDuration(s) ? s.Duration : "", IsShowResultToAttendees = (bool?)s.IsShowResultToAttendees,
+                UserScore = exam.SchedullerStatus == 2 ? (int?)Math.Round(level.Mark) : null,
                 exam.Updated, DurationTaken = Time(exam.TimeTaken), TotalNumberOfQuestions = (int?)ExamQuestions(exam).Count,
                 AttendQuestionCount = (int?)Answers(exam).Select(x => x.QuestionBankId).Distinct().Count(), IsSetDuration = (bool?)HasDuration(s),
                 RemainingTime = Remaining(s, exam), exam.SchedullerStatus, IsScoreCalculationRequired = (bool?)s.IsScoreCalculationRequired,
@@ -460,10 +470,11 @@ namespace GALTETRO.Backend
                 FeedbackDescription = remark?.FeedbackDescription, CoachingFeedback = remark?.CoachingFeedback, completeddate = exam.CompletedDate ?? exam.Updated,
                 IsLevelFeedback = (bool?)HasFeedback(exam.UserId, s.AssessmentScheduleId, level.Id, null),
                 IsSectionFeedback = (bool?)HasFeedback(exam.UserId, s.AssessmentScheduleId, null, section.Id),
-                Levelfeedback = (bool?)true, Sectionfeedback = (bool?)true,
+                Levelfeedback = (bool?)feedback, Sectionfeedback = (bool?)feedback,
                 LevelDescription = level.Description, SectionDescription = section.Description,
-                levelcontribution = "100", sectioncontribution = (level.Max > 0 ? Math.Round(100m * section.Scored / level.Max, 2) : 0).ToString(System.Globalization.CultureInfo.InvariantCulture),
-            };
+                levelcontribution = level.Percentage.ToString(System.Globalization.CultureInfo.InvariantCulture),
+                sectioncontribution = (level.Max > 0 ? Math.Round(100m * section.Scored / level.Max, 2) : 0).ToString(System.Globalization.CultureInfo.InvariantCulture),
+            });
         }
 
         /// <summary>
@@ -476,7 +487,7 @@ namespace GALTETRO.Backend
             var team = db.Users.Where(u => u.SupervisorId == a.I(0) && (a.I(1) == 0 || u.MarketIds.Contains(a.I(1)))).ToList();
             var exams = team.Select(u => u.UserId).Append(a.I(0))
                 .SelectMany(id => ExamsOf(id, a.I(1), t => t != "P")).Where(u => Finished(StatusOf(u))).ToList();
-            object Details(string type) => exams.Where(u => Schedule(u.AssessmentScheduleId).ExamType == type).Select(OfflineRow).ToList();
+            object Details(string type) => exams.Where(u => Schedule(u.AssessmentScheduleId).ExamType == type).SelectMany(OfflineRows).ToList();
             object Feedback(string type, bool level) => exams.Where(u => Schedule(u.AssessmentScheduleId).ExamType == type)
                 .SelectMany(u => db.ResultFeedbacks.Where(f => f.UserId == u.UserId && f.AssessmentScheduleId == u.AssessmentScheduleId && (level ? f.LevelId != null : f.SectionId != null)))
                 .Select(f => new

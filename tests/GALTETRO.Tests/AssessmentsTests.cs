@@ -19,7 +19,8 @@ namespace GALTETRO.Tests
             "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2" };
 
         // A1, A2, A6, A3, A4: the listing, an attachment downloaded and opened, the questions downloaded (then "already"),
-        // every question type with Next's checks and a child question, and the last answer submitted, synced and shown as a result.
+        // every question type with Next's checks and a child question, and the last answer submitted, synced and shown as a result,
+        // whose answers show the statement agreed to as Agree and the text written.
         [Fact]
         public void AnExamIsDownloadedTakenThroughEveryQuestionTypeAndSubmittedToItsResult()
         {
@@ -30,7 +31,8 @@ namespace GALTETRO.Tests
                 new[] { "show", "tap ic_arrow.png", "show", "answer OK", "check Gold Tea", "check Gold Coffee", "tap ic_arrow.png", "wait 1",
                     "tap True", "tap ic_arrow.png", "wait 1", "show", "tap True", "tap ic_arrow.png", "wait 1",
                     "tap 2", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1",
-                    "tap ic_arrow.png", "show", "answer OK", "type Editor I greet them and offer help.", "tap ic_arrow.png", "wait 2", "show", "answer OK", "wait 3", "show" }));
+                    "tap ic_arrow.png", "show", "answer OK", "type Editor I greet them and offer help.", "tap ic_arrow.png", "wait 2", "show", "answer OK", "wait 3", "show",
+                    "item ListView 1", "wait 4", "tap View Exam", "wait 4", "show" }));
 
             var listing = After(output, "tap My Assessments");
             Assert.Contains("\"Product Knowledge\"", listing);
@@ -51,6 +53,9 @@ namespace GALTETRO.Tests
             var result = After(output, "wait 3");
             Assert.Contains("== MENU (MyResultsPage)", result);
             Assert.Contains("Label: \"86%\" · Label: \"Product Knowledge\"", result);
+            var answers = After(output, "tap View Exam");
+            Assert.Contains("Label: \"Every customer is greeted\" · CustomRadioButton: \"Agree\" (o)", answers);
+            Assert.Contains("Label: \"Answer : \" · Label: \"I greet them and offer help.\"", answers);
         }
 
         // A3 save and continue, A8 offline, A5 sync from the card: a downloaded exam is saved and continued, then taken to
@@ -84,14 +89,15 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"Safety Quiz\"", After(output, "tap Open"));
         }
 
-        // A7: the assessment dashboard counts the user's exams by status from the server, per category, and a tile drills
-        // down to its list (Not attended -> the results' not attended tab).
+        // A7: the assessment dashboard counts the user's exams by status from the server, per category (enhancements: one
+        // being rated, one rated), and a tile drills down to its list (Not attended -> the results' not attended tab).
         [Fact]
         public void TheAssessmentDashboardCountsByStatusAndATileDrillsDown()
         {
             using var s = new PhoneSession();
             var output = s.FirstStart(Steps(Login("ravi", "Ravi2024"),
-                new[] { "tap Dashboard", "wait 2", "show", "tap Coachingtxt", "wait 2", "show", "tap Assessmenttxt", "wait 2", "item Dashboard 5", "wait 3", "show" }));
+                new[] { "tap Dashboard", "wait 2", "show", "tap Coachingtxt", "wait 2", "show", "tap PerformanceEnhancementtxt", "wait 2", "show",
+                    "tap Assessmenttxt", "wait 2", "item Dashboard 5", "wait 3", "show" }));
 
             var mine = After(output, "tap Dashboard");
             Assert.Contains("1. SKCanvasView · Label: \"Assigned Assessments\"", mine);
@@ -100,6 +106,9 @@ namespace GALTETRO.Tests
             var coaching = After(output, "tap Coachingtxt");
             Assert.Contains("Label CategoryHeader: \"MY EVALUATION\"", coaching);
             Assert.Contains("Label: \"Not Attended\" · Label: \"0\"", coaching);
+            var enhancement = After(output, "tap PerformanceEnhancementtxt");
+            Assert.Contains("Label: \"Evaluating\" · Label: \"1\"", enhancement);
+            Assert.Contains("Label: \"Evaluated\" · Label: \"1\"", enhancement);
             var drilled = After(output, "item Dashboard 5");
             Assert.Contains("== MENU (MyResultsPage)", drilled);
             Assert.Contains("\"Compliance Basics\"", drilled);

@@ -15,7 +15,8 @@ namespace GALTETRO.Tests
 
         // P1 and P3 (my results): the member's enhancement list, its attachment, download (and
         // "already downloaded"), take it, leave, continue it from In progress, submit it (synced);
-        // then it stands, submitted, in My Results beside the rated one.
+        // then it stands, submitted, in My Results beside the rated one, whose mark is its ratings' (7 of 8),
+        // and no exam stands there.
         [Fact]
         public void MyEnhancementDownloadsIsTakenContinuedSubmittedAndShowsInMyResults()
         {
@@ -41,12 +42,15 @@ namespace GALTETRO.Tests
             Assert.Contains("dialog: GALTETRO / Assessment submitted successfully", screens[7]);
             Assert.Contains("(PerformanceEnhancementResultPage)", screens[8]);
             Assert.Matches("Label: \"Store Visit Enhancement\".*Label: \"Submitted\"", screens[8]);
-            Assert.Contains("Label: \"Service Review\"", screens[8]);
+            Assert.Contains("Label: \"88%\" · Label: \"Service Review\"", screens[8]);
+            Assert.Matches("Label: \"Service Review\".*Label: \"Evaluated\"", screens[8]);
+            Assert.DoesNotContain("Stock Count", screens[8]);
         }
 
         // P2: the supervisor rates each answer of a member's submitted enhancement. "--Select--"
         // neither throws nor leaves the page busy (Remove(-1)) and Next then asks for a rating;
-        // Previous shows the stored rating and remarks; Save on the last one stores it and closes
+        // leaving after the first rating and coming back goes on at the second answer; Previous
+        // shows the stored rating and remarks; Save on the last one stores it and closes
         // the page; the enhancement leaves the team list and the member gains its skill.
         // The team list shows the submitted enhancement, which removals from the schedule list
         // (sharing the same list) had dropped.
@@ -59,7 +63,8 @@ namespace GALTETRO.Tests
                 "item ListView 1", "wait 2", "tap Evaluate", "wait 2",
                 "tap Rating", "answer --Select--", "show",
                 "tap NextArrow", "wait 1", "show", "answer OK",
-                "tap Rating", "answer Good - 3", "type ExtendedEditor Neat and at eye level", "tap NextArrow", "wait 2", "show",
+                "tap Rating", "answer Good - 3", "type ExtendedEditor Neat and at eye level", "tap NextArrow", "wait 2",
+                "tap ic_backarrow", "wait 2", "tap ic_backarrow", "wait 2", "item ListView 1", "wait 2", "tap Evaluate", "wait 2", "show",
                 "tap ic_arrow.png", "wait 2", "show",
                 "tap NextArrow", "wait 2", "tap Rating", "answer Average - 2", "tap NextArrow", "wait 2", "show",
                 "tap Rating", "answer Poor - 1", "tap Save", "wait 2", "show",
@@ -67,6 +72,7 @@ namespace GALTETRO.Tests
                 "tap Skill Set View", "wait 2", "tap Team Skills", "wait 2", "item ListView 1", "wait 2", "show" }).ToArray()));
             Assert.Contains("Label: \"Merchandising Review\"", screens[1]);
             Assert.Contains("Label: \"Nair, Ravi\"", screens[1]);
+            Assert.Contains("Label: \"100 %\"", screens[1]);
             Assert.Contains("Label Rating: \"--Select--\"", screens[2]);
             Assert.DoesNotContain("ActivityIndicator: running", screens[2]);
             Assert.DoesNotContain("dialog:", screens[2]);
@@ -83,8 +89,9 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"Customer Handling\"", screens[9]);
         }
 
-        // P3 (team): a member's results open the member's summary, not the supervisor's own
-        // (FROMPAGE "Results" was written where the member view needs "Reports").
+        // P3 (team): a member's results (his enhancements only, a rated one marked from its ratings)
+        // open the member's summary, not the supervisor's own (FROMPAGE "Results" was written where
+        // the member view needs "Reports").
         [Fact]
         public void TeamEnhancementResultsOpenTheMembersSummary()
         {
@@ -95,6 +102,8 @@ namespace GALTETRO.Tests
             Assert.Contains("1. SKCanvasView · Label: \"Nair, Ravi\"", screens[1]);
             Assert.Contains("Label: \"Nair, Ravi RESULTS\"", screens[2]);
             Assert.Contains("Label: \"Merchandising Review\"", screens[2]);
+            Assert.Contains("Label: \"88%\" · Label: \"Service Review\"", screens[2]);
+            Assert.DoesNotContain("Stock Count", screens[2]);
             Assert.Contains("(ResultSummaryPage)", screens[3]);
             Assert.Contains("Label: \"Nair, Ravi\"", screens[3]);
             Assert.DoesNotContain("Lind, Sara", screens[3]);

@@ -132,7 +132,7 @@ namespace GALTETRO.Tests
         }
 
         // R7: after a sync (the menu's Synchronize Data fills the offline tables from the server), the
-        // result tabs read those tables with the network off.
+        // result tabs read those tables with the network off, marks of the weightage as online.
         [Fact]
         public void ResultsReadTheOfflineTablesWithTheNetworkOff()
         {
@@ -147,6 +147,7 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"Stock Count\"", screens[0]);
             Assert.DoesNotContain("Retail Maths", screens[0]);
             Assert.Contains("Label: \"67%\" · Label: \"Retail Maths\"", screens[1]);
+            Assert.Contains("Label: \"67/100\"", screens[1]);
             Assert.DoesNotContain("Stock Count", screens[1]);
         }
     }

@@ -112,7 +112,7 @@ namespace GALTETRO.Tests
         // S7 and S11: the menu shows the items of the user's privileges, Synchronize starts the sync
         // service (its page name was compared in another case), the language changes the texts, a
         // suggestion is refused empty and sent with subject and text; a trainer's menu has no
-        // assessment items.
+        // assessment items and opens Change Password under its own heading.
         [Fact]
         public void MenuFollowsPrivilegesSyncsChangesLanguageAndSendsASuggestion()
         {
@@ -121,7 +121,8 @@ namespace GALTETRO.Tests
                 "tap Synchronize Data", "tap Language", "answer French", "show",
                 "tap Suggestions", "tap Submit", "show", "answer OK",
                 "type Subject Shelf labels", "type Suggestions Print the labels larger.", "tap Submit", "show", "answer OK",
-                "tap menu", "tap Déconnexion", CloseLoginTour, Login("lee", "Lee2024"), "answer Yes", CloseTour, "tap menu", "show"));
+                "tap menu", "tap Déconnexion", CloseLoginTour, Login("lee", "Lee2024"), "answer Yes", CloseTour, "tap menu", "show",
+                "tap Change Password", "wait 1", "show"));
             var screens = output.Split("> show");
             Assert.Contains("1. Label: \"My Assessments\"", screens[1]);
             Assert.Contains("4. Label: \"My Profile\"", screens[1]);
@@ -132,6 +133,7 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"Chen, Lee\"", screens[5]);
             Assert.DoesNotContain("My Assessments", screens[5]);
             Assert.Contains("Label: \"Log Out\"", screens[5]);
+            Assert.Contains("Grid Grd_ChangePassword\n    Label: \"Change Password\"", screens[6]);
         }
 
         // S8 and S10: the inbox badge counts the unread notifications; with no market chosen the
