@@ -248,8 +248,9 @@ namespace GALTETRO
 
         /// <summary>
         /// Handles a true/false pick, where e is the selected index and -1 means nothing is
-        /// selected. Among the stored rows for the question, it finds the one whose ChoiceText
-        /// equals the button Text, ignoring case, so "true" matches "TRUE". That row is marked
+        /// selected. Among the stored rows for the question, it finds the one whose ChoiceText or
+        /// RegionalLanguageChoiceText equals the button Text, ignoring case, so "true" matches
+        /// "TRUE" and a regional "Vrai" matches too. That row is marked
         /// chosen and replaces every chosenAnswers entry with the same QuestionBankId, so each
         /// question holds one answer.
         /// </summary>
@@ -259,14 +260,14 @@ namespace GALTETRO
             {
                 AssesmentViewModel viewModel = (AssesmentViewModel)((CustomRadioButton)sender).BindingContext;
                 // The radio control's Text holds the label of the picked option, which is compared
-                // against ChoiceText below.
+                // against ChoiceText and RegionalLanguageChoiceText below.
                 var checkedString = ((CustomRadioButton)sender).Text;
                     if (e != -1)
                     {
                         var listOfAnswers = App.OfflineDataAccessManager.GetQuestionAnswerDetailByQuestionId(viewModel.AssessmentScheduleId, viewModel.QuestionBankId, viewModel.UserId);
                         if (listOfAnswers?.Count > 0)
                         {
-                            var asm = listOfAnswers.Where(c => c.ChoiceText.ToUpper() == checkedString.ToUpper()).FirstOrDefault();
+                            var asm = listOfAnswers.Where(c => c.ChoiceText.ToUpper() == checkedString.ToUpper() || c.RegionalLanguageChoiceText?.ToUpper() == checkedString.ToUpper()).FirstOrDefault();
                             asm.ChoosedAnswer = true;
                             asm.Choice = viewModel.Choice;
                             // ToList takes a copy of the matches, which lets the loop below remove

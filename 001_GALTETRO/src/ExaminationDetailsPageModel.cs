@@ -183,6 +183,8 @@ namespace GALTETRO
             {
                 base.ViewIsDisappearing(sender, e);
                 DisableTimer();
+                MessagingCenter.Unsubscribe<string>(this, "EndTime");
+                MessagingCenter.Unsubscribe<string>(this, Constants.Timer);
                 App.IsExamDetailsPage = false;
                 DependencyService.Get<IUserPreferences>().SetString(Constants.ASSESSMENTTABNAME, "");
             }
@@ -238,7 +240,7 @@ namespace GALTETRO
                 bool isShuffle = false;
                 List<string> templist = new List<string>();
                 tempCollection = new List<AssesmentViewModel>();
-                if (currentIndex == 0 || (answers?.Count > 0 && answers.Count > currentIndex && answers[currentIndex]?.Count > 0 && !answers[currentIndex][0].IsHide.Value))
+                if (answers?.Count > 0 && answers.Count > currentIndex && answers[currentIndex]?.Count > 0 && !answers[currentIndex][0].IsHide.Value)
                 {
                     if (answers[currentIndex]?.Count > 0 && answers[currentIndex][0].MobileQuestionType == (int)ApplicationEnum.QuestionType.TrueorFalse)
                     {
@@ -1069,7 +1071,6 @@ namespace GALTETRO
                 }
                 else
                 {
-                    assessAnswer[0].AssessmentScheduleExamId = 0;
                     assessAnswer[0].ExamType = "EXAM";
                 }
 
@@ -1153,7 +1154,7 @@ namespace GALTETRO
                                     {
                                         if (item.IsCorrectAnswer.Value)
                                         {
-                                            if (item.IsAgree.Value)
+                                            if (item.IsAgree == true)
                                             {
                                                 if (item.ChildQuestionId.HasValue)
                                                 {
@@ -1163,7 +1164,7 @@ namespace GALTETRO
                                         }
                                         else
                                         {
-                                            if (!item.IsAgree.Value)
+                                            if (item.IsAgree == false)
                                             {
                                                 if (item.ChildQuestionId.HasValue)
                                                 {

@@ -298,7 +298,7 @@ namespace GALTETRO
                     var quesAndAnsObj = new QuestionsAndAnswers();
 
                     quesAndAnsObj.AssessmentCode = QnAObj.AssessmentCode;
-                    quesAndAnsObj.AssessmentCode = QnAObj.AssessmentCode;
+                    quesAndAnsObj.AssessmentScheduleExamId = QnAObj.AssessmentScheduleExamId;
                     quesAndAnsObj.AssessmentTitle = QnAObj.AssessmentTitle;
                     quesAndAnsObj.Role = QnAObj.Role;
                     quesAndAnsObj.Level = QnAObj.Level;
@@ -581,11 +581,12 @@ namespace GALTETRO
 
         public void UpdateQuestionsAnswerbyChildId(AssesmentViewModel assessmentList)
         {
-            List<QuestionsAndAnswers> getChildByQuestionIdandChoiceId = App.LocalDBManager.GetQuestionAnswerDetailbyChildId(assessmentList.AssessmentScheduleId, assessmentList.MarketId, assessmentList.QuestionBankId, assessmentList.UserId);
+            List<QuestionsAndAnswers> getChildByQuestionIdandChoiceId = App.LocalDBManager.GetQuestionAnswerDetailbyChildId(assessmentList.AssessmentScheduleId, assessmentList.MarketId, assessmentList.ChildQuestionId, assessmentList.UserId);
             List<QuestionsAndAnswers> questionsAnswers = new List<QuestionsAndAnswers>();
             foreach (QuestionsAndAnswers questionAnswer in getChildByQuestionIdandChoiceId)
             {
                 questionAnswer.QuestionTypeId = 1;
+                questionAnswer.IsShown = false;
                 questionsAnswers.Add(questionAnswer);
             }
             App.LocalDBManager.SubmitQuestionAndAnswer(questionsAnswers);
@@ -607,11 +608,13 @@ namespace GALTETRO
                         AssessmentTitle = assQA.AssessmentTitle,
                         Role = assQA.Role,
                         Level = assQA.Level,
+                        Section = assQA.Section,
                         FromDate = assQA.FromDate,
                         ToDate = assQA.ToDate,
                         Duration = assQA.Duration,
                         AssessmentQuestionId = assQA.AssessmentQuestionId,
                         AssessmentScheduleId = assQA.AssessmentScheduleId,
+                        AssessmentScheduleExamId = assQA.AssessmentScheduleExamId,
                         QuestionBankId = assQA.QuestionBankId,
                         Score = assQA.Score,
                         IsCorrectAnswer = assQA.IsCorrectAnswer,
@@ -689,11 +692,13 @@ namespace GALTETRO
                         AssessmentTitle = assQA.AssessmentTitle,
                         Role = assQA.Role,
                         Level = assQA.Level,
+                        Section = assQA.Section,
                         FromDate = assQA.FromDate,
                         ToDate = assQA.ToDate,
                         Duration = assQA.Duration,
                         AssessmentQuestionId = assQA.AssessmentQuestionId,
                         AssessmentScheduleId = assQA.AssessmentScheduleId,
+                        AssessmentScheduleExamId = assQA.AssessmentScheduleExamId,
                         QuestionBankId = assQA.QuestionBankId,
                         Score = assQA.Score,
                         IsCorrectAnswer = assQA.IsCorrectAnswer,
@@ -773,11 +778,13 @@ namespace GALTETRO
                         AssessmentTitle = assQA.AssessmentTitle,
                         Role = assQA.Role,
                         Level = assQA.Level,
+                        Section = assQA.Section,
                         FromDate = assQA.FromDate,
                         ToDate = assQA.ToDate,
                         Duration = assQA.Duration,
                         AssessmentQuestionId = assQA.AssessmentQuestionId,
                         AssessmentScheduleId = assQA.AssessmentScheduleId,
+                        AssessmentScheduleExamId = assQA.AssessmentScheduleExamId,
                         QuestionBankId = assQA.QuestionBankId,
                         Score = assQA.Score,
                         IsCorrectAnswer = assQA.IsCorrectAnswer,
@@ -855,11 +862,13 @@ namespace GALTETRO
                     quesAndAnsObj.AssessmentTitle = assQA.AssessmentTitle;
                     quesAndAnsObj.Role = assQA.Role;
                     quesAndAnsObj.Level = assQA.Level;
+                    quesAndAnsObj.Section = assQA.Section;
                     quesAndAnsObj.FromDate = assQA.FromDate;
                     quesAndAnsObj.ToDate = assQA.ToDate;
                     quesAndAnsObj.Duration = assQA.Duration;
                     quesAndAnsObj.AssessmentQuestionId = assQA.AssessmentQuestionId;
                     quesAndAnsObj.AssessmentScheduleId = assQA.AssessmentScheduleId;
+                    quesAndAnsObj.AssessmentScheduleExamId = assQA.AssessmentScheduleExamId;
                     quesAndAnsObj.QuestionBankId = assQA.QuestionBankId;
                     quesAndAnsObj.Score = assQA.Score;
                     quesAndAnsObj.IsCorrectAnswer = assQA.IsCorrectAnswer;
@@ -947,12 +956,14 @@ namespace GALTETRO
                         AssessmentTitle = assQA.AssessmentTitle,
                         Role = assQA.Role,
                         Level = assQA.Level,
+                        Section = assQA.Section,
 
                         FromDate = assQA.FromDate,
                         ToDate = assQA.ToDate,
                         Duration = assQA.Duration,
                         AssessmentQuestionId = assQA.AssessmentQuestionId,
                         AssessmentScheduleId = assQA.AssessmentScheduleId,
+                        AssessmentScheduleExamId = assQA.AssessmentScheduleExamId,
                         QuestionBankId = assQA.QuestionBankId,
                         Score = assQA.Score,
 
@@ -1049,12 +1060,14 @@ namespace GALTETRO
                         AssessmentTitle = assQA.AssessmentTitle,
                         Role = assQA.Role,
                         Level = assQA.Level,
+                        Section = assQA.Section,
 
                         FromDate = assQA.FromDate,
                         ToDate = assQA.ToDate,
                         Duration = assQA.Duration,
                         AssessmentQuestionId = assQA.AssessmentQuestionId,
                         AssessmentScheduleId = assQA.AssessmentScheduleId,
+                        AssessmentScheduleExamId = assQA.AssessmentScheduleExamId,
                         QuestionBankId = assQA.QuestionBankId,
                         Score = assQA.Score,
 

@@ -205,10 +205,8 @@ namespace GALTETRO.Backend
     {
         AssessmentSchedule ScheduleOf(UserAssessment exam) => db.AssessmentSchedules.FirstOrDefault(s => s.AssessmentScheduleId == exam.AssessmentScheduleId);
 
-        /// <summary>A user's exam: by its id, else by the schedule and the user.</summary>
-        UserAssessment ExamOf(int examId, int scheduleId, int userId) => examId > 0
-            ? db.UserAssessments.FirstOrDefault(x => x.AssessmentScheduleExamId == examId)
-            : db.UserAssessments.FirstOrDefault(x => x.AssessmentScheduleId == scheduleId && x.UserId == userId);
+        /// <summary>A user's exam, by its id.</summary>
+        UserAssessment ExamOf(int examId) => db.UserAssessments.FirstOrDefault(x => x.AssessmentScheduleExamId == examId);
 
         /// <summary>The questions of an exam: those placed for every user of the schedule and those placed for this exam.</summary>
         List<(AssessmentQuestion Place, QuestionBank Question)> QuestionsOf(UserAssessment exam) =>
@@ -292,7 +290,7 @@ namespace GALTETRO.Backend
         /// question (shown only when a choice opens it) comes with IsHide and QuestionOrder 0.</summary>
         public object GetAssessmentQuestion(Args a)
         {
-            var exam = ExamOf(a.I(3), a.I(0), a.I(1));
+            var exam = ExamOf(a.I(3));
             if (exam == null || exam.UserId != a.I(1))
                 return new List<object>();
             var schedule = ScheduleOf(exam);
@@ -401,7 +399,7 @@ namespace GALTETRO.Backend
                     FreeTextDescription = freeText ? row.FreeTextDescription : null,
                     IsCorrectAnswer = correct,
                     Score = correct != true ? 0 : agree ? choice.answerScore ?? 0 : question.QuestionTypeId == 1 ? 0 : question.DefaultScore ?? 0,
-                    Section = row.Section ?? section?.SectionDescription,
+                    Section = row.Section,
                     SectionId = question.SectionId,
                     LevelId = section?.LevelId ?? question.LevelId,
                 });
@@ -453,7 +451,7 @@ namespace GALTETRO.Backend
         {
             var rows = AnswerRows(a, 0);
             var first = rows.FirstOrDefault() ?? AnswerRows(a, 8).FirstOrDefault();
-            var exam = first == null ? null : ExamOf(a.I(10), first.AssessmentScheduleId, a.I(1));
+            var exam = first == null ? null : ExamOf(a.I(10));
             if (exam == null)
                 return "FAILED";
             StoreAnswers(exam, rows);
@@ -468,7 +466,7 @@ namespace GALTETRO.Backend
         public object SyncFullAssessmentToServer(Args a)
         {
             var rows = AnswerRows(a, 0);
-            var exam = rows.Count == 0 ? null : ExamOf(a.I(8), rows[0].AssessmentScheduleId, a.I(1));
+            var exam = rows.Count == 0 ? null : ExamOf(a.I(8));
             if (exam == null)
                 return "FAILED";
             StoreAnswers(exam, rows);

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace GALTETRO.Tests
@@ -14,21 +16,42 @@ namespace GALTETRO.Tests
         // The part of the output after the last occurrence of an action.
         static string After(string output, string action) => output.Substring(output.LastIndexOf("> " + action));
 
+        // The part of the output from the first occurrence of an action to the next occurrence of another.
+        static string Between(string output, string from, string to)
+        {
+            int start = output.IndexOf("> " + from);
+            return output.Substring(start, output.IndexOf("> " + to, start) - start);
+        }
+
+        // The answer rows that reached the server with a sync call: its first argument, one answer or a list.
+        static List<JsonNode> Sent(PhoneSession s, string method) =>
+            s.Received.Where(r => r.Path == "/api/" + method).Select(r => JsonNode.Parse(r.Body)[0]).SelectMany(a => a is JsonArray rows ? rows.ToList() : new List<JsonNode> { a }).ToList();
+
+        // Product Knowledge's rows, taken offline, keep ravi's exam (1001) and each question's section as downloaded.
+        static void AssertExamAndSection(List<JsonNode> rows)
+        {
+            Assert.NotEmpty(rows);
+            Assert.All(rows, r => Assert.Equal((1001, new[] { 1001, 1002, 1006 }.Contains((int)r["QuestionBankId"]) ? "Products" : "Customers"),
+                ((int)r["AssessmentScheduleExamId"], (string)r["Section"])));
+        }
+
         static readonly string[] OpenMyAssessments = { "tap My Assessments", "wait 2", "show" };
         static readonly string[] DownloadAndStart = { "tap ic_download_s.png", "wait 1", "show", "answer OK", "tap ic_download_s.png", "wait 1", "show", "answer OK",
             "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2" };
 
         // A1, A2, A6, A3, A4: the listing, an attachment downloaded and opened, the questions downloaded (then "already"),
-        // every question type with Next's checks and a child question, and the last answer submitted, synced and shown as a result.
+        // every question type in the regional language with Next's checks and a child question, and the last answer
+        // submitted, synced and shown as a result.
         [Fact]
         public void AnExamIsDownloadedTakenThroughEveryQuestionTypeAndSubmittedToItsResult()
         {
             using var s = new PhoneSession();
             var output = s.FirstStart(Steps(Login("ravi", "Ravi2024"), OpenMyAssessments,
                 new[] { "tap ic_attachment_b.png", "wait 1", "tap ic_download_w.png", "wait 1", "show", "answer Cancel", "tap ic_eye.png", "tap ic_backarrow", "wait 1" },
-                DownloadAndStart,
+                // The regional language chosen on the start popup.
+                DownloadAndStart.Take(10).Append("pick languagepicker 1").Concat(DownloadAndStart.Skip(10)).ToArray(),
                 new[] { "show", "tap ic_arrow.png", "show", "answer OK", "check Gold Tea", "check Gold Coffee", "tap ic_arrow.png", "wait 1",
-                    "tap True", "tap ic_arrow.png", "wait 1", "show", "tap True", "tap ic_arrow.png", "wait 1",
+                    "tap Vrai", "tap ic_arrow.png", "wait 1", "show", "tap True", "tap ic_arrow.png", "wait 1",
                     "tap 2", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1",
                     "tap ic_arrow.png", "show", "answer OK", "type Editor I greet them and offer help.", "tap ic_arrow.png", "wait 2", "show", "answer OK", "wait 3", "show" }));
 
@@ -42,9 +65,9 @@ namespace GALTETRO.Tests
             Assert.Contains("You have successfully downloaded the assessment", output);
             Assert.Contains("You have already downloaded the assessment", output);
             Assert.Contains("Please select a choice", output);
-            // True on question 2 opens its child question as question 3.
-            var child = output.Substring(output.IndexOf("> tap True"));
-            Assert.Contains("Label: \"3\"", child.Substring(0, child.IndexOf("> tap True", 5)));
+            // True (shown as the regional "Vrai") on question 2 opens its child question as question 3.
+            var child = output.Substring(output.IndexOf("> tap Vrai"));
+            Assert.Contains("Label: \"3\"", child.Substring(0, child.IndexOf("> tap True")));
             Assert.Contains("Feedback should not be empty", output);
             Assert.Contains("Assessment submitted successfully", output);
             // Marked on the server: 2 + 1 + 1 + 1 + 1 of 7 (one agree statement of two answered).
@@ -53,35 +76,44 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"86%\" · Label: \"Product Knowledge\"", result);
         }
 
-        // A3 save and continue, A8 offline, A5 sync from the card: a downloaded exam is saved and continued, then taken to
-        // its end with the network off (kept on the phone as completed, 0 % synced); with the network back its card's sync
-        // sends it, and the server's list no longer offers it. Then the timed exam runs out.
+        // A3 save and continue, A8 offline, A5 sync from the card: a downloaded exam is saved after a wrong true or false
+        // answer and continued (at the next question, not the hidden child), then taken to its end with the network off
+        // (kept on the phone as completed, 0 % synced); with the network back its card's sync sends it with its exam and
+        // sections, and the server's list no longer offers it. Then the timed exam, saved and continued, runs out with one
+        // alert, and the background sync sends it.
         [Fact]
         public void AnExamTakenOfflineIsSyncedFromItsCardAndATimedExamRunsOut()
         {
             using var s = new PhoneSession();
             var output = s.FirstStart(Steps(Login("ravi", "Ravi2024"), OpenMyAssessments,
                 new[] { "tap ic_download_s.png", "wait 1", "answer OK", "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2",
-                    "check Gold Tea", "check Gold Coffee", "tap Save", "wait 2", "tap In progress", "wait 2", "show",
+                    "check Gold Tea", "check Gold Coffee", "tap ic_arrow.png", "wait 1", "tap False", "tap Save", "wait 2", "tap In progress", "wait 2", "show",
                     "network off", "wait 1", "tap ic_play_b.png", "wait 2", "answer OK", "show",
-                    "tap False", "tap ic_arrow.png", "wait 1", "tap 2", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1",
+                    "tap 2", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1",
                     "type Editor Offline answer.", "tap ic_arrow.png", "wait 2", "answer OK", "wait 1", "tap In progress", "wait 2", "show",
                     "network on", "wait 2", "tap menu_databasesync.png", "wait 3", "tap Open", "wait 2", "tap In progress", "wait 2", "show",
-                    "tap Open", "wait 2", "show", "tap ic_download_s.png", "wait 1", "answer OK", "tap ic_play_b.png", "wait 1", "tap Start Assessment",
-                    "wait 22", "show", "answer OK", "wait 2", "tap In progress", "wait 2", "show" }));
+                    "tap Open", "wait 2", "show", "tap ic_download_s.png", "wait 1", "answer OK", "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 1",
+                    "tap True", "tap Save", "wait 2", "tap In progress", "wait 2", "tap ic_play_b.png", "wait 22", "show", "answer OK", "wait 2", "tap In progress", "wait 2", "show",
+                    "tap ic_backarrow", "wait 1", "tap menu", "tap Synchronize Data", "wait 4" }));
 
-            var saved = After(output, "tap Save").Substring(0, After(output, "tap Save").IndexOf("> network off"));
-            Assert.Contains("Label: \"In progress\" · Label: \"16 %\" · Label: \"Product Knowledge\"", saved);
-            // Continued at question 2, offline.
-            var continued = After(output, "tap False");
-            Assert.Contains("Label: \"2\"", output.Substring(output.IndexOf("> network off"), output.IndexOf("> tap False") - output.IndexOf("> network off")));
+            Assert.Contains("Label: \"In progress\" · Label: \"33 %\" · Label: \"Product Knowledge\"", Between(output, "tap Save", "network off"));
+            // Continued offline at question 3, the fill in the blank one: the child of question 2 stays hidden.
+            var continued = Between(output, "network off", "tap 2");
+            Assert.Contains("Label: \"3\"", continued);
+            Assert.Contains("ChoiceRadiofillinblanks", continued);
             var offline = After(output, "network on");
-            Assert.Contains("Label: \"Completed\" · Label: \"0 %\" · Label: \"Product Knowledge\"", continued.Substring(0, continued.IndexOf("> network on")));
+            Assert.Contains("Label: \"Completed\" · Label: \"0 %\" · Label: \"Product Knowledge\"", Between(output, "tap 2", "network on"));
             var synced = offline.Substring(0, offline.IndexOf("> tap Open", offline.IndexOf("> tap In progress")));
             Assert.Contains("No Records Found", synced);
+            AssertExamAndSection(Sent(s, "SyncAssessmentToServer"));
+            // One time-out alert: the page model left with Save no longer answers.
             var open = After(output, "wait 22");
-            Assert.Contains("Your examination time finished", open);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(open, "Your examination time finished"));
             Assert.Contains("Label: \"Safety Quiz\"", After(output, "tap Open"));
+            // The background sync sends the timed-out exam (1002) as completed, with its section.
+            var full = s.Received.Where(r => r.Path == "/api/SyncFullAssessmentToServer").Select(r => JsonNode.Parse(r.Body)).Single();
+            Assert.Equal((1, 1002), ((int)full[7], (int)full[8]));
+            Assert.All(full[0].AsArray(), r => Assert.Equal((1002, "Safety rules"), ((int)r["AssessmentScheduleExamId"], (string)r["Section"])));
         }
 
         // A7: the assessment dashboard counts the user's exams by status from the server, per category, and a tile drills
@@ -120,10 +152,11 @@ namespace GALTETRO.Tests
             Assert.Contains("service DataSyncService started", output);
             // 2 + 0 + 1 + 1 of 6: the wrong true or false answer opens no child question.
             Assert.Contains("Label: \"67%\" · Label: \"Product Knowledge\"", After(output, "tap Exam Results"));
+            AssertExamAndSection(Sent(s, "SyncFullAssessmentToServer"));
         }
 
         // A1 team coaching (V): the supervisor's Team Evaluation tab lists each team member's coaching; she takes one for
-        // Ravi and, submitted, it opens the coaching results.
+        // Ravi ("Not applicable" on the first statement) and, submitted, it opens the coaching results.
         [Fact]
         public void TheSupervisorTakesATeamMembersCoaching()
         {
@@ -131,7 +164,7 @@ namespace GALTETRO.Tests
             var output = s.FirstStart(Steps(Login("sara", "Sara2024"),
                 new[] { "tap --select--", "answer North", "wait 3", "tap My Assessments", "wait 2", "tap Team Evaluation", "wait 2", "show",
                     "tap ic_download_s.png", "wait 1", "answer OK", "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2",
-                    "tap Agree", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1", "type Editor Good visit.", "tap ic_arrow.png", "wait 2", "show",
+                    "check Not applicable", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1", "type Editor Good visit.", "tap ic_arrow.png", "wait 2", "show",
                     "answer OK", "wait 3", "show" }));
 
             var team = After(output, "tap Team Evaluation");

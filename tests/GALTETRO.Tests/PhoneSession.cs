@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using GALTETRO.Backend;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 
 namespace GALTETRO.Tests
 {
@@ -17,10 +19,20 @@ namespace GALTETRO.Tests
         readonly WebApplication server;
         public string Url { get; }
         public string Dir { get; } = Directory.CreateTempSubdirectory("galtetro-phone").FullName;
+        /// <summary>The calls as the server received them: path (/api/Method) and body (the arguments as a JSON array).</summary>
+        public List<(string Path, string Body)> Received { get; } = new List<(string Path, string Body)>();
 
         public PhoneSession()
         {
             server = Backend.Backend.Build("--urls", "http://127.0.0.1:0");
+            server.Use(async (context, next) =>
+            {
+                context.Request.EnableBuffering();
+                var body = await new StreamReader(context.Request.Body, leaveOpen: true).ReadToEndAsync();
+                context.Request.Body.Position = 0;
+                lock (Received) Received.Add((context.Request.Path.Value, body));
+                await next();
+            });
             server.StartAsync().GetAwaiter().GetResult();
             Url = server.Urls.First();
         }

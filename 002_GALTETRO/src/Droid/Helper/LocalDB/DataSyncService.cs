@@ -1,11 +1,13 @@
 /*
  * The background sync that SQLiteDroid.StartSyncService starts, and SyncService on every alarm.
  * While online and while no other sync runs (ISSYNCING), it sends the stored answers of each
- * completed assessment that is still on the phone with SyncFullAssessmentToServer, deletes them
+ * assessment that the listing shows as completed (every question passed, the schedule ended, or
+ * the time run out: those whose card offers its sync) with SyncFullAssessmentToServer, deletes them
  * once the server answers SUCCESS, and then refills the offline result tables from
  * OfflineAssessmentResultsGet. The service stops itself when it is done.
  */
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
@@ -50,7 +52,8 @@ namespace GALTETRO.Droid.Helper.LocalDB
                 foreach (var assessment in answers.GroupBy(a => new { a.AssessmentScheduleId, a.UserId, a.MarketId }))
                 {
                     var schedule = App.OfflineDataAccessManager.GetAssessmentById(assessment.Key.AssessmentScheduleId, assessment.Key.MarketId, assessment.Key.UserId);
-                    if (schedule == null || schedule.IsCompleṭed != 1)
+                    if (schedule == null || (schedule.IsCompleṭed != 1 && !(schedule.ScheduleEndDate < DateTime.Now.Date)
+                        && (string.IsNullOrEmpty(schedule.Duration) || schedule.Duration == "00:00:00" || Convert.ToDateTime(schedule.Duration, CultureInfo.InvariantCulture).TimeOfDay != TimeSpan.FromSeconds(schedule.TimeTaken))))
                         continue;
 
                     var assessmentAnswers = assessment.OrderBy(a => a.QuestionOrder).ThenBy(a => a.ChoiceId).ToList();
@@ -58,7 +61,7 @@ namespace GALTETRO.Droid.Helper.LocalDB
                     int submittedStatus = string.IsNullOrEmpty(first.Duration) ? 0 : 1;
                     var result = await App.ServiceManager.SyncFullAssessmentToServer(assessmentAnswers, first.UserId, first.MarketId,
                         App.LocalDBManager.GetTimeTakenByScheduleId(first.AssessmentScheduleId, first.UserId), first.ChosenLanguage, submittedStatus,
-                        preferences.GetInt(Constants.CHOOSENLANGUAGE), schedule.IsCompleṭed, schedule.AssessmentScheduleExamId);
+                        preferences.GetInt(Constants.CHOOSENLANGUAGE), 1, schedule.AssessmentScheduleExamId);
                     if ("SUCCESS".Equals(result, StringComparison.OrdinalIgnoreCase))
                     {
                         foreach (var answer in assessmentAnswers)
