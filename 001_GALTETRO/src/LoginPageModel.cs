@@ -311,7 +311,8 @@ namespace GALTETRO
             try
             {
                 LocalappVersion = "5.2.01";
-                DependencyService.Get<IUserPreferences>().SetString(Constants.APP_URL, Environment.GetEnvironmentVariable("GALTETRO_APP_URL") ?? "https://assessment-backend.example");
+                if (string.IsNullOrEmpty(DependencyService.Get<IUserPreferences>().GetString(Constants.APP_URL)))
+                    DependencyService.Get<IUserPreferences>().SetString(Constants.APP_URL, Environment.GetEnvironmentVariable("GALTETRO_APP_URL") ?? "https://assessment-backend.example");
                 IsSettingsVisible = false;
                 ConfigureServiceURL = DependencyService.Get<IUserPreferences>().GetString(Constants.APP_URL);
                 ForgotPasswordVisiblity = false;

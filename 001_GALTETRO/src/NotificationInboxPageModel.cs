@@ -418,7 +418,7 @@ namespace GALTETRO
                 return new Command(async (data) =>
                 {
                     InboxDetailsGet_Result SelectedInbox = data as InboxDetailsGet_Result;
-                    if ((await App.ServiceManager.UpdateViewStatus(SelectedInbox.InboxId.ToString())).Equals(Constants.SUCCESS))
+                    if (CrossConnectivity.Current.IsConnected && (await App.ServiceManager.UpdateViewStatus(SelectedInbox.InboxId.ToString())).Equals(Constants.SUCCESS))
                     {
                         var index = -1;
                         if (SelectedInbox != null)

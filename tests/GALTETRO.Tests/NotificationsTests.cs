@@ -15,7 +15,8 @@ namespace GALTETRO.Tests
         static readonly string[] LoginRavi = { "type UserName_Port ravi", "type Password_Port Ravi2024", "tap button_login_port", "wait 2" };
 
         // N1: the inbox loads its second page as the list reaches its end, deletes a row and then all
-        // (after the confirmation), and an opened feedback item shows the feedback of its own level.
+        // (after the confirmation), and an opened feedback item shows the feedback of its own level;
+        // with the network off the tapped item stays in the inbox, and opens once the network is back.
         // D1: a new phone shows the quick tour (four steps) and the login page's status bar colour.
         [Fact]
         public void InboxPagesDeletesAndOpensTheTappedItem()
@@ -25,11 +26,13 @@ namespace GALTETRO.Tests
             {
                 "tap Notifications", "wait 1", "show", "show",
                 "check Safety Quiz is still open.", "tap ic_actiondelete", "wait 1", "show",
+                "network off", "tap Your supervisor has given feedback on \"Retail Maths\".", "wait 1", "network on",
                 "tap Your supervisor has given feedback on \"Retail Maths\".", "wait 2", "show", "tap Back", "wait 1",
                 "check Checkbox", "tap ic_actiondelete", "show", "answer OK", "wait 1", "tap Notifications", "wait 1", "show",
             }).ToArray());
             var screens = output.Split("== ");
             Assert.Equal(4, Regex.Matches(output, "the touch closed the overlay").Count);
+            Assert.DoesNotContain("FATAL EXCEPTION", output);
             Assert.Contains(screens, x => x.StartsWith("LoginPage") && x.Contains("status bar #408D7B"));
             Assert.Contains(screens, x => x.StartsWith("MENU (NotificationInboxPage)") && x.Contains("list (10 items)"));
             Assert.Contains(screens, x => x.Contains("list (13 items)") && x.Contains("Product Knowledge has been assigned to you."));

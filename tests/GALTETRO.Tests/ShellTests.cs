@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
 using Xunit;
 
 namespace GALTETRO.Tests
@@ -63,32 +65,40 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"sara\"", again);
         }
 
-        // S2: Settings saves an address only when its World answers, then clears and returns to login.
+        // S2: Settings saves an address only when its World answers, then clears and returns to
+        // login, and the next login goes to that server (the first one has locked sara, the other not).
         [Fact]
         public void SettingsStoresAnAddressThatAnswers()
         {
             using var s = new PhoneSession();
+            using var other = new PhoneSession();
+            using (var http = new HttpClient())
+                http.PostAsync(s.Url + "/api/UpdateLockStatus", new StringContent("[\"sara\"]", Encoding.UTF8, "application/json")).Wait();
             var screens = s.FirstStart(Steps(Login("ravi", "Ravi2024"), CloseTour, "tap menu", "tap Settings",
                 "type Service Url http://127.0.0.1:9", "tap actionbar_save.png", "show", "answer OK",
-                "type Service Url " + s.Url + "/", "tap actionbar_save.png", "show", "answer OK", "show")).Split("> show");
+                "type Service Url " + other.Url + "/", "tap actionbar_save.png", "show", "answer OK", "show",
+                Login("sara", "Sara2024"), "show")).Split("> show");
             Assert.Contains("dialog: GALTETRO / Connection refused", screens[1]);
             Assert.Contains("dialog: GALTETRO / URL Configured Successfully", screens[2]);
             Assert.Contains("== LoginPage (LoginPage) ==", screens[3]);
             Assert.DoesNotContain("\"ravi\"", screens[3]);
+            Assert.Contains("== MENU (DashboardPage) ==", screens[4]);
         }
 
-        // S5: a wrong e-mail is refused; a last known password gets a new system password, after
-        // which the old one no longer logs in.
+        // S5: an empty e-mail is refused (and the popup cleared), and a wrong one; a last known
+        // password gets a new system password, after which the old one no longer logs in.
         [Fact]
         public void ForgotPasswordChecksTheAnswerAndReplacesThePassword()
         {
             using var s = new PhoneSession();
-            var screens = s.FirstStart(Steps("tap Forgot Password", "type User Name ravi", "type Email nobody@example.com", "tap Request", "show", "answer OK",
+            var screens = s.FirstStart(Steps("tap Forgot Password", "type User Name ravi", "tap Request", "show", "answer OK",
+                "type User Name ravi", "type Email nobody@example.com", "tap Request", "show", "answer OK",
                 "tap Last 3 passwords", "type Last 3 passwords Ravi2023", "tap Request", "show", "answer Login",
                 Login("ravi", "Ravi2024"), "show")).Split("> show");
-            Assert.Contains("dialog: GALTETRO / The e-mail does not match the user", screens[1]);
-            Assert.Contains("dialog: GALTETRO / System generated password", screens[2]);
-            Assert.Contains("dialog: GALTETRO / Invalid user name or password", screens[3]);
+            Assert.Contains("dialog: GALTETRO / Enter the following fields: Email [OK]", screens[1]);
+            Assert.Contains("dialog: GALTETRO / The e-mail does not match the user", screens[2]);
+            Assert.Contains("dialog: GALTETRO / System generated password", screens[3]);
+            Assert.Contains("dialog: GALTETRO / Invalid user name or password", screens[4]);
         }
 
         // S6: an expired password must be changed: the rules and the password history are checked,
@@ -110,15 +120,15 @@ namespace GALTETRO.Tests
         }
 
         // S7 and S11: the menu shows the items of the user's privileges, Synchronize starts the sync
-        // service (its page name was compared in another case), the language changes the texts, a
-        // suggestion is refused empty and sent with subject and text; a trainer's menu has no
-        // assessment items.
+        // service (its page name was compared in another case) and, once it ends, the item's icon is
+        // no longer the syncing one, the language changes the texts, a suggestion is refused empty
+        // and sent with subject and text; a trainer's menu has no assessment items.
         [Fact]
         public void MenuFollowsPrivilegesSyncsChangesLanguageAndSendsASuggestion()
         {
             using var s = new PhoneSession();
             var output = s.FirstStart(Steps(Login("sara", "Sara2024"), CloseTour, "tap menu", "show",
-                "tap Synchronize Data", "tap Language", "answer French", "show",
+                "tap Synchronize Data", "tap menu_databasesync.png", "tap Language", "answer French", "show",
                 "tap Suggestions", "tap Submit", "show", "answer OK",
                 "type Subject Shelf labels", "type Suggestions Print the labels larger.", "tap Submit", "show", "answer OK",
                 "tap menu", "tap Déconnexion", CloseLoginTour, Login("lee", "Lee2024"), "answer Yes", CloseTour, "tap menu", "show"));
@@ -126,6 +136,7 @@ namespace GALTETRO.Tests
             Assert.Contains("1. Label: \"My Assessments\"", screens[1]);
             Assert.Contains("4. Label: \"My Profile\"", screens[1]);
             Assert.StartsWith("> tap Synchronize Data\n* service DataSyncService started", After(output, "tap Synchronize Data"));
+            Assert.StartsWith("> tap menu_databasesync.png\n* service DataSyncService started", After(output, "tap menu_databasesync.png"));
             Assert.Contains("9. Label: \"Déconnexion\"", screens[2]);
             Assert.Contains("dialog: GALTETRO / Enter the following fields: \n •  Subject\n •  Suggestions", screens[3]);
             Assert.Contains("dialog: GALTETRO / Suggestion submitted successfully", screens[4]);

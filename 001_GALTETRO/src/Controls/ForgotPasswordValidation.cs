@@ -24,7 +24,7 @@ namespace GALTETRO
                     field = App.GlobalAlertManager.GetLanguageText("MobileTag_MobileNumber", AppResources.MobileTag_MobileNumber);
                 else
                     field = AppResources.LastPassword.Replace("[VAR]", DependencyService.Get<IUserPreferences>().GetInt(Constants.LASTKNOWNPASSWORDCOUNT).ToString());
-                return App.GlobalAlertManager.GetLanguageText("MobileTag_Enterthefollowingfields", AppResources.MobileTag_Enterthefollowingfields) + " " + field;
+                return App.GlobalAlertManager.GetLanguageText("MobileTag_Enterthefollowingfields", AppResources.MobileTag_Enterthefollowingfields).Replace("[VAR1]", field);
             }
             return Constants.SUCCESS;
         }

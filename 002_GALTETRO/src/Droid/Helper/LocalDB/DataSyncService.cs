@@ -88,6 +88,7 @@ namespace GALTETRO.Droid.Helper.LocalDB
             finally
             {
                 preferences.SetString(Constants.ISSYNCING, "N");
+                MessagingCenter.Send<string>("N", Constants.ISRESULTSSYNCING);
             }
         }
     }
