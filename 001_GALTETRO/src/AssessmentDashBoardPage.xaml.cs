@@ -508,6 +508,7 @@ namespace GALTETRO
                         }
                         else if (selectedItem.Title.Equals(AppResources.Common_NotAttended))
                         {
+                            DependencyService.Get<IUserPreferences>().SetInt(Constants.STATUS, (int)Constants.Status.NotAttended);
                             if (!Res.IsNullOrEmpty() && Res.Equals("MOBPERFTEAMRES"))
                             {
                                 await PageModel.CoreMethods.PushPageModel<PerformanceEnhancementResultPageModel>(false);
@@ -522,6 +523,7 @@ namespace GALTETRO
                         }
                         else if (selectedItem.Title.Equals(AppResources.Evaluated))
                         {
+                            DependencyService.Get<IUserPreferences>().SetInt(Constants.STATUS, 8);
                             if (!Res.IsNullOrEmpty() && Res.Equals("MOBPERFTEAMRES"))
                             {
                                 await PageModel.CoreMethods.PushPageModel<PerformanceEnhancementResultPageModel>(false);
@@ -529,6 +531,7 @@ namespace GALTETRO
                         }
                         else if (selectedItem.Title.Equals(AppResources.NotEvaluated))
                         {
+                            DependencyService.Get<IUserPreferences>().SetInt(Constants.STATUS, (int)OpenStatus.Submitted);
                             if (!Res.IsNullOrEmpty() && Res.Equals("MOBPERFTEAMRES"))
                             {
                                 await PageModel.CoreMethods.PushPageModel<PerformanceEnhancementResultPageModel>(false);

@@ -451,7 +451,7 @@ namespace GALTETRO
                 userType = DependencyService.Get<IUserPreferences>().GetInt(Constants.USERTYPEID);
                 userId = DependencyService.Get<IUserPreferences>().GetInt(Constants.USERID);
                 marketId = DependencyService.Get<IUserPreferences>().GetInt(Constants.MARKETID);
-                GetuserPrivilegeDetails();
+                await GetuserPrivilegeDetails();
 
                 if (initData is UserProfileViewModel)
                 {
@@ -502,7 +502,7 @@ namespace GALTETRO
                 await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, pageName + "Init");
             }
         }
-        public async void GetuserPrivilegeDetails()
+        public async Task GetuserPrivilegeDetails()
         {
             try
             {

@@ -59,7 +59,7 @@ namespace GALTETRO
                 marketId = DependencyService.Get<IUserPreferences>().GetInt(Constants.MARKETID);
                 DependencyService.Get<IUserPreferences>().SetString(Constants.ISSELFEVALUATION, "Y");
 
-                GetuserPrivilegeDetails(); 
+                await GetuserPrivilegeDetails(); 
 
                 if (initData is UserProfileViewModel) //for Supervisors and Evaluators
                 {
@@ -177,7 +177,7 @@ namespace GALTETRO
             get { return globalAlert.GetLanguageText("Common_Back", Resx.AppResources.Common_Back); }
         }
 
-        public async void GetuserPrivilegeDetails()
+        public async Task GetuserPrivilegeDetails()
         {
             try
             {

@@ -46,7 +46,6 @@ namespace GALTETRO
                 userId = DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.USERID);
                 marketId = DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.MARKETID);
                 DependencyService.Get<IUserPreferences>().SetString(Global.Constants.ISSELFEVALUATION, "Y");
-                GetuserPrivilegeDetails();
                 if (initData is UserProfileViewModel)
                 {
                     isShowResultAccountable = false;

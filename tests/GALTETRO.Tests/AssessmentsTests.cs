@@ -203,15 +203,21 @@ namespace GALTETRO.Tests
 
         // The team dashboard before an assessment is picked shows the default tiles; their Not attended tile carries the
         // not attended code (6), not the Assigned one (5, which opens nothing), so it drills down to the team's results.
+        // With an assessment picked, the Completed tile opens the team members who completed it, not My Results.
         [Fact]
-        public void TheDefaultNotAttendedTileDrillsDown()
+        public void TheTeamTilesDrillDownToTheTeamByStatus()
         {
             using var s = new PhoneSession();
             var output = s.FirstStart(Steps(Login("sara", "Sara2024"),
-                new[] { "tap --select--", "answer North", "wait 3", "tap Dashboard", "wait 2", "tap TEAM ASSESSMENT", "wait 2", "show", "item Dashboard 5", "wait 3", "show" }));
+                new[] { "tap --select--", "answer North", "wait 3", "tap Dashboard", "wait 2", "tap TEAM ASSESSMENT", "wait 2", "show", "item Dashboard 5", "wait 3", "show",
+                    "tap ic_backarrow", "wait 2", "type SearchTxtBox Retail", "wait 1", "item ListView 1", "wait 3", "item Dashboard 2", "wait 3", "show" }));
 
             Assert.Contains("5. SKCanvasView · Label: \"Not Attended\" · Label: \"0\"", After(output, "tap TEAM ASSESSMENT"));
-            Assert.Contains("== MENU (MyResultsPage)", After(output, "item Dashboard 5"));
+            Assert.Contains("== MENU (MyResultsPage)", Between(output, "item Dashboard 5", "tap ic_backarrow"));
+            var completed = After(output, "item Dashboard 2");
+            Assert.Contains("== MENU (MyResultsPage)", completed);
+            Assert.Contains("ListView: list (1 items)\n    1. SKCanvasView · Label: \"Nair, Ravi\"", completed);
+            Assert.DoesNotContain("Search Assessment", completed);
         }
     }
 }

@@ -90,7 +90,8 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"Customer Handling\"", screens[9]);
         }
 
-        // P3 (team): a member's results (his enhancements only, a rated one marked from its ratings)
+        // P3 (team): the dashboard's Evaluated tile of Service Review opens the team members rated on it
+        // (status 8 sent); a member's results (his enhancements only, a rated one marked from its ratings)
         // open the member's summary, not the supervisor's own (FROMPAGE "Results" was written where
         // the member view needs "Reports").
         [Fact]
@@ -98,16 +99,22 @@ namespace GALTETRO.Tests
         {
             using var s = new PhoneSession();
             var screens = Screens(s.FirstStart(Login("sara", "Sara2024", true).Concat(new[] {
+                "tap Dashboard", "wait 2", "tap PerformanceEnhancementtxt", "wait 2", "tap Team Enhancement", "wait 2",
+                "type SearchTxtBox Service", "wait 1", "item ListView 1", "wait 3", "item Dashboard 7", "wait 3", "show", "tap ic_backarrow", "wait 2", "tap ic_backarrow", "wait 2",
                 "tap Performance Enhancement Results", "wait 2", "tap Team Results", "wait 2", "show",
                 "item ListView 1", "wait 2", "show", "item ListView 1", "wait 2", "show" }).ToArray()));
-            Assert.Contains("1. SKCanvasView · Label: \"Nair, Ravi\"", screens[1]);
-            Assert.Contains("Label: \"Nair, Ravi RESULTS\"", screens[2]);
-            Assert.Contains("Label: \"Merchandising Review\"", screens[2]);
-            Assert.Contains("Label: \"88%\" · Label: \"Service Review\"", screens[2]);
-            Assert.DoesNotContain("Stock Count", screens[2]);
-            Assert.Contains("(ResultSummaryPage)", screens[3]);
-            Assert.Contains("Label: \"Nair, Ravi\"", screens[3]);
-            Assert.DoesNotContain("Lind, Sara", screens[3]);
+            Assert.Contains("(PerformanceEnhancementResultPage)", screens[1]);
+            Assert.Contains("ListView: list (1 items)\n    1. SKCanvasView · Label: \"Nair, Ravi\"", screens[1]);
+            Assert.StartsWith("[1,8,303,", s.Received.Single(r => r.Path == "/api/GetTeamMembersByStatus").Body);
+            Assert.Contains("1. SKCanvasView · Label: \"Nair, Ravi\"", screens[2]);
+            Assert.Contains("Label: \"Berg, Mia\"", screens[2]);
+            Assert.Contains("Label: \"Nair, Ravi RESULTS\"", screens[3]);
+            Assert.Contains("Label: \"Merchandising Review\"", screens[3]);
+            Assert.Contains("Label: \"88%\" · Label: \"Service Review\"", screens[3]);
+            Assert.DoesNotContain("Stock Count", screens[3]);
+            Assert.Contains("(ResultSummaryPage)", screens[4]);
+            Assert.Contains("Label: \"Nair, Ravi\"", screens[4]);
+            Assert.DoesNotContain("Lind, Sara", screens[4]);
         }
 
         // P4: my skills, team skills, search, a member's skills; offline the team comes from the

@@ -94,7 +94,8 @@ namespace GALTETRO.Tests
         }
 
         // R4, R3: coaching results. Sara's team tab lists ravi's attended coaching under Completed and the
-        // unattended one under Not attended (the filter was reversed). Ravi opens his coaching, whose result
+        // unattended one under Not attended (the filter was reversed); the dashboard's Completed tile of Counter
+        // Coaching opens the team members who completed it, not her own results. Ravi opens his coaching, whose result
         // the server calculates on the tap; back on his list the Completed tab still holds only completed
         // ones (the refresh dropped the filter); he disagrees with remarks, stored once.
         [Fact]
@@ -104,7 +105,9 @@ namespace GALTETRO.Tests
             var output = s.FirstStart(Steps(Sara, new[]
             {
                 "tap Evaluation Results", "wait 2", "tap Team Results", "wait 2", "item ListView 1", "wait 3", "show",
-                "tap Not Attended", "wait 2", "show",
+                "tap Not Attended", "wait 2", "show", "tap ic_backarrow", "wait 2", "tap ic_backarrow", "wait 2",
+                "tap Dashboard", "wait 2", "tap Coachingtxt", "wait 2", "tap TEAM EVALUATION", "wait 2",
+                "type SearchTxtBox Counter", "wait 1", "item ListView 1", "wait 3", "item Dashboard 2", "wait 3", "show",
             }, ThenRavi, new[]
             {
                 "tap Evaluation Results", "wait 2", "item ListView 1", "wait 3", "tap ic_backarrow", "wait 2", "show",
@@ -119,7 +122,11 @@ namespace GALTETRO.Tests
             Assert.Contains("Display Coaching", team[1]);
             Assert.DoesNotContain("Counter Coaching", team[1]);
 
-            var mine = screens.First(x => x.StartsWith("MENU (EvaluationResultsPage)"));
+            var tile = screens.First(x => x.StartsWith("MENU (EvaluationResultsPage)"));
+            Assert.Contains("ListView: list (1 items)\n    1. SKCanvasView · Label: \"Nair, Ravi\"", tile);
+            Assert.DoesNotContain("No Records Found", tile);
+
+            var mine = screens.Last(x => x.StartsWith("MENU (EvaluationResultsPage)"));
             Assert.Contains("Label: \"100\" · Label: \"Counter Coaching\"", mine);
             Assert.DoesNotContain("Display Coaching", mine);
 
