@@ -46,7 +46,7 @@ namespace GALTETRO.Tests
 
         // N2: a push tapped when the app is closed (back on the dashboard closes it) starts it, logs in and
         // opens the type's page; back on the dashboard, one tapped while the app runs opens its page
-        // too. Neither push names a user assessment, which only A and AE need.
+        // too. Neither push names a user assessment, which only A and AE need. Offline, it stops at the login.
         [Fact]
         public void TappedPushOpensItsPageAtStartAndWhileRunning()
         {
@@ -59,6 +59,10 @@ namespace GALTETRO.Tests
             Assert.Matches(@"\* notification \d+: .* - Your score card is ready", output);
             Assert.Contains(screens, x => x.StartsWith("MyResultsPage") && x.Contains("Retail Maths"));
             Assert.Contains(screens, x => x.StartsWith("FeedbackSuggestionPage") && x.Contains("Work a discount through before you say it."));
+            // With the network off, the push starts the closed app on its login, with the stored user, and says why it stays there.
+            var offline = s.Run("wait 1", "back", "network off", "push AC,2,1201,,1,,Your score card is ready", "tap notification", "wait 3", "show");
+            Assert.Contains("CustomEntry UserName_Port: \"ravi\"", offline);
+            Assert.Contains("dialog: GALTETRO / Network Connection Failed", offline);
         }
 
         // N3 and D1: after login the phone's push token is registered, so the server's feedback reaches
