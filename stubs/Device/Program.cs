@@ -100,16 +100,21 @@ namespace GALTETRO.Device
             foreach (var e in Phone.TakeEvents()) Console.WriteLine("* " + e);
         }
 
-        /// <summary>Waits until the main thread and the network have had nothing to do for a moment (at most 20 s).</summary>
+        /// <summary>Waits until the main thread, the network and the app's other threads (its CPU time) have had nothing to do for a moment (at most 20 s).</summary>
         static void WaitUntilIdle()
         {
             var looper = Looper.MainLooper;
             var until = System.Environment.TickCount64 + 20000;
+            var cpu = System.Environment.CpuUsage.TotalTime;
+            long cpuBusy = 0;
             while (System.Environment.TickCount64 < until)
             {
                 Thread.Sleep(50);
+                var now = System.Environment.CpuUsage.TotalTime;
+                if ((now - cpu).TotalMilliseconds > 10) cpuBusy = System.Environment.TickCount64;
+                cpu = now;
                 if (!looper.Working && !looper.HasDueWork && HttpCalls.Open == 0
-                    && System.Environment.TickCount64 - Math.Max(looper.LastBusy, HttpCalls.LastEnded) >= 400) return;
+                    && System.Environment.TickCount64 - Math.Max(Math.Max(looper.LastBusy, HttpCalls.LastEnded), cpuBusy) >= 400) return;
             }
         }
     }
