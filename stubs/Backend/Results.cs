@@ -277,6 +277,7 @@ namespace GALTETRO.Backend
             var level = LevelMarks(exam);
             var user = UserById(exam.UserId);
             var levelRow = db.AssessmentLevels.FirstOrDefault(l => l.LevelId == level.Id);
+            var feedback = TakesFeedback(exam) ? 1 : 0;
             return new
             {
                 s.AssessmentCode,
@@ -297,7 +298,7 @@ namespace GALTETRO.Backend
                     Percentage = (double?)(double)m.Percentage,
                     m.Qualification,
                     DisplayFormat = s.DisplayFormat,
-                    feedback = TakesFeedback(exam) ? 1 : 0,
+                    feedback,
                     WeightageOutput_Contribution = (decimal?)(level.Max > 0 ? Math.Round(100m * m.Scored / level.Max, 2) : 0),
                 }).ToList(),
                 LevelWiseMarks = new[]
@@ -310,7 +311,7 @@ namespace GALTETRO.Backend
                         Mark = (decimal?)level.Mark,
                         Percentage = (decimal?)level.Percentage,
                         level.Qualification,
-                        feedback = TakesFeedback(exam) ? 1 : 0,
+                        feedback,
                     },
                 },
             };
