@@ -241,7 +241,7 @@ namespace GALTETRO
             AutomationProperties.SetHelpText(evaluationsSearchEntry, "aid_everes_searchbar_entry");
             evaluationsSearchEntry.SetValue(CustomEntry.CornerRadiusProperty, 20d);
             evaluationsSearchEntry.SetValue(CustomEntry.CustomPlaceHolderColorProperty, "#CACACA");
-            evaluationsSearchEntry.SetBinding(VisualElement.IsVisibleProperty, "IsTabVisible");
+            evaluationsSearchEntry.SetBinding(VisualElement.IsVisibleProperty, "IsEvaluationsVisible");
             evaluationsSearchEntry.SetBinding(Entry.PlaceholderProperty, "Common_Search_Assessment");
             evaluationsSearchEntry.SetBinding(Entry.TextProperty, "SearchTextEval");
             contentGrid.Children.Add(evaluationsSearchEntry);

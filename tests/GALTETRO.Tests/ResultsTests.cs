@@ -61,8 +61,9 @@ namespace GALTETRO.Tests
             Assert.Contains("CustomRadioButton: \"5\" ( ) text #008000", answers);
         }
 
-        // R5, R6 and R2's feedback: sara opens ravi's reports and writes feedback on a section (none
-        // written is refused); ravi finds the server's notice first in his inbox and reads the feedback.
+        // R5, R6 and R2's feedback: sara opens ravi's reports, searches them (the coaching search box
+        // covered the exam one) and writes feedback on a section (none written is refused); ravi finds
+        // the server's notice first in his inbox and reads the feedback.
         [Fact]
         public void SupervisorFeedbackOnAMembersSectionReachesTheMember()
         {
@@ -70,7 +71,8 @@ namespace GALTETRO.Tests
             var output = s.FirstStart(Steps(Sara, new[]
             {
                 "tap Exam Results", "wait 2", "tap Team Results", "wait 2", "item ListView 1", "wait 3", "show",
-                "tap Completed", "wait 1", "item ListView 1", "wait 3", "tap View Details", "wait 2",
+                "type Search Assessment product", "show", "tap Completed", "wait 1", "type Search Assessment zzz", "show",
+                "type Search Assessment retail", "item ListView 1", "wait 3", "tap View Details", "wait 2",
                 "item ListView 1", "wait 2", "tap Save", "wait 1", "show", "answer OK",
                 "type ExtendedEditor Reads shelf prices well", "tap Save", "wait 2", "show", "answer OK", "wait 1",
             }, ThenRavi, new[]
@@ -80,10 +82,12 @@ namespace GALTETRO.Tests
                 "item ListView 1", "wait 2", "show",
             }));
             var screens = output.Split("== ");
-            var reports = screens.First(x => x.StartsWith("MENU (ReportsPage)"));
-            Assert.Contains("Label: \"Nair, Ravi\"", reports);
-            Assert.Contains("Label CategoryHeader: \"Open\"", reports);
-            Assert.Contains("Product Knowledge", reports);
+            var reports = screens.Where(x => x.StartsWith("MENU (ReportsPage)")).ToList();
+            Assert.Contains("Label: \"Nair, Ravi\"", reports[0]);
+            Assert.Contains("Label CategoryHeader: \"Open\"", reports[0]);
+            Assert.Contains("Product Knowledge", reports[0]);
+            Assert.Contains("CustomEntry: \"product\" (placeholder \"Search Assessment\")\n  ListView: list (1 items)\n    1. SKCanvasView · Label: \"3\" · Label: \"Product Knowledge\"", reports[1]);
+            Assert.Contains("CustomEntry: \"zzz\" (placeholder \"Search Assessment\")\n  ListView: list (0 items)\n  Label: \"No Records Found\"", reports[2]);
             Assert.Contains("dialog: GALTETRO / Please provide a feedback to save [OK]", output);
             Assert.Contains("dialog: GALTETRO / Feedback saved [OK]", output);
             var inbox = screens.First(x => x.StartsWith("MENU (NotificationInboxPage)"));
