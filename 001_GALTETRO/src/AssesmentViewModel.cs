@@ -1197,7 +1197,7 @@ namespace GALTETRO
             {
                 // Integer division truncates. With 7 of 20 attended, 700 / 20 gives "35 %"; with 7
                 // of 15, 700 / 15 gives "46 %". A count of zero gives "100 %" instead of dividing.
-                if (TotalQuestions != 0)
+                if (TotalQuestions.GetValueOrDefault() != 0)
                     return string.Format("{0} %", Attendedquestions * 100 / TotalQuestions);
 
                 return "100 %";
@@ -1214,7 +1214,7 @@ namespace GALTETRO
                 {
                     if (!IsShowResultToAttendees || !IsScoreCalculationRequired)
                     {
-                        return AssessmentTitle.ToUpper().Substring(0, 1);
+                        return string.IsNullOrEmpty(AssessmentTitle) ? string.Empty : AssessmentTitle.ToUpper().Substring(0, 1);
                     }
                 }
 
@@ -1231,7 +1231,7 @@ namespace GALTETRO
                         return Score.ToString();
                     }
 
-                    return AssessmentTitle.ToUpper().Substring(0, 1);
+                    return string.IsNullOrEmpty(AssessmentTitle) ? string.Empty : AssessmentTitle.ToUpper().Substring(0, 1);
                 }
 
                 // Every other non-empty format shows a percentage. Convert.ToInt32 rounds a
@@ -1633,7 +1633,7 @@ namespace GALTETRO
             {
                 // The comparison ignores case. For an "EXAM" type only the name is shown; any
                 // other type adds the designation on a second line.
-                if (ExamType.Equals("EXAM", StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(ExamType, "EXAM", StringComparison.OrdinalIgnoreCase))
                 {
                     return MemberName;
                 }
@@ -1647,7 +1647,7 @@ namespace GALTETRO
             {
                 // False only for the "EXAM" type in any case. Every other type counts as an
                 // evaluation.
-                if (ExamType.Equals("EXAM", StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(ExamType, "EXAM", StringComparison.OrdinalIgnoreCase))
                 {
                     return false;
                 }
