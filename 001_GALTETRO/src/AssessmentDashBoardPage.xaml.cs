@@ -47,7 +47,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                PageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, true, PageModel.pageName + "Init(Page)");
+                PageModel?.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, true, PageModel.pageName + "Init(Page)");
             }
         }
         protected override async void OnAppearing()
@@ -154,8 +154,7 @@ namespace GALTETRO
                         await PageModel.GetTeamAssessment();
                     }
                     await Task.Delay(60);
-                    await Task.Factory.StartNew(async () => { await PageModel.LoadSelfData(); },
-                    TaskCreationOptions.LongRunning);
+                    await PageModel.LoadSelfData();
                 }
             }
             catch (Exception ex)
@@ -231,8 +230,7 @@ namespace GALTETRO
                         await PageModel.GetTeamAssessment();
                     }
                     await Task.Delay(60);
-                    await Task.Factory.StartNew(async () => { await PageModel.LoadSelfData(); },
-                    TaskCreationOptions.LongRunning);
+                    await PageModel.LoadSelfData();
                 }
 
                 Coaching.StartColor = Color.FromHex("#FD585E");
@@ -319,8 +317,7 @@ namespace GALTETRO
                         await PageModel.GetTeamAssessment();
                     }
                     await Task.Delay(60);
-                    await Task.Factory.StartNew(async () => { await PageModel.LoadSelfData(); },
-                    TaskCreationOptions.LongRunning);
+                    await PageModel.LoadSelfData();
                 }
 
                 PerformanceEnhancementTab.StartColor = Color.FromHex("#FD585E");
@@ -419,7 +416,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-
+                PageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, PageModel, true, PageModel.pageName + "TabListing_ItemTapped(Page)");
             }
         }
         private async void DashBoardTile_Tapped(System.Object sender, Xamarin.Forms.SelectionChangedEventArgs e)
