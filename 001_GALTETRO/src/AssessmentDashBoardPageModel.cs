@@ -304,6 +304,7 @@ namespace GALTETRO
                             TeamEnhancementVisible = true;
                     }
                     else { TeamEnhancementVisible = false; }
+                    await LoadTabs();
                 } else
                 {
                     TeamAssessmentVisible = false;
@@ -312,6 +313,7 @@ namespace GALTETRO
                     TeamCoachingVisible = false;
                     MyEnhancementVisible = false;
                     TeamEnhancementVisible = false;
+                    await LoadTabs();
                 }
             }
             catch (Exception ex)
@@ -419,7 +421,7 @@ namespace GALTETRO
                         DashBoardList.Add(new DashboardViewModel { Count = _Dashboarddata[0].InprogressCount ?? 0, TotalCount = 2, Percentage = _Dashboarddata[0].InprogressPercentage == null ? 0 : Convert.ToInt32(_Dashboarddata[0].InprogressCount), Title = InProgress, TileStartColor = "#F6A742", TileEndColor = "#F3C45C" });
                         DashBoardList.Add(new DashboardViewModel { Count = _Dashboarddata[0].OpenCount ?? 0, TotalCount = 1, Percentage = _Dashboarddata[0].OpenCount == null ? 0 : Convert.ToInt32(_Dashboarddata[0].OpenCount), Title = NotYetStarted, TileStartColor = "#7E75F2", TileEndColor = "#719DF6" });
                         DashBoardList.Add(new DashboardViewModel { Count = _Dashboarddata[0].NotAttendedCount ?? 0, TotalCount = 2, Percentage = _Dashboarddata[0].NotAttendedCount == null ? 0 : Convert.ToInt32(_Dashboarddata[0].NotAttendedCount), Title = NotAttended, TileStartColor = "#904DC1", TileEndColor = "#A86AF3" });
-                        DashBoardList.Add(new DashboardViewModel { Count = _Dashboarddata[0].EvaluatingCount ?? 0, TotalCount = 8, Percentage = _Dashboarddata[0].NotAttendedPercentage == null ? 0 : Convert.ToInt32(_Dashboarddata[0].EvaluatingCount), Title = Evaluating, TileStartColor = "#2AA4CE", TileEndColor = "#73C6D8" });
+                        DashBoardList.Add(new DashboardViewModel { Count = _Dashboarddata[0].EvaluatingCount ?? 0, TotalCount = 8, Percentage = _Dashboarddata[0].EvaluatingCount == null ? 0 : Convert.ToInt32(_Dashboarddata[0].EvaluatingCount), Title = Evaluating, TileStartColor = "#2AA4CE", TileEndColor = "#73C6D8" });
                         DashBoardList.Add(new DashboardViewModel { Count = _Dashboarddata[0].EvaluatedCount ?? 0, TotalCount = 2, Percentage = _Dashboarddata[0].EvaluatedCount == null ? 0 : Convert.ToInt32(_Dashboarddata[0].EvaluatedCount), Title = Evaluated, TileStartColor = "#31CEBB", TileEndColor = "#7EDACF" });
                         DashBoardList.Add(new DashboardViewModel { Count = _Dashboarddata[0].NotEvaluatedCount ?? 0, TotalCount = 2, Percentage = _Dashboarddata[0].NotEvaluatedCount == null ? 0 : Convert.ToInt32(_Dashboarddata[0].NotEvaluatedCount), Title = NotEvaluated, TileStartColor = "#F6A742", TileEndColor = "#F3C45C" });
                         DashBoardList.Add(new DashboardViewModel { Count = 0, TotalCount = 2, Percentage = 0, Title = AssignedEnhancement, TileStartColor = "#ffffff", TileEndColor = "#ffffff" });
@@ -491,6 +493,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
+                isAssessmentsretrieved = false;
                 await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, true, pageName + "LoadAssessmentData");
             }
         }
