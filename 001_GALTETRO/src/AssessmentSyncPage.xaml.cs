@@ -40,7 +40,8 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                this.pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this.pageModel, true, this.pageModel.pageName + "Constructor(Page)");
+                if (this.pageModel != null)
+                    this.pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this.pageModel, true, this.pageModel.pageName + "Constructor(Page)");
             }
         }
 
@@ -54,6 +55,22 @@ namespace GALTETRO
         void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
 
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            MessagingCenter.Unsubscribe<string>(this, Global.Constants.NONATTENDSYNC);
+            MessagingCenter.Subscribe<string>(this, Global.Constants.NONATTENDSYNC, (message) =>
+            {
+                Rotate();
+            });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<string>(this, Global.Constants.NONATTENDSYNC);
         }
 
         protected override bool OnBackButtonPressed()
