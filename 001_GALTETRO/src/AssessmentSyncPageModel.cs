@@ -132,7 +132,8 @@ namespace GALTETRO
                                         selectedQuestionList.Add(x);
                                     }
                                 }
-                                AssessmentList.AddRange(selectedQuestionList);
+                                if (!AssessmentList.Any(c => c.QuestionBankId.Equals(AssessmentListOrder[i].QuestionBankId)))
+                                    AssessmentList.AddRange(selectedQuestionList);
                                 AssessmentHint assementDetail = new AssessmentHint()
                                 {
                                     AssessmentScheduleID = AssessmentListOrder[i].AssessmentScheduleId,
@@ -291,6 +292,8 @@ namespace GALTETRO
                                             {
                                                 int submittedStatus = (string.IsNullOrEmpty(NonAttendedAssessments[0].Duration)) ? 0 : 1;
                                                 var returnResult = await App.ServiceManager.SyncAssessmentToServer(NonAttendedAssessments[0], NonAttendedAssessments[0].UserId, NonAttendedAssessments[0].MarketId, App.LocalDBManager.GetTimeTakenByScheduleId(NonAttendedAssessments[0].AssessmentScheduleId, NonAttendedAssessments[0].UserId), NonAttendedAssessments[0].ChosenLanguage, submittedStatus, true, DependencyService.Get<IUserPreferences>().GetInt(Constants.CHOOSENLANGUAGE), NonAttendedAssessments[0], NonAttendedAssessments[0].MarketId, NonAttendedAssessments[0].AssessmentScheduleExamId);
+                                                if (!returnResult.Equals("SUCCESS", StringComparison.OrdinalIgnoreCase))
+                                                    continue;
                                                 int AppendedSyncCount = 0;
                                                 Progress = 0;
                                                 IsSyncCompleted = false;
@@ -317,6 +320,9 @@ namespace GALTETRO
                                             return;
                                         }
                                     }
+                                    Progress = Math.Round(100.0, 0, MidpointRounding.AwayFromZero);
+                                    ProgressStatus = globalAlert.GetLanguageText("MobileTag_SyncCompleted", AppResources.MobileTag_SyncCompleted);
+                                    IsSyncCompleted = true;
                                     DependencyService.Get<IUserPreferences>().SetString(Constants.ISSYNCING, "N");
                                 }
                                 else
