@@ -88,6 +88,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
+                pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this.pageModel, true, this.pageModel.pageName + "PerformanceEnhanceTapped(Page)");
             }
         }
 
@@ -423,7 +424,7 @@ namespace GALTETRO
             pageModel.DeleteQuestionCommand.Execute(string.Empty);
         }
 
-        private void AddQuestionsTapped(object sender, EventArgs e)
+        private async void AddQuestionsTapped(object sender, EventArgs e)
         {
             try
             {
@@ -441,7 +442,7 @@ namespace GALTETRO
                     AssessmentScheduleExamId = selectedItem.AssessmentScheduleExamId
                 });
                 pageModel.ShowSecProgressDialog(true);
-                Task.Delay(10);
+                await Task.Delay(10);
                 pageModel.AddQuestionsPopup = true;
                 pageModel.thirdLayoutRootOpacity = 1;
                 pageModel.LoadAssessmentLevels();
