@@ -518,6 +518,7 @@ namespace GALTETRO
                 }
                 else
                 {
+                    bool isMailOrHistoryError = Result.Equals("Error on Sending Mail", StringComparison.OrdinalIgnoreCase) || Result.Equals("Error on saving password history", StringComparison.OrdinalIgnoreCase);
                     if (Result.Equals(Resx.AppResources.Mobile_NewPasswordInvalidItHasBeenUsedEarlier, StringComparison.OrdinalIgnoreCase))
                     {
                         Result = globalAlert.GetLanguageText("Mobile_NewPasswordInvalidItHasBeenUsedEarlier", Resx.AppResources.Mobile_NewPasswordInvalidItHasBeenUsedEarlier);
@@ -532,7 +533,7 @@ namespace GALTETRO
                     }
                     await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Result, StaticLanguageTags.Ok, this, false, "");
                     ClearValues();
-                    if (Result.Equals("Error on Sending Mail", StringComparison.OrdinalIgnoreCase) || Result.Equals("Error on saving password history", StringComparison.OrdinalIgnoreCase))
+                    if (isMailOrHistoryError)
                     {
                         DependencyService.Get<IUserPreferences>().SetString(Global.Constants.LOGIN, "");
                         DependencyService.Get<IUserPreferences>().SetString(Global.Constants.PASSWORD, "");
@@ -611,7 +612,7 @@ namespace GALTETRO
         {
             get
             {
-                return globalAlert.GetLanguageText("Common_ChangePassword", Resx.AppResources.MobileTag_ConfirmPassword);
+                return globalAlert.GetLanguageText("Common_ChangePassword", Resx.AppResources.Common_ChangePassword);
             }
         }
 
