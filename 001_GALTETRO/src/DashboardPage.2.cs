@@ -472,7 +472,7 @@ namespace GALTETRO
                                 var ucmObj = new UCMenu
                                 {
                                     Source = "menu_skillset.png",
-                                    Text = App.OfflineDataAccessManager.GetLanguageTagsByKeyword("MobileTag_SkillSetView") ?? GALTETRO.Resx.AppResources.MobileTag_SkillSetView,
+                                    Text = App.OfflineDataAccessManager.GetLanguageTagsByKeyword("Common_SkillSetView") ?? GALTETRO.Resx.AppResources.MobileTag_SkillSetView,
                                     TintColor = Color.FromHex("#449C69"),
                                 };
                                 this.gridLayout_Menutemp.Children.Add(ucmObj, col, row);
