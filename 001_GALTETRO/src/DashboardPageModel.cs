@@ -855,11 +855,11 @@ namespace GALTETRO
                             Markets[0] = "--select--";
                         }
                     }
-                    else
+                    else if (Markets?.Count > 0)
                         Markets[0] = "--select--";
-                    Market = Markets[0];
+                    Market = Markets?.FirstOrDefault() ?? string.Empty;
 
-                    marketId = this.MarketsDetail.Where(x => x.DisplayName == Market).Select(x => x.MarketId).FirstOrDefault();
+                    marketId = this.MarketsDetail?.Where(x => x.DisplayName == Market).Select(x => x.MarketId).FirstOrDefault() ?? 0;
                     if (!DependencyService.Get<IUserPreferences>().GetInt(Constants.MARKETID).Equals(marketId))
                     {
                         DependencyService.Get<IUserPreferences>().SetInt(Constants.MARKETID, marketId);
@@ -902,10 +902,7 @@ namespace GALTETRO
                     this.ProfileImageSource = globalAlert.ImageSourceConverter(message);
                 });
                 ShowProgressDialog(true);
-                await Task.Factory.StartNew(async () =>
-                {
-                    await GetuserPrivilegeDetails();
-                }, TaskCreationOptions.LongRunning);
+                await GetuserPrivilegeDetails();
             }
             catch (Exception ex)
             {
@@ -1478,7 +1475,7 @@ namespace GALTETRO
                             }
                             else
                             {
-                                IsNavigated = true;
+                                IsNavigated = false;
                                 await CoreMethods.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok);
                             }
                             ShowProgressDialog(false);
