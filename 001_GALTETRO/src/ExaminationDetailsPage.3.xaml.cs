@@ -46,16 +46,23 @@ namespace GALTETRO
                 var existingAnswers = pageModel.chosenAnswers.Where(c => c.ChoiceId == answer.ChoiceId).ToList();
                 answer.ChoosedAnswer = true;
                 answer.Choice = selectedItem.Choice;
+                if (e == 0)
+                {
+                    answer.IsAgree = true;
+                }
+                else if (e == 1)
+                {
+                    answer.IsAgree = false;
+                }
+                if (e == 0 || e == 1)
+                {
+                    foreach (var existingAnswer in existingAnswers)
+                    {
+                        existingAnswer.IsAgree = e == 0;
+                    }
+                }
                 if (existingAnswers?.Count == 0)
                 {
-                    if (e == 0)
-                    {
-                        answer.IsAgree = true;
-                    }
-                    else if (e == 1)
-                    {
-                        answer.IsAgree = false;
-                    }
                     pageModel.chosenAnswers.Add(answer);
                 }
             }
