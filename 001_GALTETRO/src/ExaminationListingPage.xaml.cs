@@ -302,6 +302,7 @@ namespace GALTETRO
             {
 
                 pageModel.isNavigated = false;
+                isLayoutEnabled = true;
 
                 await pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message,
                                                       StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "AttachmentTapped(Page)");
@@ -549,6 +550,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 DependencyService.Get<IUserPreferences>().SetString(Global.Constants.ISSYNCING, "N");
+                isLayoutEnabled = true;
                 await pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message,
                                                       StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "SyncTapped(Page)");
             }
