@@ -134,7 +134,7 @@ namespace GALTETRO
                 }
                 if (IsEditorEnabled)
                 {
-                    IsEditorEnabled = string.IsNullOrEmpty(Feedback);
+                    IsEditorEnabled = !Feedbacks.Any(c => !string.IsNullOrEmpty(c.FeedbackDescription));
                 }
                 ShowProgressDialog(false);
             }
@@ -162,6 +162,10 @@ namespace GALTETRO
                             var SuccessMessage = globalAlert.GetLanguageText("MobileTag_Suggestionsubmittedsuccessfully", AppResources.MobileTag_Suggestionsubmittedsuccessfully);
                             await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, SuccessMessage, StaticLanguageTags.Ok, this);
                             await CoreMethods.PopPageModel(false, true);
+                        }
+                        else
+                        {
+                            await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, status, StaticLanguageTags.Ok, this);
                         }
                     }
                     else
@@ -194,6 +198,10 @@ namespace GALTETRO
                     var SuccessMessage = globalAlert.GetLanguageText("MobileTag_Feedbacksaved", AppResources.MobileTag_Feedbacksaved);
                     await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, SuccessMessage, StaticLanguageTags.Ok, this);
                     await CoreMethods.PopPageModel(false, true);
+                }
+                else
+                {
+                    await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Status, StaticLanguageTags.Ok, this);
                 }
             }
             catch (Exception ex)
@@ -324,7 +332,7 @@ namespace GALTETRO
             get { return subject; }
             set
             {
-                if (!subject.Equals(value, StringComparison.OrdinalIgnoreCase))
+                if (!string.Equals(subject, value, StringComparison.Ordinal))
                 {
                     subject = value;
                     RaisePropertyChanged();
