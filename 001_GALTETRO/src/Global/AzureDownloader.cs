@@ -77,7 +77,7 @@ namespace GALTETRO.Global
                                 }
                                 if (filefolder.Length >= 3)
                                 {
-                                    CloudFileDirectory customDirectory2 = rootDirectory.GetDirectoryReference(filefolder[1]);
+                                    CloudFileDirectory customDirectory2 = customDirectory1.GetDirectoryReference(filefolder[1]);
                                     await customDirectory2.CreateIfNotExistsAsync();
                                     if (await customDirectory2.ExistsAsync())
                                     {
@@ -87,7 +87,7 @@ namespace GALTETRO.Global
                                         }
                                         if (filefolder.Length >= 4)
                                         {
-                                            CloudFileDirectory customDirectory3 = rootDirectory.GetDirectoryReference(filefolder[2]);
+                                            CloudFileDirectory customDirectory3 = customDirectory2.GetDirectoryReference(filefolder[2]);
                                             await customDirectory3.CreateIfNotExistsAsync();
                                             if (await customDirectory3.ExistsAsync())
                                             {
