@@ -117,8 +117,8 @@ namespace GALTETRO.Global
         public const string Exam_20Minutes = "00:20:00";
         public const string Exam_30Minutes = "00:30:00";
         public const string Exam_40Minutes = "00:40:00";
-        public const string Exam_50Minutes = "01:30:00";
-        public const string Exam_60Minutes = "01:30:00";
+        public const string Exam_50Minutes = "00:50:00";
+        public const string Exam_60Minutes = "01:00:00";
         public const int MaxLimitCount = 1000;
         public const string LimitExceed = "You have more rankings set than Rankings available for your user type, please contact your administrator.";
         #endregion
