@@ -87,7 +87,7 @@ namespace GALTETRO.Global
 		public const string CommonAssedssment = "Common_Assessment";
 		public const string CommonCoaching = "Common_Coaching";
 		public const string MobileTagMyAssessments = "MobileTag_MyAssessments";
-		public const string CommonTeamAssessment = "Common_Assessment";
+		public const string CommonTeamAssessment = "Common_TeamAssessment";
 		public const string Common_TeamAssessment = "Common_TeamAssessment";
 		public const string CommonMyCoaching = "Common_MyCoaching";
 		public const string CommonTeamCoaching = "Common_TeamCoaching";
@@ -232,7 +232,7 @@ namespace GALTETRO.Global
 		#region Assessment
 		public const string MobileTagYourExaminationtimefinished = "MobileTag_YourExaminationtimefinished";
 		public const string CommonRemainingTime = "Common_RemainingTime";
-		public const string Common_Duration = "MobileTag_YourExaminationtimefinished";
+		public const string Common_Duration = "Common_Duration";
 		public const string MobileTagFeedbackshouldnotbeempty = "MobileTag_Feedbackshouldnotbeempty";
 		public const string MobileTagPleaseSelectchoice = "MobileTag_PleaseSelectchoice";
 		public const string MobileTagQuestion = "MobileTag_Question";
