@@ -101,10 +101,14 @@ namespace GALTETRO
         {
             try
             {
-                var UserProfileImage = ImageSource.FromStream(() =>
-                    new System.IO.MemoryStream(Convert.FromBase64String(Base64Icon)));
+                var ImageBytes = Convert.FromBase64String(Base64Icon);
+                if (ImageBytes.Length > 0)
+                {
+                    var UserProfileImage = ImageSource.FromStream(() =>
+                        new System.IO.MemoryStream(ImageBytes));
 
-                return UserProfileImage;
+                    return UserProfileImage;
+                }
             }
             catch (Exception ex)
             {
