@@ -357,18 +357,20 @@ namespace GALTETRO
             }
             // Clamp keeps the end colours past either end of the line, which here spans the whole
             // surface in its direction.
-            SkiaSharp.SKShader shader = SkiaSharp.SKShader.CreateLinearGradient(
+            using (SkiaSharp.SKShader shader = SkiaSharp.SKShader.CreateLinearGradient(
                 new SkiaSharp.SKPoint(0, 0),
                 EndPoint,colors,null,SkiaSharp.SKShaderTileMode.Clamp
-                );
-            SkiaSharp.SKPaint paint = new SkiaSharp.SKPaint
+                ))
+            using (SkiaSharp.SKPaint paint = new SkiaSharp.SKPaint
             {
                 Style = SkiaSharp.SKPaintStyle.Fill,
                 Shader = shader
-            };
-            // Fills the full surface rectangle with the gradient, rounding the corners by xRadius
-            // and yRadius.
-            canvas.DrawRoundRect(new SkiaSharp.SKRoundRect(new SkiaSharp.SKRect(0,0,info.Width, info.Height),xRadius,yRadius), paint);
+            })
+            {
+                // Fills the full surface rectangle with the gradient, rounding the corners by xRadius
+                // and yRadius.
+                canvas.DrawRoundRect(new SkiaSharp.SKRoundRect(new SkiaSharp.SKRect(0,0,info.Width, info.Height),xRadius,yRadius), paint);
+            }
 
         }
 
