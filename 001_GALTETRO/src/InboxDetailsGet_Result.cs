@@ -74,6 +74,8 @@ namespace GALTETRO
         {
             get
             {
+                if (string.IsNullOrEmpty(UserName))
+                    return string.Empty;
                 return UserName.ToUpper().Substring(0, 1);
             }
         }
