@@ -22,7 +22,7 @@ namespace GALTETRO
         {
             get
             {
-                if (Qualification.ToLower().Equals("disqualified"))
+                if (Qualification != null && Qualification.ToLower().Equals("disqualified"))
                 {
                     return "#f75d5d";
                 }
