@@ -33,8 +33,9 @@ namespace GALTETRO
                 sqlConnection.CreateTable<SectionFeedbackViewModel>();
                 sqlConnection.CreateTable<EvaluationViewModel>();
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                globalAlert.SaveErrorLog(e.Message, "LocalDB");
             }
         }
 
@@ -86,7 +87,7 @@ namespace GALTETRO
 
         public void DeleteAssessmentScheduleDetails(int AssessmentScheduleId)
         {
-            sqlConnection.Delete<AssessmentSchedule>(AssessmentScheduleId);
+            sqlConnection.Table<AssessmentSchedule>().Delete(t => t.AssessmentScheduleId == AssessmentScheduleId);
         }
         public void DeleteAllAssessmentScheduleDetails()
         {
@@ -180,7 +181,7 @@ namespace GALTETRO
 
         public void DeleteQuestionAnswerDetails(int AssessmentScheduleId)
         {
-            sqlConnection.Delete<QuestionsAndAnswers>(AssessmentScheduleId);
+            sqlConnection.Table<QuestionsAndAnswers>().Delete(t => t.AssessmentScheduleId == AssessmentScheduleId);
         }
         public void DeleteAllQuestionAnswerDetails()
         {
@@ -220,10 +221,10 @@ namespace GALTETRO
             {
                 var withtime = sqlConnection.Table<AssessmentSchedule>().ToList().Select(assessment => assessment).Where(c => c.Duration != "00:00:00" && !string.IsNullOrEmpty(c.Duration)).ToList();
                 var withouttime = sqlConnection.Table<AssessmentSchedule>().ToList();
-                withouttime = withouttime.Where(c => c.TotalQuestions == c.NoOfAttendedQuestions || c.ScheduleEndDate.Value.Date < DateTime.Now.Date).ToList();
+                withouttime = withouttime.Where(c => c.TotalQuestions == c.NoOfAttendedQuestions || (c.ScheduleEndDate.HasValue && c.ScheduleEndDate.Value.Date < DateTime.Now.Date)).ToList();
                 foreach (var item1 in withtime)
                 {
-                    if (!withouttime.Contains(item1))
+                    if (!withouttime.Any(x => x.ID == item1.ID))
                     {
                         withouttime.Add(item1);
                     }
@@ -360,6 +361,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {                
+                globalAlert.SaveErrorLog(ex.Message, "AddLearningCuriculum");
             }
         }
         public List<DocumentManagement> GetDocumentDetails()
@@ -512,6 +514,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
+                globalAlert.SaveErrorLog(ex.Message, "SyncLearningCurriculum");
             }
         }
 
@@ -630,6 +633,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
+                globalAlert.SaveErrorLog(ex.Message, "AddAssesmentDetailsViewModel");
             }
         }
 
