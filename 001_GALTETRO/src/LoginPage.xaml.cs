@@ -77,7 +77,7 @@ namespace GALTETRO
             Login_Port.IsVisible = false;
             await QueueShow();
             Login_Port1.IsVisible = false;
-            Login_Port.IsVisible = true;
+            Login_Port.IsVisible = !Login_Land.IsVisible;
         }
         private async void ForgotPasswordTapped(object sender, EventArgs e)
         {
@@ -86,8 +86,8 @@ namespace GALTETRO
                 if (CrossConnectivity.Current.IsConnected)
                 {
                     pageModel.SecLayoutRootOpacity = 1;
-                    if (pageModel.ConfigureServiceURL.Equals("http://", StringComparison.OrdinalIgnoreCase) ||
-                        string.IsNullOrEmpty(pageModel.ConfigureServiceURL))
+                    if (string.IsNullOrEmpty(pageModel.ConfigureServiceURL) ||
+                        pageModel.ConfigureServiceURL.Equals("http://", StringComparison.OrdinalIgnoreCase))
                     {
                         await DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.InvalidConfiguration,
                             StaticLanguageTags.Ok);
