@@ -354,7 +354,7 @@ namespace GALTETRO
 
                 if (!CrossConnectivity.Current.IsConnected)
                 {
-                    if (!(string.IsNullOrEmpty(Username) && !string.IsNullOrEmpty(Password)))
+                    if (!string.IsNullOrEmpty(Username) && !string.IsNullOrEmpty(Password))
                     {
                         ShowProgressDialog(true);
                         await Task.Delay(40);
@@ -449,7 +449,6 @@ namespace GALTETRO
             base.ViewIsDisappearing(sender, e);
             try
             {
-                base.ViewIsAppearing(sender, e);
                 IsNavigated = false;
             }
             catch (Exception ex)
@@ -526,6 +525,8 @@ namespace GALTETRO
                     }
                     catch (Exception ex)
                     {
+                        IsNavigated = false;
+                        ShowSecProgressDialog(false);
                         await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, true, pageName + nameof(ForgotPasswordRequestCommand));
                     }
                 });
@@ -617,12 +618,13 @@ namespace GALTETRO
                                     ShowProgressDialog(true);
                                 }
 
-                                if (loginAttempts >= maxLoginAttempts)
+                                if (isGlobalSettingsRecieved && loginAttempts >= maxLoginAttempts)
                                 {
                                     if (loginAttempts == maxLoginAttempts)
                                     {
                                         await App.ServiceManager.UpdateLockStatus(Username);
                                     }
+                                    IsNavigated = false;
                                     await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Tag_LoginMaxAttemptsReached, StaticLanguageTags.Ok, this, false, string.Empty);
                                     return;
                                 }
@@ -775,9 +777,10 @@ namespace GALTETRO
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         IsNavigated = false;
+                        await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, true, pageName + nameof(LoginCommand));
                     }
                     finally
                     {
@@ -921,6 +924,10 @@ namespace GALTETRO
                         await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Tag_VersionMisMatch + "(Minimum Ver: " + mobileAppVersion + ")", StaticLanguageTags.Ok, this, false, string.Empty);
                     }
                 }
+                else
+                {
+                    await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Tag_InvalidUserNameorPassword, StaticLanguageTags.Ok, this, false, string.Empty);
+                }
             }
             catch (Exception ex)
             {
@@ -945,6 +952,7 @@ namespace GALTETRO
                     }
                     else
                     {
+                        loginAttempts++;
                         await App.ServiceManager.UpdateLoginStatus(Username, "F");
                         await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Tag_InvalidUserNameorPassword, StaticLanguageTags.Ok, this, false, string.Empty);
                     }
@@ -959,6 +967,7 @@ namespace GALTETRO
                     }
                     else
                     {
+                        loginAttempts++;
                         await App.ServiceManager.UpdateLoginStatus(Username, "F");
                         await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Tag_InvalidUserNameorPassword, StaticLanguageTags.Ok, this, false, string.Empty);
                     }
@@ -1285,7 +1294,7 @@ namespace GALTETRO
             {
                 languages = await App.ServiceManager.LanguageGet(userId);
                 var currentLanguageId = DependencyService.Get<IUserPreferences>().GetInt(Constants.CHOOSENLANGUAGE);
-                if (DependencyService.Get<IUserPreferences>().GetInt(Constants.CHOOSENLANGUAGE) <= 0)
+                if (languages != null && DependencyService.Get<IUserPreferences>().GetInt(Constants.CHOOSENLANGUAGE) <= 0)
                 {
                     DependencyService.Get<IUserPreferences>().SetInt(Constants.CHOOSENLANGUAGE, languages
                         .Where(x => x.IsDefault == true).Select(x => x.LanguageId).FirstOrDefault());
