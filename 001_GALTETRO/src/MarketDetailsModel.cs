@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace GALTETRO
 {
@@ -18,9 +19,9 @@ namespace GALTETRO
         {
             get
             {
-                string[] x = TimeZoneHours.Value.ToString().Split('.');
-                double perc = (Convert.ToInt32(x[1]) / 60.0) * 100;
-                double offset =Convert.ToDouble(x[0] + "." + (Math.Round(perc)).ToString());
+                string[] x = TimeZoneHours.Value.ToString(CultureInfo.InvariantCulture).Split('.');
+                double perc = (Convert.ToInt32(x.Length > 1 ? x[1] : "0") / 60.0) * 100;
+                double offset =Convert.ToDouble(x[0] + "." + (Math.Round(perc)).ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                 return offset.ToString();
             }
         }
