@@ -4,7 +4,7 @@
  * under a folder built from the application name, the curriculum id and the attachment id, and
  * then opened. After a new download, the handler sets that item to 100, works out the course
  * percentage again over the non-link items, stores the list locally, saves progress to the server,
- * and sends a notification when the course text reads "100". Three boolean flags stop repeated
+ * and sends a notification when the course is complete. Three boolean flags stop repeated
  * taps until OnAppearing or the back button clears them.
  */
 using System;
@@ -117,12 +117,12 @@ namespace GALTETRO
                                     // first. IsListItemClicked stays set.
                                     return;
                                 }
-                                // Downloadfile is not awaited, so OpenAttachment below may run
-                                // while the platform code is still writing.
-                                downloadManager.Downloadfile(documentAttachment.OriginalFileName, response, "." + StaticLanguageTags.ApplicationName + "/Doc/" + documentAttachment.LearningCurriculumId.ToString() + "/" + documentAttachment.LearningCurriculumAttachmentId.ToString());
+                                // Downloadfile is awaited, so OpenAttachment below runs only
+                                // after the platform code has finished writing.
+                                await downloadManager.Downloadfile(documentAttachment.OriginalFileName, response, "." + StaticLanguageTags.ApplicationName + "/Doc/" + documentAttachment.LearningCurriculumId.ToString() + "/" + documentAttachment.LearningCurriculumAttachmentId.ToString());
                                 // The selected course and the full attachment list are stored
-                                // locally before the completion values change, so this stored
-                                // snapshot does not yet include the new 100 for this item.
+                                // locally before the completion values change. The list is
+                                // stored again once this item is set to 100.
                                 App.LocalDBManager.AddSubLearningCuriculum(pageModel.selectedDoc);
                                 App.LocalDBManager.AddAttachmentLearningCuriculum(pageModel.MyLearningsListBind.ToList());
                                 string displayMsg = App.GlobalAlertManager.GetLanguageText("MobileTag_Documentdownloadedsuccessfully", AppResources.DocDowload);
@@ -133,6 +133,7 @@ namespace GALTETRO
                                 // includes this item.
                                 int index = pageModel.MyLearningsListBind.IndexOf(documentAttachment);
                                 pageModel.MyLearningsListBind[index].CompletionPercentage = 100;//Sets File Overall Status to 100%
+                                App.LocalDBManager.AddAttachmentLearningCuriculum(pageModel.MyLearningsListBind.ToList());
                                 if (pageModel.MyLearningsListBind.HasData())
                                 {
                                     // Only rows with LinkVisible false count toward course
@@ -151,12 +152,11 @@ namespace GALTETRO
                                 }
                                 await App.ServiceManager.SaveLearningAttachment(documentAttachment.LearningCurriculumAttachmentId, documentAttachment.LearningCurriculumId.ToInt32(), DependencyService.Get<IUserPreferences>().GetInt(GALTETRO.Global.Constants.USERID));
                                 // Sends the attachment's CompletedDate when it has one, otherwise
-                                // the current time. The percentage is sent in the same text form
-                                // that the next check tests.
+                                // the current time. The percentage is sent in text form.
                                 await App.ServiceManager.SaveCurriculumOverallStatus(documentAttachment.LearningCurriculumId.IsStringEmpty(), DependencyService.Get<IUserPreferences>().GetInt(GALTETRO.Global.Constants.USERID), pageModel.CompletionPercentageValue.IsStringEmpty(), !documentAttachment.CompletedDate.IsNullOrEmpty() ? Convert.ToDateTime(documentAttachment.CompletedDate) : DateTime.Now);
-                                // A plain string comparison, so the notification goes out only
-                                // when the text of the computed value is exactly "100".
-                                if (pageModel.CompletionPercentageValue == "100")
+                                // The notification goes out when the computed value is "100" or
+                                // every counted document is at 100.
+                                if (pageModel.CompletionPercentageValue == "100" || (pageModel.MyLearningsListBind.Any(x => x.LinkVisible == false) && pageModel.MyLearningsListBind.Where(x => x.LinkVisible == false).All(x => x.CompletionPercentage == 100)))
                                 {
                                     await App.ServiceManager.SendNotificationMail(DependencyService.Get<IUserPreferences>().GetInt(GALTETRO.Global.Constants.USERID), DependencyService.Get<IUserPreferences>().GetInt(GALTETRO.Global.Constants.MARKETID), documentAttachment.LearningCurriculumId.ToInt32());
                                 }
@@ -241,7 +241,7 @@ namespace GALTETRO
                                 // inactive until the page reappears.
                                 return;
                             }
-                            // Not awaited, the same as in ListItemTapped.
+                            // Not awaited.
                             downloadManager.Downloadfile(documentAttachment.OriginalFileName, response, "." + StaticLanguageTags.ApplicationName + "/Doc/" + documentAttachment.LearningCurriculumId.ToString() + "/" + documentAttachment.LearningCurriculumAttachmentId.ToString());
                             App.LocalDBManager.AddSubLearningCuriculum(pageModel.selectedDoc);
                             App.LocalDBManager.AddAttachmentLearningCuriculum(pageModel.MyLearningsListBind.ToList());

@@ -5,7 +5,7 @@ namespace GALTETRO.Helpers
 {
     public interface IDownloadManager
     {
-        void Downloadfile(string filename, string base64, string directory);
+        Task Downloadfile(string filename, string base64, string directory);
         void DownloadFileStream(string filename, Microsoft.WindowsAzure.Storage.File.CloudFile streamFile, string directory);
         event EventHandler<DownloadEventArgs> OnDownloadCompleted;
         Task<bool> OpenAttachment(string fileName, string directory);

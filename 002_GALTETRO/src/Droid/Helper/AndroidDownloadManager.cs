@@ -32,11 +32,11 @@ namespace GALTETRO.Droid.Helper
         public event EventHandler<DownloadEventArgs> OnDownloadCompleted;
 
         /// <summary>
-        /// Writes base64 content that is already in memory; url supplies only the file name. The
-        /// method is async void, so callers cannot await it and must rely on OnDownloadCompleted.
+        /// Writes base64 content that is already in memory; url supplies only the file name. Callers
+        /// may await it or rely on OnDownloadCompleted.
         /// If permission is refused, it returns without raising the event.
         /// </summary>
-        public async void Downloadfile(string url, string base64, string directory)
+        public async Task Downloadfile(string url, string base64, string directory)
         {
             try
             {
