@@ -110,7 +110,7 @@ namespace GALTETRO
                 BorderColor = Color.FromHex("#E9E9E9"),
                 HasShadow = true
             };
-            contentFrame.SetBinding(VisualElement.BackgroundColorProperty, "BackgroundColor");
+            contentFrame.SetBinding(VisualElement.BackgroundColorProperty, "BackgroundColor", converter: stringToColorConverter);
 
             var layoutRoot = new StackLayout { VerticalOptions = LayoutOptions.FillAndExpand };
             layoutRoot.SetBinding(VisualElement.OpacityProperty, "LayoutRootOpacity", BindingMode.TwoWay);
