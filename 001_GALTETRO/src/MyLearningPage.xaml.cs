@@ -38,7 +38,8 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-
+                System.Diagnostics.Debug.WriteLine(ex);
+                return false;
             }
             // Returning true tells Xamarin.Forms the press is handled, so its default back
             // navigation does not run and going back is left to BackCommand.
@@ -80,7 +81,8 @@ namespace GALTETRO
                 }
                 // This list uses ItemTappedCommand, the same command as the ListView handler,
                 // while the three section handlers below use ItemDocumentTappedCommand.
-                PageModel.ItemTappedCommand.Execute(item);
+                if (item != null)
+                    PageModel.ItemTappedCommand.Execute(item);
             }
             catch (Exception ex)
             {
@@ -101,7 +103,8 @@ namespace GALTETRO
                 {
                     Mandatory.SelectedItem = null;
                 }
-                PageModel.ItemDocumentTappedCommand.Execute(item);
+                if (item != null)
+                    PageModel.ItemDocumentTappedCommand.Execute(item);
             }
             catch (Exception ex)
             {
@@ -118,7 +121,8 @@ namespace GALTETRO
                 {
                     Recommended.SelectedItem = null;
                 }
-                PageModel.ItemDocumentTappedCommand.Execute(item);
+                if (item != null)
+                    PageModel.ItemDocumentTappedCommand.Execute(item);
             }
             catch (Exception ex)
             {
@@ -135,7 +139,8 @@ namespace GALTETRO
                 {
                     Popular.SelectedItem = null;
                 }
-                PageModel.ItemDocumentTappedCommand.Execute(item);
+                if (item != null)
+                    PageModel.ItemDocumentTappedCommand.Execute(item);
             }
             catch (Exception ex)
             {
