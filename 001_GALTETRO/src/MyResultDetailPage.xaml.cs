@@ -30,7 +30,8 @@ namespace GALTETRO
 			}
 			catch (Exception ex)
 			{
-				pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "Constructor(Page)");
+				if (pageModel != null)
+					pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "Constructor(Page)");
 			}
 		}
 
@@ -117,6 +118,7 @@ namespace GALTETRO
 				{
 					pageModel.ShowProgressDialog(false);
 					pageModel.IsNavigated = false;
+					throw;
 				}
 			}
 			catch (Exception ex)
