@@ -198,7 +198,7 @@ namespace GALTETRO
                             IsShowMarks = true;
                             if (this.AssessmentDetails.LevelWiseMarks?.Count > 0)
                             {
-                                if (this.AssessmentDetails.LevelWiseMarks[0].LevelWeightage != null)
+                                if (this.AssessmentDetails.LevelWiseMarks[0].LevelWeightage != null && this.AssessmentDetails.LevelWiseMarks[0].Mark != null)
                                 {
                                     ScoredMarks = Convert.ToInt32(this.AssessmentDetails.LevelWiseMarks[0].Mark.Value) + "/" + this.AssessmentDetails.LevelWiseMarks[0].LevelWeightage.Value;
                                 }
@@ -233,7 +233,7 @@ namespace GALTETRO
                         }
                     }
 
-                    if(this.AssessmentDetails.LevelWiseMarks.Count > 0)
+                    if(this.AssessmentDetails.LevelWiseMarks?.Count > 0)
                     {
                         if(this.AssessmentDetails.LevelWiseMarks[0].feedback.Equals(1))
                         {
@@ -245,7 +245,7 @@ namespace GALTETRO
                         }
                     }
 
-                    if (this.AssessmentDetails.IsLevelEligibilityQualificationRequired && this.AssessmentDetails.LevelWiseMarks.Count > 0)
+                    if (this.AssessmentDetails.IsLevelEligibilityQualificationRequired && this.AssessmentDetails.LevelWiseMarks?.Count > 0)
                     {
                         if (this.AssessmentDetails.LevelWiseMarks[0].Qualification.Equals("DisQualified"))
                         {
