@@ -30,7 +30,7 @@ namespace GALTETRO
 
             if(!(DataContext is ObservableRangeCollection<Result>))
             {
-                rslts = await AzureMobile.MobileService.GetTable<Result>().Where(r => r.Judge == AppCache.UserID).ToObservableCollectionAsync();
+                await LoadMyResultsData();
 
                 if (rslts != null)
                     Values.ReplaceRange(rslts);
