@@ -265,7 +265,7 @@ namespace GALTETRO
                 }
                 ShowProgressDialog(true);
                 await Task.Delay(40);
-                TabSelection(tab);
+                await TabSelection(tab);
 
 
             }
@@ -854,6 +854,7 @@ namespace GALTETRO
 
                                     IsTeamResultsVisible = false;
 
+                                    itemsList = itemsList?.Where(asst => StatusType.Equals((int)Constants.Status.Completed) ? !asst.AttendQuestionCount.Equals(0) : asst.AttendQuestionCount.Equals(0)).ToList();
                                     if (itemsList?.Count > 0)
                                     {
                                         examResults = itemsList;
@@ -946,11 +947,7 @@ namespace GALTETRO
                         IsNavigated = true;
                         ShowProgressDialog(true);
                         await Task.Delay(40);
-                        await Task.Factory.StartNew(async () =>
-                        {
-                            await TabSelection(data as string);
-
-                        }, TaskCreationOptions.LongRunning);
+                        await TabSelection(data as string);
                         IsNavigated = false;
                         ShowProgressDialog(false);
                     }
@@ -1046,9 +1043,9 @@ namespace GALTETRO
                                         IsNavigated = false;
                                         await GetAssessmentDetails(4);
 
-                                        if (MyResultsBind?.Count > 0)
+                                        if (ExaminationsListBind?.Count > 0)
                                         {
-                                            selectedAssessment = MyResultsBind.Where(x => x.AssessmentScheduleId == selectedAssessment.AssessmentScheduleId).FirstOrDefault();
+                                            selectedAssessment = ExaminationsListBind.Where(x => x.AssessmentScheduleId == selectedAssessment.AssessmentScheduleId).FirstOrDefault();
 
                                             DependencyService.Get<IUserPreferences>().SetString(Constants.FROMPAGE, "Reports");
                                             await CoreMethods.PushPageModel<ResultSummaryPageModel>(selectedAssessment, false, false);
