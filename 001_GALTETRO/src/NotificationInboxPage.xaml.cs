@@ -31,7 +31,8 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel,true, pageModel.pageName + "Constructor(Page)");
+                if (pageModel != null)
+                    pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel,true, pageModel.pageName + "Constructor(Page)");
             }
         }
 
