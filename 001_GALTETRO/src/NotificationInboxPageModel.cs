@@ -100,13 +100,13 @@ namespace GALTETRO
                 }
 
                 List<InboxDetailsGet_Result> NotificationInbox = await App.ServiceManager.GetNotificationInbox(UserId, pageNo, rowPerPage);
-                if (NotificationInbox?.Count > 0)
+                if (NotificationInbox?.Count > 0 || type.Equals("D") || type.Equals("R"))
                 {
                     if (type.Equals("D") || type.Equals("R"))
                     {
                         InboxNotifications.Clear();
                         ChangedSet.Clear();
-                        InboxNotifications = new ObservableCollection<InboxDetailsGet_Result>(NotificationInbox.OrderByDescending(s => s.InboxId));
+                        InboxNotifications = new ObservableCollection<InboxDetailsGet_Result>((NotificationInbox ?? new List<InboxDetailsGet_Result>()).OrderByDescending(s => s.InboxId));
                         isSelectAllCalled = false;
                         IsSelectAllChecked = false;
                         isSelectAllCalled = true;
@@ -135,6 +135,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 IsRecordVisible = false;
+                ShowProgressDialog(false);
                 await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message,
                 StaticLanguageTags.Ok, this, true, pageName + "LoadNotificationInboxAsync");
             }
