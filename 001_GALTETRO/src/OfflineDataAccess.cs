@@ -33,14 +33,14 @@ namespace GALTETRO
                 //getting user details from database
                 GALTETRO.Encryption.Encryption objEncryption = new GALTETRO.Encryption.Encryption();
 
-                return App.LocalDBManager.GetUserDetails().Where(x => x.Login.ToUpper() == username.ToUpper() && x.Password == password).FirstOrDefault();
+                return App.LocalDBManager.GetUserDetails().Where(x => x.Login != null && x.Login.ToUpper() == username.ToUpper() && x.Password == password).FirstOrDefault();
 
 
             }
 
             catch (Exception ex)
             {
-
+                globalAlert.SaveErrorLog(ex.Message, "UserExists");
                 return null;
             }
         }
@@ -253,8 +253,8 @@ namespace GALTETRO
 
             catch (Exception ex)
             {
-
-                return null;
+                globalAlert.SaveErrorLog(ex.Message, "AssessmentScheduleExists");
+                return Task.FromResult(new List<AssesmentViewModel>());
             }
         }
 
@@ -362,6 +362,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 globalAlert.SaveErrorLog(ex.Message, "SaveQuestionsAndAnswers");
+                throw;
             }
 
 
@@ -928,6 +929,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 globalAlert.SaveErrorLog(ex.Message, "UpdateQuestionsAnswers");
+                throw;
             }
 
         }
@@ -1298,7 +1300,8 @@ namespace GALTETRO
 
             {
 
-                LanguageId = Xamarin.Forms.DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.CHOOSENLANGUAGE);
+                if (LanguageId == 0)
+                    LanguageId = Xamarin.Forms.DependencyService.Get<IUserPreferences>().GetInt(Global.Constants.CHOOSENLANGUAGE);
 
 
                 LanguageTag languageTag = App.LocalDBManager.GetLanguageTags(Keyword, LanguageId);
