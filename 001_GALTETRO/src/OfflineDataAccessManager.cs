@@ -100,7 +100,7 @@ namespace GALTETRO
 
         public async void UpdateAssessmentAudioFile(AssesmentViewModel temp, string audioFileUrl)
         {
-            var Assessmentschedule = App.OfflineDataAccessManager.GetAssessmentById(temp.AssessmentScheduleId, temp.MarketId, temp.UserId);
+            var Assessmentschedule = App.LocalDBManager.GetAssessmentScheduleDetailsbyId(temp.AssessmentScheduleId, temp.MarketId, temp.UserId)?.FirstOrDefault();
             if (Assessmentschedule != null)
             {
                 Assessmentschedule.AudioFileName = audioFileUrl;
@@ -164,7 +164,9 @@ namespace GALTETRO
                         {
                             for (int j = 0; j < ChildQuestions.Count; j++)
                             {
-                                var groupedList = ChildQuestions[j].GroupAssessmentQuestionProposalIds.Split(' ');
+                                if (string.IsNullOrEmpty(ChildQuestions[j].GroupAssessmentQuestionProposalIds))
+                                    continue;
+                                var groupedList = ChildQuestions[j].GroupAssessmentQuestionProposalIds.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                                 foreach (var item in groupedList)
                                 {
                                     int id = Int32.Parse(item.ToString());
