@@ -215,6 +215,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 pageModel.isNavigated = false;
+                isLayoutEnabled = true;
                 await pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "AttachmentTapped(Page)");
             }
         }
@@ -257,6 +258,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 pageModel.isNavigated = false;
+                isLayoutEnabled = true;
                 await pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "DownloadTapped(Page)");
             }
         }
@@ -289,6 +291,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 pageModel.isNavigated = false;
+                isLayoutEnabled = true;
                 await pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "ExamStartTapped(Page)");
             }
         }
@@ -322,6 +325,7 @@ namespace GALTETRO
             catch (Exception ex)
             {
                 pageModel.isNavigated = false;
+                isLayoutEnabled = true;
                 await pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "ProgressExamStartTapped(Page)");
             }
         }
@@ -343,6 +347,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
+                isLayoutEnabled = true;
                 await pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "AssessmentTapped(Page)");
             }
         }
@@ -381,9 +386,9 @@ namespace GALTETRO
             {
                 pageModel.BackCommand.Execute("");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "OnBackButtonPressed(Page)");
             }
             return true;
         }
@@ -454,6 +459,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
+                isLayoutEnabled = true;
                 DependencyService.Get<IUserPreferences>().SetString(Global.Constants.ISSYNCING, "N");
                 await pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "SyncTapped(Page)");
             }
