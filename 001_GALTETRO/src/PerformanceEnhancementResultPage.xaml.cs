@@ -120,6 +120,7 @@ namespace GALTETRO
 			}
 			catch (Exception ex)
 			{
+				pageModel.IsNavigated = false;
 				await pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "HistoryTapped(Page)");
 			}
 		}
