@@ -316,7 +316,7 @@ namespace GALTETRO
                 }
                 ShowProgressDialog(true);
                 await Task.Delay(40);
-                TabSelection(tab);
+                await TabSelection(tab);
             }
             catch (Exception ex)
             {
@@ -887,6 +887,7 @@ namespace GALTETRO
                                     IsTeamResultsVisible = false;
                                     if (lst?.Count > 0)
                                     {
+                                        lst = lst.Where(x => x.StatusId.Equals(6) || x.StatusId.Equals(7) || x.StatusId.Equals(8) || x.StatusId.Equals(9)).ToList();
                                         examResults = lst;
                                         MyResultsBind = new ObservableCollection<ReportAndResultListingModel>(lst);
                                         IsMyResultsVisible = MyResultsBind.Count > 0;
@@ -961,10 +962,7 @@ namespace GALTETRO
                         IsNavigated = true;
                         ShowProgressDialog(true);
                         await Task.Delay(60);
-                        await Task.Factory.StartNew(async () =>
-                        {
-                            await TabSelection(data as string);
-                        }, TaskCreationOptions.LongRunning);
+                        await TabSelection(data as string);
                         IsNavigated = false;
                         ShowProgressDialog(false);
                     }
