@@ -18,6 +18,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -103,6 +104,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
+                Device.BeginInvokeOnMainThread(async () => await pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "OnBackButtonPressed(Page)"));
             }
             return true;
         }
