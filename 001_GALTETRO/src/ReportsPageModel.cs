@@ -707,7 +707,7 @@ namespace GALTETRO
                                 }
                                 else
                                 {
-                                    schedullerStatusList = App.LocalDBManager.GetAssesmentSchedulerStatus(selectedAssessment.AssessmentScheduleId, userId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
+                                    schedullerStatusList = App.LocalDBManager.GetAssesmentSchedulerStatus(selectedAssessment.AssessmentScheduleId, selectedTeamMember.UserId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
                                 }
                                 if (schedullerStatusList?.Count > 0)
                                 {
@@ -790,7 +790,7 @@ namespace GALTETRO
                                 }
                                 else
                                 {
-                                    schedullerStatusList = App.LocalDBManager.GetAssesmentSchedulerStatus(selectedEvaluation.AssessmentScheduleId, userId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
+                                    schedullerStatusList = App.LocalDBManager.GetAssesmentSchedulerStatus(selectedEvaluation.AssessmentScheduleId, selectedTeamMember.UserId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
                                 }
                                 
                                 if(schedullerStatusList?.Count > 0)
@@ -853,7 +853,7 @@ namespace GALTETRO
                             {
                                 TimeSpan totalTime = TimeSpan.Parse(selectedEvaluation.Duration);
                                 TimeSpan timeTaken = new TimeSpan();
-                                if (selectedEvaluation.TimeTaken != null)
+                                if (!string.IsNullOrEmpty(selectedEvaluation.TimeTaken))
                                 {
                                     timeTaken = TimeSpan.Parse(selectedEvaluation.TimeTaken);
                                 }
