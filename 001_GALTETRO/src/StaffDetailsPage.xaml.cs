@@ -23,6 +23,11 @@ namespace GALTETRO
             {
                 Header.BackgroundColor = App.OfflineColor;
             }
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
 
             MessagingCenter.Subscribe<string>(this, Constants.NETWORKCHANGESTATE, message =>
             {
@@ -38,6 +43,13 @@ namespace GALTETRO
                     }
                 }
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+
+            MessagingCenter.Unsubscribe<string>(this, Constants.NETWORKCHANGESTATE);
         }
 
         public void BackTapped(object sender, EventArgs e)
