@@ -1,7 +1,7 @@
 /*
  * Wraps the CrossPie chart named PieChart from the markup as a bindable control. Assigning
- * ItemSource, by binding or the setter, runs OnItemSourceChanged, which appends the new slices to
- * the chart and redraws it; nothing here clears earlier slices.
+ * ItemSource, by binding or the setter, runs OnItemSourceChanged, which replaces the chart's slices
+ * with the new ones and redraws it.
  */
 using Cross.Pie.Forms;
 using System;
@@ -61,9 +61,11 @@ namespace GALTETRO
                     return;
                 }
 
-                // Any exception from adding or redrawing, including a null collection, is silently
-                // ignored.
-                pieChart.PieChart.AddRange((ObservableCollection<PieItem>)newValue);
+                // Any exception from adding or redrawing is silently ignored; a null collection
+                // leaves the chart empty.
+                pieChart.PieChart.Clear();
+                if (newValue != null)
+                    pieChart.PieChart.AddRange((ObservableCollection<PieItem>)newValue);
                 pieChart.PieChart.Update();
             }
             catch (Exception)

@@ -32,6 +32,11 @@ namespace Cross.Pie.Forms
             Items.AddRange(items);
         }
 
+        public void Clear()
+        {
+            Items.Clear();
+        }
+
         public void Update()
         {
             OnPropertyChanged(nameof(Items));
