@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using Java.Util;
 using Xamarin.Forms;
 using ArrayList = Java.Util.ArrayList;
+using ICollection = System.Collections.ICollection;
 
 namespace GALTETRO.Droid
 {
