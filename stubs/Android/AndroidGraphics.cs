@@ -88,6 +88,7 @@ namespace Android.Graphics
         internal Bitmap(SKBitmap pixels) { Pixels = pixels; }
         public int Width => Pixels.Width;
         public int Height => Pixels.Height;
+        public void Recycle() => Pixels.Dispose();
 
         public sealed class Config : Java.Lang.Object
         {

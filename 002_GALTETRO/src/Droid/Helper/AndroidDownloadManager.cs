@@ -110,8 +110,9 @@ namespace GALTETRO.Droid.Helper
                 // CreateDirectory does nothing when the folder already exists, so no existence
                 // check is needed first.
                 Directory.CreateDirectory(fullPath);
-                savedPath = $"{fullPath}/{fileName}";
-                using (var fileStream = File.OpenWrite(savedPath))
+                string path = $"{fullPath}/{fileName}";
+                savedPath = path;
+                using (var fileStream = File.Create(path))
                 {
                     // The using block closes the file before the event fires, so subscribers can
                     // open the finished file.
@@ -123,7 +124,7 @@ namespace GALTETRO.Droid.Helper
                 //Firer Completed Event
                 if (OnDownloadCompleted != null)
                 {
-                    OnDownloadCompleted(this, new DownloadEventArgs(true, savedPath));
+                    OnDownloadCompleted(this, new DownloadEventArgs(true, path));
                 }
 
             }
@@ -335,8 +336,8 @@ namespace GALTETRO.Droid.Helper
                 else if (url.ToString().Contains(".wav") || url.ToString().Contains(".mp3"))
 
                 {
-                    // WAV audio file
-                    intent.SetDataAndType(uri, "audio/x-wav");
+                    // WAV or MP3 audio file
+                    intent.SetDataAndType(uri, url.ToString().Contains(".mp3") ? "audio/mpeg" : "audio/x-wav");
                 }
 
                 else if (url.ToString().Contains(".gif"))
@@ -348,8 +349,8 @@ namespace GALTETRO.Droid.Helper
                 else if (url.ToString().Contains(".jpg") || url.ToString().Contains(".jpeg") || url.ToString().Contains(".png") || url.ToString().Contains(".bmp"))
 
                 {
-                    // JPG file
-                    intent.SetDataAndType(uri, "image/jpeg");
+                    // JPG or PNG file
+                    intent.SetDataAndType(uri, url.ToString().Contains(".png") ? "image/png" : "image/jpeg");
                 }
 
                 else if (url.ToString().Contains(".txt"))
@@ -504,6 +505,7 @@ namespace GALTETRO.Droid.Helper
 
             // The bitmap is placed centred on the target. FilterBitmap smooths the resampling.
             canvas.DrawBitmap(bmp, middleX - bmp.Width / 2, middleY - bmp.Height / 2, new Android.Graphics.Paint(Android.Graphics.PaintFlags.FilterBitmap));
+            bmp.Recycle();
 
             // check if image needs to rotate to portrait
             try
@@ -529,7 +531,12 @@ namespace GALTETRO.Droid.Helper
 
                 // A 90 or 270 degree rotation swaps the sides, so a 612x459 bitmap with code 6
                 // comes out 459x612.
-                scaledBitmap = Android.Graphics.Bitmap.CreateBitmap(scaledBitmap, 0, 0, scaledBitmap.Width, scaledBitmap.Height, matix, true); // rotating bitmap
+                var rotatedBitmap = Android.Graphics.Bitmap.CreateBitmap(scaledBitmap, 0, 0, scaledBitmap.Width, scaledBitmap.Height, matix, true); // rotating bitmap
+                if (rotatedBitmap != scaledBitmap)
+                {
+                    scaledBitmap.Recycle();
+                }
+                scaledBitmap = rotatedBitmap;
             }
             catch (IOException)
             {
@@ -548,9 +555,10 @@ namespace GALTETRO.Droid.Helper
             }
             finally
             {
-                outs.Dispose();
+                outs?.Dispose();
             }
 
+            scaledBitmap?.Recycle();
             return imageUri;
         }
 
