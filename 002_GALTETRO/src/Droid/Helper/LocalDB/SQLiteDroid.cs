@@ -90,6 +90,7 @@ namespace GALTETRO.Droid.Helper.LocalDB
             try
             {
                 var intent = new Intent(Xamarin.Forms.Forms.Context as Activity, typeof(DataSyncService));
+                Xamarin.Forms.Forms.Context.StopService(intent);
                 var pendingIntent = PendingIntent.GetBroadcast(Xamarin.Forms.Forms.Context, 0, intent, PendingIntentFlags.UpdateCurrent);
                 pendingIntent.Cancel();
             }
