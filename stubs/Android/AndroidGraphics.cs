@@ -52,11 +52,16 @@ namespace Android.Graphics
         }
     }
 
+    [Flags]
+    public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
+
     public class Typeface : Java.Lang.Object
     {
-        Typeface(string path) { Path = path; }
+        Typeface(string path, TypefaceStyle style = TypefaceStyle.Normal) { Path = path; Style = style; }
         public string Path { get; }
+        public TypefaceStyle Style { get; }
         public static Typeface Default { get; } = new Typeface(null);
+        public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface(family?.Path, style);
 
         public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path)
         {

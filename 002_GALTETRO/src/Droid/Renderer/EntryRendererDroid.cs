@@ -250,8 +250,7 @@ namespace GALTETRO.Droid.Renderer
                     || e.PropertyName == Entry.FontFamilyProperty.PropertyName
                     || e.PropertyName == Entry.FontSizeProperty.PropertyName)
                 {
-                    // Any of the three font properties reloads the typeface, though SetFont reads
-                    // only FontFamily.
+                    // Any of the three font properties reapplies the size and reloads the typeface.
                     SetFont();
                 }
             }
@@ -417,16 +416,30 @@ namespace GALTETRO.Droid.Renderer
 
         /// <summary>
         /// Everything before the first # is used as the asset path: "Lato.ttf#Lato" loads
-        /// "Lato.ttf", and a value without # is used whole. This setter has no catch, so a null
-        /// FontFamily or a missing asset raises to the caller. When called from OnElementChanged,
-        /// that skips SetIsEnabled.
+        /// "Lato.ttf", and a value without # is used whole. An empty FontFamily uses the default
+        /// typeface; FontSize and FontAttributes are applied as well.
         /// </summary>
         void SetFont()
         {
-            //To offer different variants of this font, the .TTF files must include strings after the #
-            //For example: LatoBold.ttf -> Lato#Bold
-            //Within the property ‘Font family’ of the Label : ‘Lato#Bold’
-            Control.Typeface = Android.Graphics.Typeface.CreateFromAsset(Android.App.Application.Context.Assets, Element.FontFamily.Split('#')[0]);
+            try
+            {
+                Control.SetTextSize(Android.Util.ComplexUnitType.Sp, (float)Element.FontSize);
+                var style = (Element.FontAttributes.HasFlag(FontAttributes.Bold) ? TypefaceStyle.Bold : TypefaceStyle.Normal)
+                    | (Element.FontAttributes.HasFlag(FontAttributes.Italic) ? TypefaceStyle.Italic : TypefaceStyle.Normal);
+                //To offer different variants of this font, the .TTF files must include strings after the #
+                //For example: LatoBold.ttf -> Lato#Bold
+                //Within the property ‘Font family’ of the Label : ‘Lato#Bold’
+                var typeface = String.IsNullOrEmpty(Element.FontFamily)
+                    ? Android.Graphics.Typeface.Default
+                    : Android.Graphics.Typeface.CreateFromAsset(Android.App.Application.Context.Assets, Element.FontFamily.Split('#')[0]);
+                Control.Typeface = Android.Graphics.Typeface.Create(typeface, style);
+            }
+            catch (Exception)
+            {
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                });
+            }
         }
 
         void SetIsEnabled()
