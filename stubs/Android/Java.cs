@@ -81,6 +81,8 @@ namespace Java.Lang
     public class Class : Object
     {
         public Type Type { get; set; }
+        public static Class ForName(string className) =>
+            new Class { Type = Type.GetType(className) ?? throw new ClassNotFoundException(className) };
         public Reflect.Method[] GetDeclaredMethods() =>
             (Type ?? typeof(object)).GetMethods(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Public |
                 System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static)
@@ -219,6 +221,7 @@ namespace Java.Util
         readonly List<Java.Lang.Object> items = new List<Java.Lang.Object>();
         public bool Add(Java.Lang.Object item) { if (items.Contains(item)) return false; items.Add(item); return true; }
         public int Size() => items.Count;
+        public Java.Lang.Object[] ToArray() => items.ToArray();
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 }

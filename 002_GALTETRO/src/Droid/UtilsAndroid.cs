@@ -347,27 +347,33 @@ namespace GALTETRO.Droid
                         // Adds the entries of that application's dex file to the set; an
                         // IOException stops reading and keeps whatever entries were already added.
                         DexFile df = new DexFile(packageInfo.SourceDir);
-                        IEnumeration df_entries = df.Entries();
-
-                        while (df_entries.HasMoreElements)
+                        try
                         {
-                            Java.Lang.Object classz = df_entries.NextElement();
-                            set.Add(classz);
+                            IEnumeration df_entries = df.Entries();
+
+                            while (df_entries.HasMoreElements)
+                            {
+                                Java.Lang.Object classz = df_entries.NextElement();
+                                set.Add(classz);
+                            }
                         }
-                        df.Close();
+                        finally
+                        {
+                            df.Close();
+                        }
                     }
                     catch (IOException)
                     {
                         // failed to read dex, possibly encrypted
                     }
 
-                    foreach (Java.Lang.String className in (Java.Lang.Object[])(object)set)
+                    foreach (Java.Lang.String className in set.ToArray())
                     {
                         if (className.StartsWith("com.example.hookdetection"))
                         {
                             try
                             {
-                                Java.Lang.Class classz = (Class)System.Activator.CreateInstance(typeof(Java.Lang.Class));
+                                Java.Lang.Class classz = Class.ForName(className.ToString());
 
                                 Method[] methods = classz.GetDeclaredMethods();
                                 foreach (Method method in methods)
@@ -403,6 +409,8 @@ namespace GALTETRO.Droid
                 // with the path as the last space-separated field.
                 BufferedReader br = new BufferedReader(
                         new FileReader("/proc/" + Android.OS.Process.MyPid() + "/maps"));
+                try
+                {
                 string line;
                 while ((line = br.ReadLine()) != null)
                 { if (line.EndsWith(".so") || line.EndsWith(".jar"))
@@ -412,6 +420,11 @@ namespace GALTETRO.Droid
                         int n = line.LastIndexOf(" ");
                         libs.Add(line.Substring(n + 1));
                     }
+                }
+                }
+                finally
+                {
+                    br.Close();
                 }
 
                 // A mapped path containing com.saurik.substrate or XposedBridge.jar returns true;
@@ -428,8 +441,6 @@ namespace GALTETRO.Droid
                         return true;
                     }
                 }
-
-                br.Close();
             }
             catch (System.Exception)
             {
