@@ -28,7 +28,7 @@ namespace GALTETRO.Encryption
             }
             catch (Exception)
             {
-                return string.Empty;
+                throw;
             }
             finally
             {

@@ -15,10 +15,10 @@ namespace GALTETRO.Tests
         }
 
         [Fact]
-        public void NullOrInvalidInputGivesEmptyString()
+        public void EncryptRefusesNullAndDecryptGivesEmptyStringForNullOrInvalidInput()
         {
             var encryption = new GALTETRO.Encryption.Encryption();
-            Assert.Equal(string.Empty, encryption.Encrypt(null));
+            Assert.Throws<System.ArgumentNullException>(() => encryption.Encrypt(null));
             Assert.Equal(string.Empty, encryption.Decrypt("not base64!"));
             Assert.Equal(string.Empty, encryption.Decrypt(null));
         }
