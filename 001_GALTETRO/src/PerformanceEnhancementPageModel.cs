@@ -582,10 +582,7 @@ namespace GALTETRO
                         if (!isNavigated)
                         {
                             isNavigated = true;
-                            await Task.Factory.StartNew(async () =>
-                            {
-                                await GetAssessments(data as string, SelectedType);
-                            }, TaskCreationOptions.LongRunning);
+                            await GetAssessments(data as string, SelectedType);
                             isNavigated = false;
                         }
                     }
