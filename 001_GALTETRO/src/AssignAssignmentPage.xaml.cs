@@ -24,7 +24,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this.pageModel, true, this.pageModel.pageName + "Constructor(Page)");
+                pageModel?.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this.pageModel, true, this.pageModel.pageName + "Constructor(Page)");
             }
         }
 

@@ -91,7 +91,7 @@ namespace GALTETRO
             }
             catch (Exception Ex)
             {
-                PageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Ex.Message, StaticLanguageTags.Ok, PageModel, true, PageModel.pageName + "Constructor(Page)");
+                PageModel?.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, Ex.Message, StaticLanguageTags.Ok, PageModel, true, PageModel.pageName + "Constructor(Page)");
             }
         }
 

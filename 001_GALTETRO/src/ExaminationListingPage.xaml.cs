@@ -113,7 +113,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message,
+                pageModel?.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message,
                                                       StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "Constructor(Page)");
 
             }

@@ -55,7 +55,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-                pageModel.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "Constructor(Page)");
+                pageModel?.globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, pageModel, true, pageModel.pageName + "Constructor(Page)");
             }
         }
 
