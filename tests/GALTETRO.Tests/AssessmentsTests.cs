@@ -53,7 +53,7 @@ namespace GALTETRO.Tests
                 DownloadAndStart.Take(10).Append("pick languagepicker 1").Concat(DownloadAndStart.Skip(10)).ToArray(),
                 new[] { "show", "tap ic_arrow.png", "show", "answer OK", "check Gold Tea", "check Gold Coffee", "tap ic_arrow.png", "wait 1",
                     "tap Vrai", "tap ic_arrow.png", "wait 1", "show", "tap True", "tap ic_arrow.png", "wait 1",
-                    "tap 2", "tap ic_arrow.png", "wait 1", "show", "tap Agree", "tap Disagree #2", "tap ic_arrow.png", "wait 1",
+                    "tap 2", "tap ic_arrow.png", "wait 1", "show", "tap Disagree", "tap Agree", "tap Disagree #2", "tap ic_arrow.png", "wait 1",
                     "tap ic_arrow.png", "show", "answer OK", "type Editor I greet them and offer help.", "tap ic_arrow.png", "wait 2", "show", "answer OK", "wait 3", "show",
                     "item ListView 1", "wait 4", "tap View Exam", "wait 4", "show" }));
 
@@ -72,7 +72,8 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"3\"", child.Substring(0, child.IndexOf("> tap True")));
             Assert.Contains("Feedback should not be empty", output);
             Assert.Contains("Assessment submitted successfully", output);
-            // The agree/disagree question shows its text in the list's header; its second statement is answered by number.
+            // The agree/disagree question shows its text in the list's header; its second statement is answered by number;
+            // the first, answered Disagree and then Agree, is stored as Agree.
             Assert.Contains("Label: \"Agree or disagree with each statement.\"\n    1. ", After(output, "tap 2"));
             // Marked on the server: 2 + 1 + 1 + 1 + 2 of 7.
             var result = After(output, "wait 3");
