@@ -786,19 +786,19 @@ namespace GALTETRO
 
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    var abc = await App.ServiceManager.GetAssessmentList(userId, marketId, Mode, type, submit, evaluate, notEvaluate, evaluating);
-                    if (abc?.Count > 0)
+                    var assessments = await App.ServiceManager.GetAssessmentList(userId, marketId, Mode, type, submit, evaluate, notEvaluate, evaluating);
+                    if (assessments?.Count > 0)
                     {
-                        abc.Reverse();
-                        assessmentScheduleList.AddRange(abc);
+                        assessments.Reverse();
+                        assessmentScheduleList.AddRange(assessments);
                     }                    
                 }
                 else
                 {
-                    var abc = await App.OfflineDataAccessManager.AssessmentScheduleExists(marketId, type);
-                    if (abc?.Count > 0)
+                    var assessments = await App.OfflineDataAccessManager.AssessmentScheduleExists(marketId, type);
+                    if (assessments?.Count > 0)
                     {
-                        assessmentScheduleList.AddRange(abc);
+                        assessmentScheduleList.AddRange(assessments);
                     }
                     assessmentScheduleList.Distinct();
                 }
@@ -807,10 +807,10 @@ namespace GALTETRO
                 #region Removing Completed Exam
 
                 List<AssesmentViewModel> removeCompletedExam = assessmentScheduleList.Where(assessment => assessment.CompletedPercentage.Equals(100)).ToList();
-                foreach (var abc in removeCompletedExam)
+                foreach (var completedExam in removeCompletedExam)
                 {
-                    assessmentScheduleList.Remove(abc);
-                    App.OfflineDataAccessManager.DeleteSynchedAssessment(abc.MarketId, abc.AssessmentScheduleId, abc.UserId);
+                    assessmentScheduleList.Remove(completedExam);
+                    App.OfflineDataAccessManager.DeleteSynchedAssessment(completedExam.MarketId, completedExam.AssessmentScheduleId, completedExam.UserId);
                 }
 
                 if (type.Equals("EXAM", StringComparison.OrdinalIgnoreCase))
@@ -833,9 +833,9 @@ namespace GALTETRO
                         }
                         return false;
                     }).ToList();
-                    foreach (var abc in removeCompletedExam1)
+                    foreach (var completedExam in removeCompletedExam1)
                     {
-                        assessmentScheduleList.Remove(abc);                        
+                        assessmentScheduleList.Remove(completedExam);                        
                     }
                     #endregion
                 }
@@ -853,9 +853,9 @@ namespace GALTETRO
                         }
                         return false;
                     }).ToList();
-                    foreach (var abc in removeCompletedExam2)
+                    foreach (var completedExam in removeCompletedExam2)
                     {
-                        assessmentScheduleList.Remove(abc);                        
+                        assessmentScheduleList.Remove(completedExam);                        
                     }
 
                     assessmentScheduleList = assessmentScheduleList.OrderBy(s => s.TimeTakenInSeconds).ToList();
@@ -1144,10 +1144,10 @@ namespace GALTETRO
             List<AssesmentViewModel> inProgressTemplate = new List<AssesmentViewModel>();
             try
             {
-                List<AssesmentViewModel> abc = await App.OfflineDataAccessManager.AssessmentScheduleExists(marketId, type);
-                if (abc?.Count > 0)
+                List<AssesmentViewModel> storedAssessments = await App.OfflineDataAccessManager.AssessmentScheduleExists(marketId, type);
+                if (storedAssessments?.Count > 0)
                 {
-                    inProgressTemplate = abc.Where(c => c.TimeTakenInSeconds != 0 && c.ExamType == type).ToList();
+                    inProgressTemplate = storedAssessments.Where(c => c.TimeTakenInSeconds != 0 && c.ExamType == type).ToList();
 
                     //To hide the play icon when all questions are attended
                     inProgressTemplate.Where(c => c.TotalQuestions == c.Attendedquestions).ForEach(x =>
@@ -1155,9 +1155,9 @@ namespace GALTETRO
                         x.IsPlayVisible = false;
                     });
 
-                    for (int i = 0; i < abc.Count; i++)
+                    for (int i = 0; i < storedAssessments.Count; i++)
                     {
-                        if (!abc[i].Duration.Equals(string.Empty))
+                        if (!storedAssessments[i].Duration.Equals(string.Empty))
                         {
                             inProgressTemplate.Where(c => c.TimeTakenInSeconds == Convert.ToDateTime(c.Duration).TimeOfDay.TotalSeconds).ToList().ForEach(x =>
                             {

@@ -515,23 +515,23 @@ namespace GALTETRO.Droid.Helper
                 // value leaves the identity matrix, so the bitmap is copied without rotation.
                 var orientation = exifInfo.GetAttributeInt(Android.Media.ExifInterface.TagOrientation, (int)Android.Media.Orientation.Undefined);
 
-                var matix = new Android.Graphics.Matrix();
+                var rotationMatrix = new Android.Graphics.Matrix();
                 if (orientation == 6)
                 {
-                    matix.PostRotate(90);
+                    rotationMatrix.PostRotate(90);
                 }
                 else if (orientation == 3)
                 {
-                    matix.PostRotate(180);
+                    rotationMatrix.PostRotate(180);
                 }
                 else if (orientation == 8)
                 {
-                    matix.PostRotate(270);
+                    rotationMatrix.PostRotate(270);
                 }
 
                 // A 90 or 270 degree rotation swaps the sides, so a 612x459 bitmap with code 6
                 // comes out 459x612.
-                var rotatedBitmap = Android.Graphics.Bitmap.CreateBitmap(scaledBitmap, 0, 0, scaledBitmap.Width, scaledBitmap.Height, matix, true); // rotating bitmap
+                var rotatedBitmap = Android.Graphics.Bitmap.CreateBitmap(scaledBitmap, 0, 0, scaledBitmap.Width, scaledBitmap.Height, rotationMatrix, true); // rotating bitmap
                 if (rotatedBitmap != scaledBitmap)
                 {
                     scaledBitmap.Recycle();
