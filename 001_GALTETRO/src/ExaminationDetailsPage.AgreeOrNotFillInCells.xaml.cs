@@ -46,16 +46,9 @@ namespace GALTETRO
                 var existingAnswers = pageModel.chosenAnswers.Where(c => c.ChoiceId == answer.ChoiceId).ToList();
                 answer.ChoosedAnswer = true;
                 answer.Choice = selectedItem.Choice;
-                if (e == 0)
-                {
-                    answer.IsAgree = true;
-                }
-                else if (e == 1)
-                {
-                    answer.IsAgree = false;
-                }
                 if (e == 0 || e == 1)
                 {
+                    answer.IsAgree = e == 0;
                     foreach (var existingAnswer in existingAnswers)
                     {
                         existingAnswer.IsAgree = e == 0;
