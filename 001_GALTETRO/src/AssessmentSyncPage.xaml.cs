@@ -1,7 +1,7 @@
 /*
- * Shows sync progress from the bound page model: the constructor builds the XAML view, calls
- * Rotate once, and then calls Rotate again for every string message sent under the NONATTENDSYNC
- * key. The hardware back button is routed to the page model's BackCommand, the same command the
+ * Shows sync progress from the bound page model: the constructor builds the XAML view and calls
+ * Rotate once; while the page shows, Rotate runs again for every string message sent under the
+ * NONATTENDSYNC key. The hardware back button is routed to the page model's BackCommand, the same command the
  * title bar arrow is bound to.
  */
 using GALTETRO.Global;
@@ -31,12 +31,6 @@ namespace GALTETRO
 
 
                 Rotate();
-                MessagingCenter.Subscribe<string>(this, Global.Constants.NONATTENDSYNC, (message) =>
-                {
-
-                    Rotate();
-
-                });
             }
             catch (Exception ex)
             {
@@ -60,7 +54,6 @@ namespace GALTETRO
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            MessagingCenter.Unsubscribe<string>(this, Global.Constants.NONATTENDSYNC);
             MessagingCenter.Subscribe<string>(this, Global.Constants.NONATTENDSYNC, (message) =>
             {
                 Rotate();
