@@ -311,15 +311,7 @@ namespace GALTETRO
                     MyResultsBind = new ObservableCollection<ReportAndResultListingModel>();
                     if (myAssessmentList?.Count > 0)
                     {
-                        List<ReportAndResultListingModel> assementModel = new List<ReportAndResultListingModel>();
-                        if (StatusType.Equals((int)Constants.Status.Completed))
-                        {
-                            assementModel = myAssessmentList.Where(asst => !asst.AttendQuestionCount.Equals(0)).ToList();
-                        }
-                        else
-                        {
-                            assementModel = myAssessmentList.Where(asst => asst.AttendQuestionCount.Equals(0)).ToList();
-                        }
+                        List<ReportAndResultListingModel> assementModel = ResultsOfSelectedTab(myAssessmentList);
                         examResults = assementModel;
                         MyResultsBind = new ObservableCollection<ReportAndResultListingModel>(assementModel);
                     }
@@ -367,6 +359,19 @@ namespace GALTETRO
                 IsNoRecordVisible = true;
                 await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, true, pageName + "TabSelection");
             }
+        }
+
+        /// <summary>
+        /// The results of the selected tab: attended ones under Completed, the others under Not attended
+        /// (none for no list).
+        /// </summary>
+        List<ReportAndResultListingModel> ResultsOfSelectedTab(List<ReportAndResultListingModel> results)
+        {
+            if (StatusType.Equals((int)Constants.Status.Completed))
+            {
+                return results?.Where(asst => !asst.AttendQuestionCount.Equals(0)).ToList();
+            }
+            return results?.Where(asst => asst.AttendQuestionCount.Equals(0)).ToList();
         }
 
         public async Task GetAssessmentDetails(int tab = 1)
@@ -854,7 +859,7 @@ namespace GALTETRO
 
                                     IsTeamResultsVisible = false;
 
-                                    itemsList = itemsList?.Where(asst => StatusType.Equals((int)Constants.Status.Completed) ? !asst.AttendQuestionCount.Equals(0) : asst.AttendQuestionCount.Equals(0)).ToList();
+                                    itemsList = ResultsOfSelectedTab(itemsList);
                                     if (itemsList?.Count > 0)
                                     {
                                         examResults = itemsList;
