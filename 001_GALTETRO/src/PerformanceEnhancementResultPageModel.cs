@@ -349,7 +349,7 @@ namespace GALTETRO
                     if (lst?.Count > 0)
                     {
                         var results = new List<ReportAndResultListingModel>();
-                        results = lst.Where(x => x.StatusId.Equals(6) || x.StatusId.Equals(7) || x.StatusId.Equals(8) || x.StatusId.Equals(9)).ToList();
+                        results = WithResultStatus(lst);
                         examResults = results;
                         MyResultsBind = new ObservableCollection<ReportAndResultListingModel>(results);
                     }
@@ -398,6 +398,14 @@ namespace GALTETRO
                 IsNoRecordVisible = true;
                 await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, IsCatch: true, FunctionName: pageName + "TabSelection");
             }
+        }
+
+        /// <summary>
+        /// The enhancements of the results list: those of status 6, 7, 8 or 9.
+        /// </summary>
+        static List<ReportAndResultListingModel> WithResultStatus(List<ReportAndResultListingModel> enhancements)
+        {
+            return enhancements.Where(x => x.StatusId.Equals(6) || x.StatusId.Equals(7) || x.StatusId.Equals(8) || x.StatusId.Equals(9)).ToList();
         }
 
         public async Task GetAssessmentDetails(int tab = 1)
@@ -887,7 +895,7 @@ namespace GALTETRO
                                     IsTeamResultsVisible = false;
                                     if (lst?.Count > 0)
                                     {
-                                        lst = lst.Where(x => x.StatusId.Equals(6) || x.StatusId.Equals(7) || x.StatusId.Equals(8) || x.StatusId.Equals(9)).ToList();
+                                        lst = WithResultStatus(lst);
                                         examResults = lst;
                                         MyResultsBind = new ObservableCollection<ReportAndResultListingModel>(lst);
                                         IsMyResultsVisible = MyResultsBind.Count > 0;
