@@ -38,7 +38,6 @@ namespace GALTETRO
 
         #region private Variables
 
-        private int userId;
         private TimeSpan offset;
         private DateTime timezoneTime;
 
