@@ -153,7 +153,12 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
-
+                // A start that fails before the root page is set, such as on a launch notification
+                // whose id is not a number, still opens the login page.
+                if (MainPage == null)
+                {
+                    MainPage = new FreshNavigationContainer(FreshPageModelResolver.ResolvePageModel<LoginPageModel>(marketId));
+                }
             }
         }
 

@@ -32,7 +32,7 @@ namespace GALTETRO
     {
         #region -- Private members --
         /// <summary>
-        /// Read only by GetLanguageTags, which queries the LanguageTag table through it.
+        /// Read only by GetLanguageTags, which opens it on its first call and queries the LanguageTag table through it.
         /// </summary>
         SQLiteConnection sqlConnection;
         int id;
@@ -1362,6 +1362,10 @@ namespace GALTETRO
         }
         public LanguageTag GetLanguageTags(string keyWord, int LanguageId)
         {
+            if (sqlConnection == null)
+            {
+                sqlConnection = DependencyService.Get<ISQLite>().GetConnection();
+            }
             // SQLite-net turns the Where predicate into a query. The first row whose keyword and
             // language ID both match is returned, or null when no row matches.
             return sqlConnection.Table<LanguageTag>().Where(t => t.KeyWord == keyWord && t.LanguageId == LanguageId).FirstOrDefault();

@@ -23,7 +23,7 @@ namespace GALTETRO
         {
             InitializeComponent();
 
-            BindingContext = this.BindingContext;
+            BindingContext = new AssignAssignmentPageModel();
         }
 
         IValueConverter FindStringToColorConverter()

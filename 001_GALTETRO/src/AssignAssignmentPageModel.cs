@@ -836,6 +836,11 @@ namespace GALTETRO
                                         SecLayoutRootOpacity = 0;
                                         ShowPopup = false;
                                     }
+                                    else
+                                    {
+                                        ShowSecProgressDialog(false);
+                                        await CoreMethods.DisplayAlert(StaticLanguageTags.ApplicationName, resMsg, StaticLanguageTags.Ok);
+                                    }
                                 }
                                 else
                                 {
@@ -855,6 +860,11 @@ namespace GALTETRO
                                         }
                                         SecLayoutRootOpacity = 0;
                                         ShowPopup = false;
+                                    }
+                                    else
+                                    {
+                                        ShowSecProgressDialog(false);
+                                        await CoreMethods.DisplayAlert(StaticLanguageTags.ApplicationName, resMsg, StaticLanguageTags.Ok);
                                     }
                                 }
                             }

@@ -15,7 +15,7 @@ namespace GALTETRO
     public class EvaluationResultDetailsPageModel : FreshBasePageModel
     {
         ReportAndResultListingModel Assessment = new ReportAndResultListingModel();
-        AssesmentViewModel EnhancementAssessment = new AssesmentViewModel();
+        AssesmentViewModel EnhancementAssessment;
         int userId, loginuserId, AssessmentScheduleId, AssessmentScheduleExamId = -1, AssessmentStatusId = -1;
         bool isNavigated;
         public GlobalAlert globalAlert = new GlobalAlert();
@@ -188,7 +188,7 @@ namespace GALTETRO
                     }
                     else
                     {
-                        responseData = App.LocalDBManager.GetEvaluationViewModel(userId, AssessmentScheduleId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
+                        responseData = App.LocalDBManager.GetEvaluationViewModel(selecteduserId, AssessmentScheduleId, DependencyService.Get<IUserPreferences>().GetString(Constants.OFFLINEASSESSMENTTYPE));
                     }
                     IsNoRecordVisible = responseData?.Count == 0;
                     localQuestionandAnswers = new List<AssesmentViewModel>();
@@ -252,8 +252,9 @@ namespace GALTETRO
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, e.Message, StaticLanguageTags.Ok, this, true, pageName + "OnPageInit");
             }
         }
         private async void AddEvaluationFeedback()
@@ -628,13 +629,13 @@ namespace GALTETRO
                                 if (action.Equals("English") && isRegionalLanguageChosen)
                                 {
                                     DependencyService.Get<IUserPreferences>().SetBoolean(Constants.ISREGIONALLANGUAGESELECTED, false);
-                                    await CoreMethods.PushPageModel<EvaluationResultDetailsPageModel>(Assessment, false);
+                                    await CoreMethods.PushPageModel<EvaluationResultDetailsPageModel>((object)EnhancementAssessment ?? Assessment, false);
                                     GlobalAlert.PopCurrentPageModel(CurrentPage, "EvaluationResultDetailsPageModel");
                                 }
                                 else if (action.Equals("Regional") && !isRegionalLanguageChosen)
                                 {
                                     DependencyService.Get<IUserPreferences>().SetBoolean(Constants.ISREGIONALLANGUAGESELECTED, true);
-                                    await CoreMethods.PushPageModel<EvaluationResultDetailsPageModel>(Assessment, false);
+                                    await CoreMethods.PushPageModel<EvaluationResultDetailsPageModel>((object)EnhancementAssessment ?? Assessment, false);
                                     GlobalAlert.PopCurrentPageModel(CurrentPage, "EvaluationResultDetailsPageModel");
                                 }
                             }

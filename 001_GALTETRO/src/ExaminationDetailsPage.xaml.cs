@@ -388,18 +388,19 @@ namespace GALTETRO
                     // Remove the item if it is not tapped
                     else
                     {
-                        // Unchecking, when "not applicable" is not in chosenAnswers, sets every
-                        // row to checked with index -1 and empties chosenAnswers. Only the "not
-                        // applicable" row ends up unchecked and not chosen.
+                        // Unchecking, when "not applicable" is in chosenAnswers, sets every
+                        // row to checked and empties chosenAnswers. Only the "not applicable" row
+                        // ends up unchecked and not chosen. Each row keeps its agree index: the
+                        // check above set them to -1, and an agree or disagree picked since is
+                        // what unchecks this box, so that pick stays shown.
                         if (pageModel.chosenAnswers != null)
                         {
-                            if (pageModel.chosenAnswers.Where(c => c.ChoiceId == viewModel.ChoiceId).ToList()?.Count == 0)
+                            if (pageModel.chosenAnswers.Where(c => c.ChoiceId == viewModel.ChoiceId).ToList()?.Count != 0)
                             {
                                 foreach (var ans in listOfAnswers)
                                 {
                                     ans.MultiChoiceSelected = true;
                                     ans.AgreeOrNotChecked = true;
-                                    ans.SelectedChoiceIndex = -1;
                                     // Runs once per row; either way the list is empty when the
                                     // loop ends.
                                     pageModel.chosenAnswers.Clear();

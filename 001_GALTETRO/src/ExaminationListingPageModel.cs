@@ -668,10 +668,7 @@ namespace GALTETRO
         {
             base.Init(initData);
 
-            await Task.Factory.StartNew(async () =>
-            {
-                await GetuserPrivilegeDetails();
-            }, TaskCreationOptions.LongRunning);
+            await GetuserPrivilegeDetails();
 
             await Task.Delay(60);
 
@@ -1159,7 +1156,7 @@ namespace GALTETRO
                     {
                         if (!storedAssessments[i].Duration.Equals(string.Empty))
                         {
-                            inProgressTemplate.Where(c => c.TimeTakenInSeconds == Convert.ToDateTime(c.Duration).TimeOfDay.TotalSeconds).ToList().ForEach(x =>
+                            inProgressTemplate.Where(c => !c.Duration.Equals(string.Empty) && c.TimeTakenInSeconds == Convert.ToDateTime(c.Duration).TimeOfDay.TotalSeconds).ToList().ForEach(x =>
                             {
                                 x.IsPlayVisible = false;
                             });

@@ -146,7 +146,7 @@ namespace GALTETRO
             ShowProgressDialog(false);
         }
 
-        async void SaveFeedbackOrSuggestion()
+        async Task SaveFeedbackOrSuggestion()
         {
             try
             {
@@ -406,7 +406,7 @@ namespace GALTETRO
                     }
                     ShowProgressDialog(true);
                     await Task.Delay(40);
-                    SaveFeedbackOrSuggestion();
+                    await SaveFeedbackOrSuggestion();
                 }
             }
             catch (Exception ex)

@@ -485,6 +485,7 @@ namespace GALTETRO
                                 {
                                     IsNavigated = true;
                                     await CoreMethods.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok);
+                                    IsNavigated = false;
                                 }
                             }
                             else if (IsSubDocuments)
@@ -494,7 +495,7 @@ namespace GALTETRO
                                     IsNavigated = true;
                                     await CoreMethods.PushPageModel<MyDocumentsPageModel>(data, false, false);
                                 }
-                                else if (App.LocalDBManager.GetSubDocumentDetails().Where(doc => doc.ParentId == ParentID).ToList()?.Count > 0)
+                                else if (App.LocalDBManager.GetSubDocumentDetails().Where(doc => doc.ParentId == ((SubDocumentManagement)data).ParentId).ToList()?.Count > 0)
                                 {
                                     IsNavigated = true;
                                     await CoreMethods.PushPageModel<MyDocumentsPageModel>(data, false, false);
@@ -503,6 +504,7 @@ namespace GALTETRO
                                 {
                                     IsNavigated = true;
                                     await CoreMethods.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok);
+                                    IsNavigated = false;
                                 }
                             }
                             ShowProgressDialog(false);
@@ -730,6 +732,7 @@ namespace GALTETRO
                             {
                                 IsNavigated = true;
                                 await CoreMethods.DisplayAlert(StaticLanguageTags.ApplicationName, StaticLanguageTags.NetworkConnectionFailed, StaticLanguageTags.Ok);
+                                IsNavigated = false;
                             }
                             ShowProgressDialog(false);
                         }

@@ -827,10 +827,7 @@ namespace GALTETRO
                                 var downloadAssessement = globalAlert.GetLanguageText("MobileTag_YouhavesuccessfullydownloadAssessment", Resx.AppResources.MobileTag_YouhavesuccessfullydownloadAssessment);
                                 await CoreMethods.DisplayAlert(StaticLanguageTags.ApplicationName, downloadAssessement, StaticLanguageTags.Ok);
                                 await Task.Delay(100);
-                                await Task.Factory.StartNew(async () =>
-                                {
-                                    RefreshCommand.Execute("");
-                                }, TaskCreationOptions.LongRunning);
+                                RefreshCommand.Execute("");
                                 await Task.Delay(100);
                             }
                             else
@@ -1140,7 +1137,7 @@ namespace GALTETRO
 
                     if ((inProgressTemplate.Count > 0) && (!inProgressTemplate[0].Duration.Equals(string.Empty)))
                     {
-                        inProgressTemplate.Where(c => c.TimeTakenInSeconds == Convert.ToDateTime(c.Duration).TimeOfDay.TotalSeconds).ForEach(x => x.IsPlayVisible = false);
+                        inProgressTemplate.Where(c => !c.Duration.Equals(string.Empty) && c.TimeTakenInSeconds == Convert.ToDateTime(c.Duration).TimeOfDay.TotalSeconds).ForEach(x => x.IsPlayVisible = false);
                     }
                 }
                 return inProgressTemplate;

@@ -80,7 +80,7 @@ namespace GALTETRO
             {
              
                 ShowProgressDialog(true);
-                GetRatingDetails();
+                await GetRatingDetails();
                 if (initData is AssesmentViewModel)
                 {
                     AssesmentQuestions.Clear();
@@ -109,10 +109,7 @@ namespace GALTETRO
                      await Task.Delay(40);
 
 
-                    await Task.Factory.StartNew(async () => {
-                    await  getnextevaluationresult();
-                    },
-                    TaskCreationOptions.LongRunning);
+                    await getnextevaluationresult();
 
 
                 }
@@ -168,7 +165,7 @@ namespace GALTETRO
 
             }
         }
-        public async void GetRatingDetails()
+        public async Task GetRatingDetails()
         {
             try
             {

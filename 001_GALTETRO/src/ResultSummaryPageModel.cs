@@ -60,9 +60,9 @@ namespace GALTETRO
                     UserId = DependencyService.Get<IUserPreferences>().GetInt(Constants.USERID);
 
                     examId = reports.AssessmentScheduleExamId;
+                    fromPage = DependencyService.Get<IUserPreferences>().GetString(Constants.FROMPAGE);
                     await GetDetails();
 
-                    fromPage = DependencyService.Get<IUserPreferences>().GetString(Constants.FROMPAGE);
                     ProfileImageSource = DependencyService.Get<IUserPreferences>().GetString(Constants.PROFILEPIC);
 
                     if (fromPage.Equals("Reports", StringComparison.OrdinalIgnoreCase))
@@ -141,9 +141,9 @@ namespace GALTETRO
                     UserId = DependencyService.Get<IUserPreferences>().GetInt(Constants.USERID);
 
                     examId = enhancement.AssessmentScheduleExamId;
+                    fromPage = DependencyService.Get<IUserPreferences>().GetString(Constants.FROMPAGE);
                     await GetDetails();
 
-                    fromPage = DependencyService.Get<IUserPreferences>().GetString(Constants.FROMPAGE);
                     ProfileImageSource = DependencyService.Get<IUserPreferences>().GetString(Constants.PROFILEPIC);
 
                     if (fromPage.Equals(AppResources.TeamEnhancement, StringComparison.OrdinalIgnoreCase))

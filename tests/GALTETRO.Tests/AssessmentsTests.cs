@@ -168,7 +168,7 @@ namespace GALTETRO.Tests
         }
 
         // A1 team coaching (V): the supervisor's Team Evaluation tab lists each team member's coaching; she takes one for
-        // Ravi ("Not applicable" on the first statement) and, submitted, it opens the coaching results.
+        // Ravi ("Not applicable" on the first statement, once unchecked again) and, submitted, it opens the coaching results.
         [Fact]
         public void TheSupervisorTakesATeamMembersCoaching()
         {
@@ -176,24 +176,26 @@ namespace GALTETRO.Tests
             var output = s.FirstStart(Steps(Login("sara", "Sara2024"),
                 new[] { "tap --select--", "answer North", "wait 3", "tap My Assessments", "wait 2", "tap Team Evaluation", "wait 2", "show",
                     "tap ic_download_s.png", "wait 1", "answer OK", "tap ic_play_b.png", "wait 1", "tap Start Assessment", "wait 2",
-                    "check Not applicable", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1", "type Editor Good visit.", "tap ic_arrow.png", "wait 2", "show",
+                    "check Not applicable", "check Not applicable", "tap ic_arrow.png", "wait 1", "show", "answer OK", "check Not applicable", "tap ic_arrow.png", "wait 1", "tap Agree", "tap ic_arrow.png", "wait 1", "type Editor Good visit.", "tap ic_arrow.png", "wait 2", "show",
                     "answer OK", "wait 3", "show" }));
 
             var team = After(output, "tap Team Evaluation");
             Assert.Contains("Label: \"Store Visit Coaching\"", team);
             Assert.Contains("Label: \"Nair, Ravi\"", team);
             Assert.Contains("Label: \"Berg, Mia\"", team);
+            // "Not applicable" checked and unchecked again is no answer.
+            Assert.Contains("dialog: GALTETRO / Please select a choice", output);
             Assert.Contains("Assessment submitted successfully", output);
             Assert.Contains("== MENU (EvaluationResultsPage)", After(output, "wait 3"));
         }
 
         // Save and exit on a fill in the blank question left blank stores that question (not the first one), so the exam
-        // continues with the next question.
+        // continues with the next question. The timed exam downloaded beside it does not stop the untimed one's In progress card.
         [Fact]
         public void SavingABlankFillInTheBlankQuestionContinuesWithTheNextQuestion()
         {
             using var s = new PhoneSession();
-            var output = s.FirstStart(Steps(Login("ravi", "Ravi2024"), OpenMyAssessments, DownloadAndStart,
+            var output = s.FirstStart(Steps(Login("ravi", "Ravi2024"), OpenMyAssessments, new[] { "tap ic_download_s.png #2", "wait 1", "answer OK" }, DownloadAndStart,
                 new[] { "check Gold Tea", "check Gold Coffee", "tap ic_arrow.png", "wait 1", "tap True", "tap ic_arrow.png", "wait 1", "tap True", "tap ic_arrow.png", "wait 1",
                     "tap Save", "wait 2", "tap In progress", "wait 2", "tap ic_play_b.png", "wait 2", "show" }));
 

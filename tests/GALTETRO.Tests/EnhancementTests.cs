@@ -54,14 +54,14 @@ namespace GALTETRO.Tests
         // shows the stored rating and remarks; Save on the last one stores it and closes
         // the page; the enhancement leaves the team list and the member gains its skill.
         // The team list shows the submitted enhancement, which removals from the schedule list
-        // (sharing the same list) had dropped.
+        // (sharing the same list) had dropped; its summary shows View Exam on first opening.
         [Fact]
         public void SupervisorRatesEachAnswerOfATeamEnhancement()
         {
             using var s = new PhoneSession();
             var screens = Screens(s.FirstStart(Login("sara", "Sara2024", true).Concat(new[] {
                 "tap Performance Enhancement", "wait 2", "tap Team Enhancement", "wait 2", "show",
-                "item ListView 1", "wait 2", "tap Evaluate", "wait 2",
+                "item ListView 1", "wait 2", "show", "tap Evaluate", "wait 2",
                 "tap Rating", "answer --Select--", "show",
                 "tap ic_arrow.png #2", "wait 1", "show", "answer OK",
                 "tap Rating", "answer Good - 3", "type ExtendedEditor Neat and at eye level", "tap ic_arrow.png #2", "wait 2",
@@ -74,20 +74,22 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"Merchandising Review\"", screens[1]);
             Assert.Contains("Label: \"Nair, Ravi\"", screens[1]);
             Assert.Contains("Label: \"100 %\"", screens[1]);
-            Assert.Contains("Label Rating: \"--Select--\"", screens[2]);
-            Assert.DoesNotContain("ActivityIndicator: running", screens[2]);
-            Assert.DoesNotContain("dialog:", screens[2]);
-            Assert.Contains("dialog: GALTETRO / Please Select Rating", screens[3]);
-            Assert.Contains("Label: \"How did you set up the last promotion display?\"", screens[4]);
-            Assert.Contains("Label Rating: \"--Select--\"", screens[4]);
-            Assert.Contains("ExtendedEditor: \"Neat and at eye level\"", screens[5]);
-            Assert.Contains("Label Rating: \"Good - 3\"", screens[5]);
-            Assert.Contains("Label: \"Do you face the products forward every morning?\"", screens[6]);
-            Assert.Contains("Label: \"Save\"", screens[6]);
-            Assert.Contains("(ResultSummaryPage)", screens[7]);
-            Assert.Contains("Label: \"No Records Found\"", screens[8]);
-            Assert.Contains("Label: \"Product Knowledge\"", screens[9]);
-            Assert.Contains("Label: \"Customer Handling\"", screens[9]);
+            // The summary opened from the team list offers the member's answers at once.
+            Assert.Contains("Button: \"View Exam\"", screens[2]);
+            Assert.Contains("Label Rating: \"--Select--\"", screens[3]);
+            Assert.DoesNotContain("ActivityIndicator: running", screens[3]);
+            Assert.DoesNotContain("dialog:", screens[3]);
+            Assert.Contains("dialog: GALTETRO / Please Select Rating", screens[4]);
+            Assert.Contains("Label: \"How did you set up the last promotion display?\"", screens[5]);
+            Assert.Contains("Label Rating: \"--Select--\"", screens[5]);
+            Assert.Contains("ExtendedEditor: \"Neat and at eye level\"", screens[6]);
+            Assert.Contains("Label Rating: \"Good - 3\"", screens[6]);
+            Assert.Contains("Label: \"Do you face the products forward every morning?\"", screens[7]);
+            Assert.Contains("Label: \"Save\"", screens[7]);
+            Assert.Contains("(ResultSummaryPage)", screens[8]);
+            Assert.Contains("Label: \"No Records Found\"", screens[9]);
+            Assert.Contains("Label: \"Product Knowledge\"", screens[10]);
+            Assert.Contains("Label: \"Customer Handling\"", screens[10]);
         }
 
         // P3 (team): the dashboard's Evaluated tile of Service Review opens the team members rated on it

@@ -51,20 +51,23 @@ namespace GALTETRO.Tests
         // K2: a link opens in the browser; each file is downloaded into the phone's storage and
         // opened, and the progress the server stores moves the course to 50 % and 100 %, which
         // makes its certificate available; back from the other app, the next file opens in the same
-        // visit. Offline the documents come from SQLite and the stored file opens.
+        // visit. Offline the documents come from SQLite and the stored file opens, from View All too;
+        // before any were stored, an offline tap on a course says the network failed, and a tap once
+        // it is back opens it.
         [Fact]
         public void OpeningEveryFileCompletesTheCourseAndItsDocumentsStayOffline()
         {
             using var s = new PhoneSession();
             var screens = Screens(s, Login("ravi", "Ravi2024").Concat(new[] {
-                "tap My Learning", "wait 1", "item CollectionView 1", "wait 1", "show",
+                "tap My Learning", "wait 1", "network off", "item CollectionView 1", "wait 1", "answer OK", "network on", "item CollectionView 1", "wait 1", "show",
                 "item ListView 3", "back",
                 "tap ic_download.png", "answer OK", "wait 1", "back", "show",
                 "item ListView 2", "answer OK", "wait 1", "back", "show",
                 "tap ic_backarrow", "wait 1", "show",
                 "item CollectionView 1", "wait 1", "show",
                 "network off", "tap ic_backarrow", "item CollectionView 1", "wait 1", "show",
-                "item ListView 2", "wait 1" }).ToArray());
+                "item ListView 2", "wait 1", "back", "tap ic_backarrow", "wait 1",
+                "network on", "tap View All", "wait 1", "network off", "item CollectionView 1", "wait 1", "show" }).ToArray());
             Assert.Contains("Label: \"0 %  Completed\"", screens[1]);
             Assert.DoesNotContain("View Certificate", screens[1]);
             Assert.Contains("another app opens https://learning.example.com/safety-video", screens[1]);
@@ -76,6 +79,7 @@ namespace GALTETRO.Tests
             Assert.Contains("Label: \"View Certificate\"", screens[5]);
             Assert.Contains("ListView: list (3 items)\n    1. Label: \"safety-basics.pdf\"", screens[6]);
             Assert.Contains("another app opens content://com.galtetro.droid.fileprovider/files/fire-drill.txt (text/plain)", screens[6]);
+            Assert.Contains("(MyDocumentsPage)", screens[7]);
         }
 
         // K3: a completed course's certificate from the dashboard tile: shown, downloaded and

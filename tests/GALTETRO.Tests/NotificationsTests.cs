@@ -59,6 +59,9 @@ namespace GALTETRO.Tests
             Assert.Matches(@"\* notification \d+: .* - Your score card is ready", output);
             Assert.Contains(screens, x => x.StartsWith("MyResultsPage") && x.Contains("Retail Maths"));
             Assert.Contains(screens, x => x.StartsWith("FeedbackSuggestionPage") && x.Contains("Work a discount through before you say it."));
+            // A push whose assessment id is not a number still starts the app, which opens the type's page.
+            var badId = s.Run("wait 1", "back", "push AC,2,12x1,,1,,Your score card is ready", "tap notification", "wait 3", "show");
+            Assert.Contains("== MyResultsPage", badId);
             // With the network off, the push starts the closed app on its login, with the stored user, and says why it stays there.
             var offline = s.Run("wait 1", "back", "network off", "push AC,2,1201,,1,,Your score card is ready", "tap notification", "wait 3", "show");
             Assert.Contains("CustomEntry UserName_Port: \"ravi\"", offline);

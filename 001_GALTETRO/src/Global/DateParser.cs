@@ -10,18 +10,16 @@ namespace GALTETRO.Global
 		public static string FormatDateTimeString(string dateTimeString, string fromFormat, string toFormat)
 		{
 			DateTime dateValue = DateTime.Now;
-			// The bool result is ignored, so on a parse failure the value formatted is
-			// DateTime.MinValue, not the DateTime.Now set above.
-			DateTime.TryParseExact(dateTimeString, fromFormat, CultureInfo.InvariantCulture,DateTimeStyles.None, out dateValue);
+			// Text that does not match fromFormat throws a FormatException.
+			dateValue = DateTime.ParseExact(dateTimeString, fromFormat, CultureInfo.InvariantCulture,DateTimeStyles.None);
 			return dateValue.ToString(toFormat);
 		}
 
 		public static string FormatTimespanString(string timespan, string fromFormat, string toFormat)
 		{
 			DateTime dateValue = DateTime.Now;
-			// This has the same parse-then-format path; a failed parse likewise formats
-			// DateTime.MinValue.
-			DateTime.TryParseExact(timespan, fromFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out dateValue);
+			// This has the same parse-then-format path; a failed parse likewise throws.
+			dateValue = DateTime.ParseExact(timespan, fromFormat, CultureInfo.InvariantCulture, DateTimeStyles.None);
 			return dateValue.ToString(toFormat);
 		}
 	}

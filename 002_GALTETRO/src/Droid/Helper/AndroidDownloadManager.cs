@@ -87,7 +87,8 @@ namespace GALTETRO.Droid.Helper
 
         /// <summary>
         /// Streams a file from an Azure file share straight to disk under fileName instead of
-        /// holding it in memory. Only a successful download raises OnDownloadCompleted.
+        /// holding it in memory. A download or storage error raises OnDownloadCompleted with
+        /// that error; a refused storage permission raises nothing.
         /// </summary>
         public async void DownloadFileStream(string fileName, CloudFile streamFile, string directory)
         {
@@ -130,7 +131,7 @@ namespace GALTETRO.Droid.Helper
             }
             catch (Exception ex)
             {
-
+                OnDownloadCompleted?.Invoke(this, new DownloadEventArgs(ex));
             }
         }
 
