@@ -1156,7 +1156,7 @@ namespace GALTETRO
                     {
                         if (!storedAssessments[i].Duration.Equals(string.Empty))
                         {
-                            inProgressTemplate.Where(c => !c.Duration.Equals(string.Empty) && c.TimeTakenInSeconds == Convert.ToDateTime(c.Duration).TimeOfDay.TotalSeconds).ToList().ForEach(x =>
+                            inProgressTemplate.Where(c => c == storedAssessments[i] && c.TimeTakenInSeconds == Convert.ToDateTime(c.Duration).TimeOfDay.TotalSeconds).ToList().ForEach(x =>
                             {
                                 x.IsPlayVisible = false;
                             });
