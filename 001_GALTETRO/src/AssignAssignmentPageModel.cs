@@ -1517,6 +1517,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
+                ShowProgressDialog(false);
                 await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, true, pageName + "LoadAssessmantSync");
             }
         }
@@ -1756,6 +1757,7 @@ namespace GALTETRO
             }
             catch (Exception ex)
             {
+                ShowProgressDialog(false);
                 isAssignNavigated = false;
                 await globalAlert.DisplayAlert(StaticLanguageTags.ApplicationName, ex.Message, StaticLanguageTags.Ok, this, true, pageName + "LoadQuestionsList");
             }

@@ -413,7 +413,10 @@ namespace GALTETRO
                 else //sub document listing
                 {
                     IsSubDocuments = true;
-                    LoadAssesmentListingDetails(initData.IsStringEmpty());
+                    if (initData is int)//a document type's id: its sub documents
+                        MyLearningTrainingItems = new ObservableCollection<SubDocumentManagement>(await App.ServiceManager.GetLearningCurriculumList((int)initData, DependencyService.Get<IUserPreferences>().GetInt(Constants.USERID)));
+                    else
+                        LoadAssesmentListingDetails(initData.IsStringEmpty());
                 }
                 ShowProgressDialog(false);
             }
